@@ -1,0 +1,9 @@
+namespace VelveTia.Schedule {
+/// <summary>
+/// Contract for a type that runs a user import.
+/// </summary>
+public interface IImportUsers {
+	void ImportUsers();
+}
+
+}
