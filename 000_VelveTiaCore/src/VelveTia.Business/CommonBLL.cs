@@ -1,0 +1,6 @@
+namespace VelveTia.Business
+{
+    public static class CommonBLL
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VelveTia.Common
+{
+    /// <summary>
+    /// Fixed values shared by the parts.
+    /// </summary>
+    public static class Constant
+    {
+    }
+}

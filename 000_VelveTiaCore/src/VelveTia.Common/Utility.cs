@@ -1,0 +1,68 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+using Microsoft.Win32;
+
+namespace VelveTia.Common
+{
+    /// <summary>
+    /// Install path, SysConfig.ini settings and other helpers shared by every part.
+    /// </summary>
+    public static class Utility
+    {
+        [DllImport("kernel32")]
+        private static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
+
+        [DllImport("kernel32")]
+        private static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath);
+
+        /// <summary>
+        /// The install folder from HKLM\SOFTWARE[\Wow6432Node]\PrintUsage (or PrintQuatelin) InstallPath, "" when missing.
+        /// </summary>
+        public static string GetInstallPath()
+        {
+            string root = IntPtr.Size == 4 ? "SOFTWARE\\" : "SOFTWARE\\Wow6432Node\\";
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(root + "PrintUsage") ?? Registry.LocalMachine.OpenSubKey(root + "PrintQuatelin"))
+            {
+                object value = key == null ? null : key.GetValue("InstallPath");
+                return value == null ? "" : value.ToString();
+            }
+        }
+
+        /// <summary>
+        /// The path of SysConfig.ini in the install's bin folder.
+        /// </summary>
+        public static string GetSysConfigPath()
+        {
+            return GetInstallPath() + "\\bin\\SysConfig.ini";
+        }
+
+        public static string IniReadValue(string section, string key)
+        {
+            StringBuilder temp = new StringBuilder(500);
+            GetPrivateProfileString(section, key, "", temp, 500, GetSysConfigPath());
+            return temp.ToString();
+        }
+
+        public static void IniWriteValue(string section, string key, string value)
+        {
+            WritePrivateProfileString(section, key, value, GetSysConfigPath());
+        }
+
+        /// <summary>
+        /// The ODBC connection string of the product database ([DataBase] ConnectString).
+        /// </summary>
+        public static string GetConnectionString()
+        {
+            return IniReadValue("DataBase", "ConnectString");
+        }
+
+        /// <summary>
+        /// Whether the Solvimex integration is on ([Solvimex] Enable = Y).
+        /// </summary>
+        public static bool EnableSolvimex()
+        {
+            return IniReadValue("Solvimex", "Enable").Equals("Y", StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+-- Tables of the VelveTia database (MariaDB/MySQL). Statements are split on semicolons: none in comments.

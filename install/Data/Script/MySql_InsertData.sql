@@ -1,0 +1,1 @@
+-- Seed rows and settings of the VelveTia database. Statements are split on semicolons: none in comments.

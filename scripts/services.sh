@@ -1,0 +1,7 @@
+#!/usr/bin/env bash
+# Starts the local services the programs and tests use: MariaDB.
+set -e
+if ! mysqladmin -uroot status >/dev/null 2>&1; then
+    service mariadb start >/dev/null 2>&1 || (mysqld_safe >/dev/null 2>&1 &)
+    for i in $(seq 30); do mysqladmin -uroot status >/dev/null 2>&1 && break; sleep 1; done
+fi
