@@ -3,10 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
-using VelveTia.Business.Dao;
 using VelveTia.Common;
 using VelveTia.Entity;
-using VelveTia.Utility;
 using VelveTia.UserInfoImport.Properties;
 using System.DirectoryServices;
 

@@ -258,7 +258,7 @@ namespace VelveTia.UserInfoImport
                     break;
 
                 case "BelveDor":
-                    bImg = Properties.Resources.BelveDor;
+                    bImg = Properties.Resources.PrintSabay;
                     break;
 
                 case "Solvimex":

@@ -38,7 +38,7 @@ namespace VelveTia.UserInfoImport
                 icon = Resources.PrintUsage;
                 break;
             case "PrintQuatelin":
-                icon = Resources.PrintQuatelin;
+                icon = Resources.PrintSabay;
                 break;
             case "Solvimex":
             case "midaTra Print Manager":
@@ -48,7 +48,7 @@ namespace VelveTia.UserInfoImport
                 icon = Resources.PrintUsage;
                 break;
             case "FORMULA 1":
-                icon = Resources.MELSAVEL;
+                icon = Resources.UDS;
                 break;
             case "SafePrint":
                 icon = Resources.SafePrint;
@@ -133,11 +133,11 @@ namespace VelveTia.UserInfoImport
         /// <param name="e"></param>
         private void BtnSetPrevious_Click(object sender, EventArgs e)
         {
-            // Mixed, NT group and initial modes return to the computer selection step. Every other
+            // Mixed, NT group and OU modes return to the computer selection step. Every other
             // mode returns to mode selection.
             if (FrmModeSel.ImportMode_ == ImportModes.MixMode
                 || FrmModeSel.ImportMode_ == ImportModes.NtGroupMode
-                || FrmModeSel.ImportMode_ == ImportModes.Init)
+                || FrmModeSel.ImportMode_ == ImportModes.OuMode)
             {
                 // Hide, then ShowDialog blocks until the previous step closes, and only then is
                 // this form closed.
@@ -232,7 +232,7 @@ namespace VelveTia.UserInfoImport
             }
 
             // 次の画面へ
-            if (FrmModeSel.ImportMode_ == ImportModes.Init
+            if (FrmModeSel.ImportMode_ == ImportModes.OuMode
                 || FrmModeSel.ImportMode_ == ImportModes.NtGroupMode
                 || FrmModeSel.ImportMode_ == ImportModes.MixMode)
             {

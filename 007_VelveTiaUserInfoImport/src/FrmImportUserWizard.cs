@@ -154,6 +154,16 @@ namespace VelveTia.UserInfoImport
             cmbUsrNameF.SelectedIndex = 0;
         }
 
+        /// <summary>
+        /// Opens the wizard on its file page, as the file step of the main wizard (FrmFileImport).
+        /// </summary>
+        protected void ShowFilePage()
+        {
+            RdoFileMode.Checked = true;
+            tabctrl.TabPages.Clear();
+            tabctrl.TabPages.Add(tbFileImport);
+        }
+
         #endregion
 
         #region 数据源选择
@@ -1036,6 +1046,10 @@ namespace VelveTia.UserInfoImport
                     cardIdList.Clear();
                     cardIdList = userLoad.ReadFileColumn(cmbCrdIDColF.SelectedIndex - 1);
                 }
+                if (ChkIgFirst.Checked)
+                {
+                    RemoveFirstRow();
+                }
             }
             else if (RdoDbMode.Checked)
             {
@@ -1089,6 +1103,20 @@ namespace VelveTia.UserInfoImport
                     }
                 }
             }
+            else if (e.Argument.ToString().Equals("1"))
+            {
+                // File rows: one user per row of the mapped column, keyed by full name when that
+                // column holds full names.
+                bool byFullName = userNameList.Count == 0;
+                List<String> names = byFullName ? userFullNameList : userNameList;
+                for (int i = 0; i < names.Count; i++)
+                {
+                    bgWorker.ReportProgress((i + 1) * 100 / names.Count, names[i]);
+                    VelveTia.Business.UsersBLL.SaveUser(ItemAt(groupList, i), names[i], ItemAt(userFullNameList, i)
+                        , ItemAt(emailList, i), ItemAt(cardIdList, i), ItemAt(pwdList, i), null
+                        , byFullName, FrmModeSel.UpdateExistUser, FrmModeSel.hasException, FrmModeSel.exceptionMode, FrmModeSel.exceptionKeyword);
+                }
+            }
 
         }
 
@@ -1096,6 +1124,11 @@ namespace VelveTia.UserInfoImport
         /// RunWorkerCompleted is raised whether DoWork finished or threw, so the form closes either
         /// way.
         /// </summary>
+        private static String ItemAt(List<String> list, int index)
+        {
+            return index < list.Count ? list[index] : null;
+        }
+
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             Close();

@@ -142,7 +142,7 @@ namespace VelveTia.UserInfoImport
 
             if (AutoSyncOn)
             {
-                string impt_periodSet = OptionBLL.GetAutoSyncSetting(Common.Constant.Impt_PeriodSet);
+                string impt_periodSet = OptionBLL.GetAutoSyncSetting(VelveTia.Common.Constant.Impt_PeriodSet);
 
                 if (!string.IsNullOrEmpty(impt_periodSet))
                 {

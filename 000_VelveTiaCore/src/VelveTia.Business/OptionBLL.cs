@@ -1,6 +1,155 @@
+using System;
+using System.Linq;
+using VelveTia.Dal;
+using VelveTia.Entity;
+
 namespace VelveTia.Business
 {
     public static class OptionBLL
     {
+        /// <summary>
+        /// F1 of the Settings row whose key (F0) is key, "" when there is none.
+        /// </summary>
+        public static string GetAutoSyncSetting(string key)
+        {
+            object value = DbHelper.ExecuteScalar("SELECT F1 FROM Settings WHERE F0=? ORDER BY SettingID LIMIT 1", key);
+            return value == null || value is DBNull ? "" : value.ToString();
+        }
+
+        /// <summary>
+        /// Sets F1 of the Settings row keyed key, adding the row when missing.
+        /// </summary>
+        public static void SaveAutoSyncSetting(string key, string value)
+        {
+            if (Convert.ToInt32(DbHelper.ExecuteScalar("SELECT COUNT(*) FROM Settings WHERE F0=?", key)) > 0)
+            {
+                DbHelper.ExecuteNonQuery("UPDATE Settings SET F1=? WHERE F0=?", value, key);
+            }
+            else
+            {
+                DbHelper.ExecuteNonQuery("INSERT INTO Settings(F0,F1) VALUES (?,?)", key, value);
+            }
+        }
+
+        public static bool GetAutoSyncStatus()
+        {
+            return GetAutoSyncSetting("AutoSyncStatus") == "Y";
+        }
+
+        public static void SaveAutoSyncStatus(bool on)
+        {
+            SaveAutoSyncSetting("AutoSyncStatus", on ? "Y" : "N");
+        }
+
+        /// <summary>
+        /// 1: the import keeps users missing from the source, 0: it deletes them.
+        /// </summary>
+        public static int GetImptMode()
+        {
+            int mode;
+            return int.TryParse(GetAutoSyncSetting("ImptMode"), out mode) ? mode : 1;
+        }
+
+        public static void SaveImptMode(int mode)
+        {
+            SaveAutoSyncSetting("ImptMode", mode.ToString());
+        }
+
+        /// <summary>
+        /// The directory attribute holding the card ID ("" for none).
+        /// </summary>
+        public static string GetPropNameOFCardId()
+        {
+            return GetAutoSyncSetting("PropNameOFCardId");
+        }
+
+        public static void SavePropNameOFCardId(string propName)
+        {
+            SaveAutoSyncSetting("PropNameOFCardId", propName);
+        }
+
+        /// <summary>
+        /// "USER" or "COMP".
+        /// </summary>
+        public static string GetAuthMode()
+        {
+            return GetAutoSyncSetting("AuthMode");
+        }
+
+        public static void SaveAuthMode(string authMode)
+        {
+            SaveAutoSyncSetting("AuthMode", authMode);
+        }
+
+        public static bool GetUpdateExistsUser()
+        {
+            return GetAutoSyncSetting("UpdateExistsUser") == "Y";
+        }
+
+        public static void SaveUpdateExistsUser(bool update)
+        {
+            SaveAutoSyncSetting("UpdateExistsUser", update ? "Y" : "N");
+        }
+
+        public static bool GetIsImportSubdomainData()
+        {
+            return GetAutoSyncSetting("IsImportSubdomainData") == "Y";
+        }
+
+        public static void SaveIsImportSubdomainData(bool import)
+        {
+            SaveAutoSyncSetting("IsImportSubdomainData", import ? "Y" : "N");
+        }
+
+        public static string GetImportSubdomainNames()
+        {
+            return GetAutoSyncSetting("ImportSubdomainNames");
+        }
+
+        public static void SaveImportSubdomainNames(string names)
+        {
+            SaveAutoSyncSetting("ImportSubdomainNames", names);
+        }
+
+        public static string GetImportSubdomainUsername()
+        {
+            return GetAutoSyncSetting("ImportSubdomainUsername");
+        }
+
+        public static void SaveImportSubdomainUsername(string userName)
+        {
+            SaveAutoSyncSetting("ImportSubdomainUsername", userName);
+        }
+
+        public static string GetImportSubdomainUserpwd()
+        {
+            return GetAutoSyncSetting("ImportSubdomainUserpwd");
+        }
+
+        public static void SaveImportSubdomainUserpwd(string password)
+        {
+            SaveAutoSyncSetting("ImportSubdomainUserpwd", password);
+        }
+
+        /// <summary>
+        /// Whether the directory tree is imported as nested groups.
+        /// </summary>
+        public static bool EnableMultipleGroup()
+        {
+            return GetAutoSyncSetting("MultipleGroup") == "Y";
+        }
+
+        public static void SaveMultipleGroup(bool enable)
+        {
+            SaveAutoSyncSetting("MultipleGroup", enable ? "Y" : "N");
+        }
+
+        /// <summary>
+        /// The registration row (the one the setup wizard writes), an empty one when there is none.
+        /// </summary>
+        public static RegInfoEntity GetRegInfo()
+        {
+            return new CommonDal().GetEntities<RegInfoEntity>("1=1 ORDER BY RegID").FirstOrDefault() ?? new RegInfoEntity { RegCode = "" };
+        }
     }
 }

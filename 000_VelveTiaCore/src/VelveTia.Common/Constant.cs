@@ -5,5 +5,19 @@ namespace VelveTia.Common
     /// </summary>
     public static class Constant
     {
+        // User import settings: the Settings keys (F0) and the values of Impt_AutoSyncMode.
+        public static readonly string Impt_PeriodSet = "Impt_PeriodSet";
+        public static readonly string AutoSyncTime = "AutoSyncTime";
+        public static readonly string Impt_AutoSyncMode = "Impt_AutoSyncMode";
+        /// <summary>Import mode values: directory OU, NT groups, mixed.</summary>
+        public static readonly string[] ImptMode = { "AD", "NT", "MIX" };
+        /// <summary>Database source values: Access, SQL Server, MySQL.</summary>
+        public static readonly string[] ImptDbType = { "ACCESS", "MSSQL", "MYSQL" };
+        /// <summary>Server, user, password, database, port, Windows authentication (Y), Access file.</summary>
+        public static readonly string[] ImptDbInfo = { "ImptDbInfo0", "ImptDbInfo1", "ImptDbInfo2", "ImptDbInfo3", "ImptDbInfo4", "ImptDbInfo5", "ImptDbInfo6" };
+        /// <summary>Table, user name, full name, group, card ID and e-mail columns.</summary>
+        public static readonly string[] ImptTableCol = { "ImptTableCol0", "ImptTableCol1", "ImptTableCol2", "ImptTableCol3", "ImptTableCol4", "ImptTableCol5" };
+        /// <summary>Exclusion rule on (Y/N), its mode (Prefix/Surfix) and keyword.</summary>
+        public static readonly string[] ImptHasException = { "ImptHasException0", "ImptHasException1", "ImptHasException2" };
     }
 }

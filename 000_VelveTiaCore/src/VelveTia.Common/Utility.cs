@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using Microsoft.Win32;
+using VelveTia.Common.DataStructure;
 
 namespace VelveTia.Common
 {
@@ -63,6 +64,15 @@ namespace VelveTia.Common
         public static bool EnableSolvimex()
         {
             return IniReadValue("Solvimex", "Enable").Equals("Y", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The licence of a registration code. The code's format and key are not part of this
+        /// repository, so no code is accepted: the licence names no company and grants no option.
+        /// </summary>
+        public static RegInfo GetRegInfo(string regCode)
+        {
+            return new RegInfo { CompanyName = "", RegCode = regCode ?? "" };
         }
     }
 }
