@@ -64,5 +64,62 @@ namespace VelveTia.Common
         {
             return IniReadValue("Solvimex", "Enable").Equals("Y", StringComparison.OrdinalIgnoreCase);
         }
+
+        /// <summary>
+        /// The data server's HTTP port ([PrintCenter] MasterServerPort, as the wizard writes it; 8300 when missing).
+        /// </summary>
+        public static int GetDataServerPort()
+        {
+            int port;
+            return int.TryParse(IniReadValue("PrintCenter", "MasterServerPort"), out port) ? port : 8300;
+        }
+
+        /// <summary>
+        /// The card readers' UDP/TCP port ([ICCard] ICCardPort, as the wizard writes it; 8600 when missing).
+        /// </summary>
+        public static int GetICCardReaderPort()
+        {
+            int port;
+            return int.TryParse(IniReadValue("ICCard", "ICCardPort"), out port) ? port : 8600;
+        }
+
+        /// <summary>
+        /// The first IPv4 address of a host name, "" when it has none.
+        /// </summary>
+        public static string GetIPbyHostName(string hostName)
+        {
+            foreach (System.Net.IPAddress ip in System.Net.Dns.GetHostAddresses(hostName))
+            {
+                if (ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                    return ip.ToString();
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Decodes HTML character references (&amp;amp;, &amp;#92;, ...) in a name sent by a print server.
+        /// </summary>
+        public static string ConvertHTMLCharacterToRealCharacter(string text)
+        {
+            return text == null ? null : System.Net.WebUtility.HtmlDecode(text);
+        }
+
+        public static T DeSerializerFromJson<T>(string json)
+        {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json);
+        }
+
+        public static string GetSerializerJson<T>(T obj)
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(obj);
+        }
+
+        /// <summary>
+        /// The product name ([Sys] ProductName).
+        /// </summary>
+        public static string GetProductName()
+        {
+            return IniReadValue("Sys", "ProductName");
+        }
     }
 }
