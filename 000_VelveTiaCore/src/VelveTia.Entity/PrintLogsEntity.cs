@@ -27,7 +27,7 @@ namespace VelveTia.Entity
         public int MonoPages { get; set; }
         public int ColorPages { get; set; }
         public int Copies { get; set; }
-        public int Duplex { get; set; }
+        public string Duplex { get; set; }
         public string PaperSize { get; set; }
         public decimal TotalCost { get; set; }
         public string Status { get; set; }

@@ -21,9 +21,9 @@ namespace VelveTia.Entity
         public string DOCUMENT_TITLE { get; set; }
         public string IP { get; set; }
         public DateTime SUBMIT_TIME { get; set; }
-        public int COLOR { get; set; }
+        public string COLOR { get; set; }
         public int COPIES { get; set; }
-        public int DUPLEX { get; set; }
+        public string DUPLEX { get; set; }
         public int TOTAL_PAGES { get; set; }
         public string PAPER_SIZE { get; set; }
         public string STATUS { get; set; }
