@@ -158,13 +158,13 @@ using System.Windows.Resources;
         public void RemoveBanner()
         {
             int i, j, k;
-            List<String> headers = new List<String>();
+            headers = new List<String>();
             int headLen;
             int footLen;
             int tmp1;
             int tmp2;
             int lastLine;
-            List<String> footers = new List<String>();
+            footers = new List<String>();
             tmp1 = this.pageCount;
             tmp2 = tmp1 - 5;
             if (tmp2 < 0)

@@ -4,7 +4,7 @@ using System.Windows.Xps.Packaging;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Interop;
-using QRCode;
+using ZXing.QrCode;
 
 
 namespace XpsMark
