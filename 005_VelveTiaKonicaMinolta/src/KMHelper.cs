@@ -19,8 +19,8 @@ using VelveTia.Common;
 using KONICAMINOLTA.OpenAPISDK.SequenceAuthLibrary.Facade.CollectionClasses;
 using KONICAMINOLTA.OpenAPISDK.SequenceAuthLibrary.Facade.Collections;
 using log4net;
-using VelveTia.ContractMessage;
 using VelveTia.Business;
+using SharpSDK.Setup;
 
 namespace VelveTia.KonicaMinolta
 {

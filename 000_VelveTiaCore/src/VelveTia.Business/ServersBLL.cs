@@ -1,6 +1,14 @@
+using System.Linq;
+using VelveTia.Dal;
+using VelveTia.Entity;
+
 namespace VelveTia.Business
 {
     public static class ServersBLL
     {
+        public static ServersEntity GetServerByServerID(int serverId)
+        {
+            return new CommonDal().GetEntities<ServersEntity>("ServerID=?", serverId).FirstOrDefault();
+        }
     }
 }

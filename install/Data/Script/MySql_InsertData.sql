@@ -37,3 +37,7 @@ INSERT INTO Settings(F0,F1) VALUES
     ('UpdateExistsUser','Y'),
     ('IsImportSubdomainData','N'),
     ('MultipleGroup','N');
+-- KM plug-in: the scan FTP server (F1 host, F2 user, F3 password, anonymous when F2 is empty) and the SMTP server
+-- scans are mailed through (F1 host, F2 port, F3 sender address, F4 user, F5 password).
+INSERT INTO Settings(F0,F1,F2,F3) VALUES ('FTPServer','127.0.0.1','','');
+INSERT INTO Settings(F0,F1,F2,F3) VALUES ('MailServer','127.0.0.1','25','velvetia@localhost');
