@@ -19,5 +19,12 @@ namespace VelveTia.Common
         public static readonly string[] ImptTableCol = { "ImptTableCol0", "ImptTableCol1", "ImptTableCol2", "ImptTableCol3", "ImptTableCol4", "ImptTableCol5" };
         /// <summary>Exclusion rule on (Y/N), its mode (Prefix/Surfix) and keyword.</summary>
         public static readonly string[] ImptHasException = { "ImptHasException0", "ImptHasException1", "ImptHasException2" };
+        // Settings keys (Settings.F0) of the KM plug-in.
+        public const string SettingFTPServer = "FTPServer";
+        public const string SettingMailServer = "MailServer";
+        public const string KonicaMinoltaAuthPort = "KonicaMinoltaAuthPort";
+        public const string KonicaMinoltaPullPrintPort = "KonicaMinoltaPullPrintPort";
+        public const string KonicaMinoltaScanPort = "KonicaMinoltaScanPort";
+        public const string KonicaMiniltaJobManagementPort = "KonicaMinoltaJobManagementPort";
     }
 }
