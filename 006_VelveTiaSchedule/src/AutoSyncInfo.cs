@@ -345,6 +345,8 @@ namespace VelveTia.Schedule
             {
                 mySqlCon = new OdbcConnection(strConn);
                 mySqlCon.Open();
+                // Only a test of the connection: each column query opens it again.
+                mySqlCon.Close();
             }
             catch (OdbcException eOdbc)
             {

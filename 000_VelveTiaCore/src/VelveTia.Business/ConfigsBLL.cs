@@ -82,5 +82,52 @@ namespace VelveTia.Business
             a3_ocr_price = fee.A3OcrPrice;
             isHD = fee.IsHD == "Y";
         }
+
+        public static ConfigQuotaEntity GetConfigQuotaByConfigID(int configID)
+        {
+            return new CommonDal().GetEntities<ConfigQuotaEntity>("ConfigID = ?", configID).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The quota of a group's configuration, taken from the nearest parent group when the group's
+        /// own configuration has none; null when no group up the tree has one.
+        /// </summary>
+        public static ConfigQuotaEntity GetNotNullQuotaConfigEntity(int groupID)
+        {
+            for (int depth = 0; groupID != 0 && depth < 100; depth++)
+            {
+                GroupsEntity group = new CommonDal().GetEntities<GroupsEntity>("GroupID = ?", groupID).FirstOrDefault();
+                if (group == null)
+                {
+                    return null;
+                }
+                ConfigQuotaEntity quota = GetConfigQuotaByConfigID(group.ConfigID);
+                if (quota != null)
+                {
+                    return quota;
+                }
+                groupID = group.ParentID;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The Solvimex role of a user: RoleBase of its own configuration, else of its group's; "" for none.
+        /// </summary>
+        public static string GetUserRoleBase(UsersEntity user)
+        {
+            if (user == null)
+            {
+                return string.Empty;
+            }
+            int configID = user.ConfigID;
+            if (configID == 0)
+            {
+                GroupsEntity group = new CommonDal().GetEntities<GroupsEntity>("GroupID = ?", user.GroupID).FirstOrDefault();
+                configID = group == null ? 0 : group.ConfigID;
+            }
+            ConfigsEntity config = new CommonDal().GetEntities<ConfigsEntity>("ConfigID = ?", configID).FirstOrDefault();
+            return config == null ? string.Empty : config.RoleBase ?? string.Empty;
+        }
     }
 }

@@ -47,5 +47,13 @@ namespace VelveTia.Business
             new CommonDal().SaveEntity(group);
             return group.GroupID;
         }
+
+        /// <summary>
+        /// The group that users without a group are imported into.
+        /// </summary>
+        public static GroupsEntity GetTempGroup()
+        {
+            return GetGroupByName("TempGroup");
+        }
     }
 }

@@ -150,6 +150,9 @@ namespace VelveTia.Business
         public static RegInfoEntity GetRegInfo()
         {
             return new CommonDal().GetEntities<RegInfoEntity>("1=1 ORDER BY RegID").FirstOrDefault() ?? new RegInfoEntity { RegCode = "" };
+        }
+
+        /// <summary>
         /// The settings row with this key (F0), null when there is none.
         /// </summary>
         public static SettingsEntity GetSettingByF0(string f0)
@@ -182,6 +185,37 @@ namespace VelveTia.Business
         {
             SettingsEntity setting = GetSettingByF0("IsDomainAuth");
             return setting != null && setting.F1 == "Y";
+        }
+
+        /// <summary>
+        /// Saves a Settings row (a new one when its SettingID is 0).
+        /// </summary>
+        public static void SaveSetting(SettingsEntity setting)
+        {
+            new CommonDal().SaveEntity(setting);
+        }
+
+        public static string GetOpenLdapAddress()
+        {
+            return GetAutoSyncSetting("OpenLdapAddress");
+        }
+
+        public static bool NeedChangeCardID()
+        {
+            return GetAutoSyncSetting("ChangeCardID") == "Y";
+        }
+
+        /// <summary>
+        /// Seconds a paused job may wait before it is denied.
+        /// </summary>
+        public static string GetPauseJobOverTime()
+        {
+            return GetAutoSyncSetting("PauseJobOverTime");
+        }
+
+        public static bool EnableChargeOnlyOnProject()
+        {
+            return GetAutoSyncSetting("EnableChargeOnlyOnProject") == "Y";
         }
     }
 }

@@ -70,5 +70,25 @@ namespace VelveTia.Business
             new HttpHelper { HttpUrl = string.Format("http://{0}:{1}/", host, port), Method = "POST", Data = Utility.GetSerializerJson(job) }.Request();
             DbHelper.ExecuteNonQuery("DELETE FROM PrintQueue WHERE ID=?", queue.ID);
         }
+
+        /// <summary>
+        /// The jobs held in the print queue.
+        /// </summary>
+        public static List<PrintQueueEntity> GetPrintQueue()
+        {
+            return new CommonDal().GetEntities<PrintQueueEntity>("");
+        }
+
+        /// <summary>
+        /// Denies held jobs: their print logs get Status "D" with the reason, and they leave the queue.
+        /// </summary>
+        public static void DenyPrintQueues(List<PrintQueueEntity> queues, string reason)
+        {
+            foreach (PrintQueueEntity queue in queues)
+            {
+                DbHelper.ExecuteNonQuery("UPDATE PrintLogs SET Status = 'D', ResultDesc = ? WHERE FunctionGUID = ?", reason, queue.QUEUE_ID);
+                DbHelper.ExecuteNonQuery("DELETE FROM PrintQueue WHERE ID = ?", queue.ID);
+            }
+        }
     }
 }

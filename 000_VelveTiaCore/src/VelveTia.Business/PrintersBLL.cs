@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
@@ -26,6 +28,21 @@ namespace VelveTia.Business
         public static PrintersEntity GetPrinterByCardReaderIP(string cardReaderIp)
         {
             return new CommonDal().GetEntities<PrintersEntity>("CardReaderURI=?", cardReaderIp).FirstOrDefault();
+        }
+
+        public static List<PrintersEntity> GetPrinters()
+        {
+            return new CommonDal().GetEntities<PrintersEntity>("");
+        }
+
+        public static List<PrintersEntity> GetAllPrintersHaveCardReaderIP()
+        {
+            return new CommonDal().GetEntities<PrintersEntity>("CardReaderURI IS NOT NULL AND CardReaderURI <> ''");
+        }
+
+        public static int GetPrintersCount()
+        {
+            return Convert.ToInt32(DbHelper.ExecuteScalar("SELECT COUNT(*) FROM Printers"));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
@@ -9,6 +10,16 @@ namespace VelveTia.Business
         public static ServersEntity GetServerByServerID(int serverId)
         {
             return new CommonDal().GetEntities<ServersEntity>("ServerID=?", serverId).FirstOrDefault();
+        }
+
+        public static List<ServersEntity> GetServers()
+        {
+            return new CommonDal().GetEntities<ServersEntity>("");
+        }
+
+        public static void UpdateServer(ServersEntity server)
+        {
+            new CommonDal().SaveEntity(server);
         }
     }
 }

@@ -1,3 +1,6 @@
+using System.Data;
+using System.DirectoryServices;
+using VelveTia.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,6 +66,8 @@ namespace VelveTia.Business
             user.UpdateDate = DateTime.Now;
             dal.SaveEntity(user);
             return user.UserID;
+        }
+
         public static void SaveUser(UsersEntity user)
         {
             new CommonDal().SaveEntity(user);
@@ -129,6 +134,135 @@ namespace VelveTia.Business
             isInfinity = quota == null || quota.QuotaType == "N";
             UsersEntity user = GetUserByID(userId);
             return user == null ? 0 : user.CurrentQuota;
+        }
+
+        public static UsersEntity GetUserByFullName(string fullName)
+        {
+            return new CommonDal().GetEntities<UsersEntity>("UserFullName = ?", fullName).FirstOrDefault();
+        }
+
+        public static void UpdateUser(UsersEntity user)
+        {
+            new CommonDal().SaveEntity(user);
+        }
+
+        public static void DeleteUserByID(int userID)
+        {
+            DbHelper.ExecuteNonQuery("DELETE FROM Users WHERE UserID = ?", userID);
+        }
+
+        public static void DeleteUsers(List<int> userIDs)
+        {
+            userIDs.ForEach(DeleteUserByID);
+        }
+
+        /// <summary>
+        /// Every user with the name of its group.
+        /// </summary>
+        public static List<UsersWithGroupInfo> GetUsersWithGroupInfo()
+        {
+            return CommonDal.ToEntities<UsersWithGroupInfo>(DbHelper.ExecuteDataTable(
+                "SELECT u.UserID, u.UserName, g.GroupName FROM Users u LEFT JOIN `Groups` g ON g.GroupID = u.GroupID"));
+        }
+
+        /// <summary>
+        /// Adds an imported user, or updates the one found by name (by full name when byFullName) if
+        /// updateExistsUser, and returns its UserID; -1 when it is excluded by the exception keyword
+        /// ("Prefix"/"Surfix" of the full name) or has no name. A missing group is created; no group
+        /// means the temp group. New users get their group's quota. password and mfpLoginID may be null.
+        /// </summary>
+        public static int SaveUser_Solvimex(string groupName, string userName, string fullName, string email, string cardID,
+            string password, string mfpLoginID, bool byFullName, bool updateExistsUser, bool hasException, string exceptionMode, string exceptionKeyword)
+        {
+            if (hasException && !string.IsNullOrEmpty(exceptionKeyword) && fullName != null
+                && ((exceptionMode == "Prefix" && fullName.StartsWith(exceptionKeyword)) || (exceptionMode == "Surfix" && fullName.EndsWith(exceptionKeyword))))
+            {
+                return -1;
+            }
+            if (string.IsNullOrEmpty(byFullName ? fullName : userName))
+            {
+                return -1;
+            }
+            UsersEntity user = byFullName ? GetUserByFullName(fullName) : GetUserByName(userName);
+            if (user != null && !updateExistsUser)
+            {
+                return user.UserID;
+            }
+            GroupsEntity group = string.IsNullOrEmpty(groupName) ? GroupsBLL.GetTempGroup() : GroupsBLL.GetGroupByName(groupName);
+            if (group == null)
+            {
+                GroupsBLL.SaveGroup(groupName);
+                group = GroupsBLL.GetGroupByName(groupName);
+            }
+            if (user == null)
+            {
+                ConfigQuotaEntity quota = ConfigsBLL.GetConfigQuotaByConfigID(group.ConfigID) ?? new ConfigQuotaEntity();
+                DateTime now = DateTime.Now;
+                user = new UsersEntity
+                {
+                    UserName = string.IsNullOrEmpty(userName) ? fullName : userName, UserType = "USER", IsDeleted = "N", IsMonitored = "Y",
+                    IsSaveImg = "Y", IsManualAudit = "A", IsClientAudit = "A", IsAudit = "A", IsCardAudit = "A", IsFollowMe = "A",
+                    IsReceiveNotify = "Y", IsUniversalDriverUserAudit = "A", ClientLanguage = Constant.ClientlanguageDefault,
+                    UserPassword = password ?? string.Empty, MFPLoginID = mfpLoginID ?? string.Empty,
+                    CurrentQuota = quota.QuotaValue, CurrentMonoCopyQuota = quota.MonoCopyValue, CurrentMonoPrintQuota = quota.MonoPrintValue,
+                    CurrentColorCopyQuota = quota.ColorCopyValue, CurrentColorPrintQuota = quota.ColorPrintValue,
+                    QuotaLastUpdate = now, LoginDttm = now, AddDate = now, UpdateDate = now, UpdateDttm = now
+                };
+            }
+            user.GroupID = group.GroupID;
+            user.UserFullName = string.IsNullOrEmpty(fullName) ? user.UserName : fullName;
+            user.UserEmail = email ?? user.UserEmail ?? string.Empty;
+            user.CardID = cardID ?? user.CardID ?? string.Empty;
+            user.UpdateDate = DateTime.Now;
+            new CommonDal().SaveEntity(user);
+            return user.UserID;
+        }
+
+
+        /// <summary>
+        /// Writes users (rows UserName, CardID, RoleBase) to the Solvimex device directory at the OpenLDAP
+        /// address ("host[:port]/base DN"): entry uid=UserName (inetOrgPerson) with the card ID in
+        /// employeeNumber and the role in employeeType, added when missing.
+        /// </summary>
+        public static void SolvimexSaveUser(DataTable users)
+        {
+            using (var root = new DirectoryEntry("LDAP://" + OptionBLL.GetOpenLdapAddress()))
+            {
+                foreach (DataRow row in users.Rows)
+                {
+                    string name = Convert.ToString(row["UserName"]);
+                    if (string.IsNullOrEmpty(name))
+                    {
+                        continue;
+                    }
+                    DirectoryEntry entry = root.Children.Cast<DirectoryEntry>().FirstOrDefault(e => e.Name == "uid=" + name);
+                    if (entry == null)
+                    {
+                        entry = root.Children.Add("uid=" + name, "inetOrgPerson");
+                        entry.Properties["cn"].Value = name;
+                        entry.Properties["sn"].Value = name;
+                    }
+                    if (!string.IsNullOrEmpty(Convert.ToString(row["CardID"])))
+                    {
+                        entry.Properties["employeeNumber"].Value = Convert.ToString(row["CardID"]);
+                    }
+                    if (!string.IsNullOrEmpty(Convert.ToString(row["RoleBase"])))
+                    {
+                        entry.Properties["employeeType"].Value = Convert.ToString(row["RoleBase"]);
+                    }
+                    entry.CommitChanges();
+                }
+            }
+        }
+
+        public static void SolvimexSaveUser(UsersEntity user)
+        {
+            var users = new DataTable("DataSolvimex");
+            users.Columns.Add("UserName");
+            users.Columns.Add("CardID");
+            users.Columns.Add("RoleBase");
+            users.Rows.Add(user.UserName, user.CardID, ConfigsBLL.GetUserRoleBase(user));
+            SolvimexSaveUser(users);
         }
     }
 }

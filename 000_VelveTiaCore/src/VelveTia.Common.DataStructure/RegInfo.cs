@@ -13,5 +13,7 @@ namespace VelveTia.Common.DataStructure
         public string IsAutoSync { get; set; }
         public string IsProfessional { get; set; }
         public string EnableMultipleGroup { get; set; }
+        // Most printers the licence allows, 0 for no limit.
+        public int MaxPrinters { get; set; }
     }
 }

@@ -26,5 +26,12 @@ namespace VelveTia.Common
         public const string KonicaMinoltaPullPrintPort = "KonicaMinoltaPullPrintPort";
         public const string KonicaMinoltaScanPort = "KonicaMinoltaScanPort";
         public const string KonicaMiniltaJobManagementPort = "KonicaMinoltaJobManagementPort";
+        // Settings keys (F0) of multi-field rows.
+        public static readonly string SettingRegType = "RegType";
+        public static readonly string SettingReportSummary = "ReportSummary";
+        public static readonly string TransferAndDelete = "TransferAndDelete";
+        // PrintLogs.Uda01 of jobs printed through the XPS driver.
+        public static readonly string XPSDriverType = "XPS";
+        public static readonly string ClientlanguageDefault = "ENG";
     }
 }

@@ -121,12 +121,52 @@ namespace VelveTia.Common
         public static string GetProductName()
         {
             return IniReadValue("Sys", "ProductName");
+        }
+
+        /// <summary>
         /// The licence of a registration code. The code's format and key are not part of this
         /// repository, so no code is accepted: the licence names no company and grants no option.
         /// </summary>
         public static RegInfo GetRegInfo(string regCode)
         {
             return new RegInfo { CompanyName = "", RegCode = regCode ?? "" };
+        }
+
+        /// <summary>
+        /// Turns a decimal card number into 8 hex digits ("255" gives "000000FF"); other text is kept.
+        /// </summary>
+        public static void DecimalToHex8(ref string cardId)
+        {
+            long number;
+            if (long.TryParse(cardId, out number))
+            {
+                cardId = number.ToString("X8");
+            }
+        }
+
+        /// <summary>
+        /// Reads the registration code from the hardware key (the dongle's DogDll.dll, not on this machine:
+        /// the call throws, so no key is found).
+        /// </summary>
+        [DllImport("DogDll.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
+        public static extern int GetRegCode(ref StringBuilder regCode);
+
+        /// <summary>
+        /// Checks a machine code with the licence COM object "PrintUsage.Reg" ("1" = not this machine); null
+        /// when it can't be asked (no COM on Mono).
+        /// </summary>
+        public static string CheckMachineCode(string machineCode)
+        {
+            try
+            {
+                Type regType = Type.GetTypeFromProgID("PrintUsage.Reg", true);
+                object reg = Activator.CreateInstance(regType);
+                return Convert.ToString(regType.InvokeMember("CheckMachineCode", System.Reflection.BindingFlags.GetProperty, null, reg, new object[] { machineCode }));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
     }
 }
