@@ -88,5 +88,121 @@ namespace VelveTia.Schedule.Tests
             System.Threading.Thread.Sleep(1500);
             Assert.Equal(1, Db.Query("SELECT * FROM PrintQueue").Rows.Count);
         }
+
+        [Fact]
+        public void J3_QuotaComesBackWhenItsPeriodRolledOver()
+        {
+            Db.Sql("DELETE FROM Users");
+            Db.Sql("DELETE FROM ConfigQuota WHERE ConfigID = 31");
+            Db.Sql("INSERT INTO ConfigQuota(ConfigID,QuotaType,QuotaValue,ColorPrintValue) VALUES (31,'D',100,20)");
+            Db.Sql("INSERT INTO Users(UserName,ConfigID,CurrentQuota,CurrentColorPrintQuota,QuotaLastUpdate) VALUES ('today',31,3,1,?)", DateTime.Now);
+            Db.Sql("INSERT INTO Users(UserName,ConfigID,CurrentQuota,CurrentColorPrintQuota,QuotaLastUpdate) VALUES ('yesterday',31,3,1,?)", DateTime.Now.AddDays(-1));
+            using (new ScheduleService("SetQuota_DueTime", "0"))
+            {
+                Assert.True(ScheduleService.WaitFor(() => Convert.ToDecimal(Scalar("SELECT CurrentQuota FROM Users WHERE UserName = 'yesterday'")) == 100));
+            }
+            DataRow reset = Db.Query("SELECT * FROM Users WHERE UserName = 'yesterday'").Rows[0];
+            Assert.Equal(20m, Convert.ToDecimal(reset["CurrentColorPrintQuota"]));
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(reset["QuotaLastUpdate"]).Date);
+            Assert.Equal(3m, Convert.ToDecimal(Scalar("SELECT CurrentQuota FROM Users WHERE UserName = 'today'")));
+        }
+
+        [Fact]
+        public void J4_DeniesHeldJobsPastThePauseLimit()
+        {
+            Db.Sql("DELETE FROM PrintQueue");
+            Db.Sql("DELETE FROM PrintLogs");
+            SetSetting("PauseJobOverTime", "3600");
+            Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('over',?,'H')", DateTime.Now.AddSeconds(-3610));
+            Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('within',?,'H')", DateTime.Now.AddSeconds(-3500));
+            Db.Sql("INSERT INTO PrintLogs(FunctionGUID,Status) VALUES ('over','H')");
+            new Schedule().DeleteOverTimePrintQueue(null);
+            Assert.Equal("within", Scalar("SELECT GROUP_CONCAT(QUEUE_ID) FROM PrintQueue"));
+            DataRow log = Db.Query("SELECT Status, ResultDesc FROM PrintLogs WHERE FunctionGUID = 'over'").Rows[0];
+            Assert.Equal("D", log["Status"]);
+            Assert.Equal("OverTime", log["ResultDesc"]);
+
+            // A limit that is not a number counts as 12 hours.
+            SetSetting("PauseJobOverTime", "soon");
+            Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('half-day',?,'H')", DateTime.Now.AddSeconds(-43210));
+            new Schedule().DeleteOverTimePrintQueue(null);
+            Assert.Equal("within", Scalar("SELECT GROUP_CONCAT(QUEUE_ID) FROM PrintQueue"));
+        }
+
+        [Fact]
+        public void J5_CompressIsPostedToTheServerWhoseTimeHasCome()
+        {
+            Db.Sql("DELETE FROM Servers");
+            using (var due = new PrintServerListener())
+            using (var other = new PrintServerListener())
+            {
+                if (DateTime.Now.Second > 55)
+                {
+                    System.Threading.Thread.Sleep(6000);
+                }
+                AddServer(due, DateTime.Now.ToString("HH:mm"));
+                AddServer(other, DateTime.Now.AddMinutes(5).ToString("HH:mm"));
+                AddServer(other, "N");
+                new Schedule().CheckCompress(null);
+                Assert.Equal(new[] { "/ {\"MsgType\":\"Compress\",\"Value\":\"\"}" }, due.Requests);
+                Assert.Empty(other.Requests);
+            }
+        }
+
+        [Fact]
+        public void J8_CleanContentIsPostedAndTheServersContentCleared()
+        {
+            Db.Sql("DELETE FROM Servers");
+            Db.Sql("DELETE FROM PrintLogs");
+            Db.Sql("DELETE FROM PrintLogsContent");
+            using (var listener = new PrintServerListener())
+            {
+                int daily = AddServer(listener, "N", "D", DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd HH:mm:ss"));
+                int never = AddServer(listener, "N", "N", "");
+                foreach (int server in new[] { daily, never })
+                {
+                    Db.Sql("INSERT INTO PrintLogs(ServerID) VALUES (?)", server);
+                    Db.Sql("INSERT INTO PrintLogsContent(Pu_JobID,Pu_Content) VALUES (?,'text')", Scalar("SELECT MAX(JobID) FROM PrintLogs"));
+                }
+                using (new ScheduleService("CleanContent_DueTime", "0"))
+                {
+                    Assert.True(ScheduleService.WaitFor(() => Db.Query("SELECT * FROM PrintLogsContent").Rows.Count == 1));
+                }
+                Assert.Equal(new[] { "/ {\"MsgType\":\"CleanContent\",\"Value\":\"\"}" }, listener.Requests);
+                Assert.Equal(DateTime.Today, DateTime.Parse((string)Scalar("SELECT Uda06 FROM Servers WHERE ServerID = ?", daily)).Date);
+                Assert.Equal(never, Convert.ToInt32(Scalar("SELECT l.ServerID FROM PrintLogsContent c JOIN PrintLogs l ON l.JobID = c.Pu_JobID")));
+            }
+        }
+
+        [Fact]
+        public void J10_XpsFilesAreFetchedTheirTextStoredAndRemoved()
+        {
+            Db.Sql("DELETE FROM Servers");
+            Db.Sql("DELETE FROM PrintLogs");
+            Db.Sql("DELETE FROM PrintLogsContent");
+            byte[] xps = File.ReadAllBytes(Path.Combine(Db.RepoRoot, "001_part", "example", "job.xps"));
+            using (var listener = new PrintServerListener())
+            {
+                listener.Reply = (url, body) => url.Contains("file=xp0001&type=XPS") ? xps : Encoding.UTF8.GetBytes("not an xps file");
+                int server = AddServer(listener);
+                string sql = "INSERT INTO PrintLogs(ServerID,ImgFileName,Uda01,TransFlag) VALUES (?,?,'XPS','')";
+                Db.Sql(sql, server, "xp0001.spl");
+                Db.Sql(sql, server, "xp0002.spl");
+                Db.Sql(sql, server, "xp0003.spl");
+                int good = Convert.ToInt32(Scalar("SELECT MIN(JobID) FROM PrintLogs"));
+                // The third job's text is stored already: it is only marked as done.
+                Db.Sql("INSERT INTO PrintLogsContent(Pu_JobID,Pu_Content) VALUES (?,'stored')", good + 2);
+                using (var service = new ScheduleService("DueTime_TransferXPS", "0"))
+                {
+                    Assert.True(ScheduleService.WaitFor(() => Db.Query("SELECT * FROM PrintLogs WHERE TransFlag = ''").Rows.Count == 0
+                        && service.Log.Contains("TransferXPS_Schedule task end")));
+                    Assert.Contains("<add key=\"AutoXps_TimeToRunScheduleSwitch\" value=\"on\" />", File.ReadAllText(service.ConfigPath));
+                }
+                Assert.Equal("1,2,1", Scalar("SELECT GROUP_CONCAT(TransFlag ORDER BY JobID) FROM PrintLogs"));
+                Assert.Contains("Confidential Report", (string)Scalar("SELECT Pu_Content FROM PrintLogsContent WHERE Pu_JobID = ?", good));
+                Assert.Equal(2, listener.Requests.Count);
+                Assert.Empty(Directory.GetFiles(Db.InFolder("Avalon", "Export", "PrintImage", "xp")));
+            }
+        }
     }
 }
