@@ -204,5 +204,48 @@ namespace VelveTia.Schedule.Tests
                 Assert.Empty(Directory.GetFiles(Db.InFolder("Avalon", "Export", "PrintImage", "xp")));
             }
         }
+
+        private static string Msg(string type)
+        {
+            return "/ {\"MsgType\":\"" + type + "\",\"Value\":\"\"}";
+        }
+
+        [Fact]
+        public void J6_RefusedLicenceStopsThePrintServers_CodeAndDongle()
+        {
+            Db.Sql("DELETE FROM Servers");
+            using (var stops = new PrintServerListener())
+            using (var old = new PrintServerListener())
+            {
+                // An older print server does not answer "Y" to STOP and gets license_expired instead.
+                old.Reply = (url, body) => Encoding.UTF8.GetBytes("\"N\"");
+                AddServer(stops);
+                AddServer(old);
+                foreach (string regType in new[] { "0", "1" })
+                {
+                    SetSetting("RegType", regType);
+                    Call(new Schedule(), "CheckRegCode");
+                }
+                Assert.Equal(new[] { Msg("STOP"), Msg("STOP") }, stops.Requests);
+                Assert.Equal(new[] { Msg("STOP"), Msg("license_expired"), Msg("STOP"), Msg("license_expired") }, old.Requests);
+            }
+        }
+
+        [Fact]
+        public void J7_WithinThePrinterLimitStoppedServersAreStarted()
+        {
+            Db.Sql("DELETE FROM Servers");
+            using (var stopped = new PrintServerListener())
+            using (var running = new PrintServerListener())
+            {
+                stopped.Reply = (url, body) => Encoding.UTF8.GetBytes(body.Contains("Status") ? "STOP" : "\"Y\"");
+                running.Reply = (url, body) => Encoding.UTF8.GetBytes("RUN");
+                AddServer(stopped);
+                AddServer(running);
+                Call(new Schedule(), "CheckMaxPrinters");
+                Assert.Equal(new[] { Msg("Status"), Msg("START") }, stopped.Requests);
+                Assert.Equal(new[] { Msg("Status") }, running.Requests);
+            }
+        }
     }
 }
