@@ -247,5 +247,66 @@ namespace VelveTia.Schedule.Tests
                 Assert.Equal(new[] { Msg("Status") }, running.Requests);
             }
         }
+
+        private static string UserList()
+        {
+            return (string)Scalar("SELECT GROUP_CONCAT(CONCAT(u.UserName,'/',g.GroupName,'/',IFNULL(u.CardID,'')) ORDER BY u.UserName) FROM Users u JOIN `Groups` g ON g.GroupID = u.GroupID");
+        }
+
+        [Fact]
+        public void J2_UsersAreImportedFromTheDatabaseAndTheDirectory_MissingOnesDeleted()
+        {
+            Db.Sql("DELETE FROM Users");
+            Db.Sql("DELETE FROM `Groups` WHERE GroupName <> 'TempGroup'");
+            foreach (string group in new[] { "Sales", "IT", "velvetia\\Sales", "velvetia\\IT" })
+            {
+                Db.Sql("INSERT INTO `Groups`(GroupName,ConfigID) VALUES (?,1)", group);
+            }
+            Db.Sql("DROP TABLE IF EXISTS ImportSource");
+            Db.Sql("CREATE TABLE ImportSource (login VARCHAR(50), fullname VARCHAR(50), grp VARCHAR(50), card VARCHAR(50), mail VARCHAR(50))");
+            Db.Sql("INSERT INTO ImportSource VALUES ('alice','Alice Smith','Sales','10001','alice@x'), ('bob','Bob Jones','Sales','10002','bob@x'), ('zed','Zed','Nowhere','10009','zed@x')");
+            foreach (string user in new[] { "old:Sales", "itguy:IT", "gone:velvetia\\Sales" })
+            {
+                Db.Sql("INSERT INTO Users(UserName,GroupID) SELECT ?,GroupID FROM `Groups` WHERE GroupName = ?", user.Split(':')[0], user.Split(':')[1]);
+            }
+            string[] settings =
+            {
+                "AutoSyncStatus", "Y", "Impt_PeriodSet", "0", "ImptMode", "0", "UpdateExistsUser", "Y", "PropNameOFCardId", "employeeNumber",
+                "ImptDbInfo0", "localhost", "ImptDbInfo1", "velvetia", "ImptDbInfo2", "velvetia", "ImptDbInfo3", Db.DbName, "ImptDbInfo4", "3306",
+                "ImptTableCol0", "ImportSource", "ImptTableCol1", "login", "ImptTableCol2", "fullname", "ImptTableCol3", "grp", "ImptTableCol4", "card", "ImptTableCol5", "mail"
+            };
+            for (int i = 0; i < settings.Length; i += 2)
+            {
+                SetSetting(settings[i], settings[i + 1]);
+            }
+
+            // A MySQL source table (one query per mapped column): rows of unknown groups are skipped,
+            // users of the source's groups that it no longer holds are deleted.
+            SetSetting("Impt_AutoSyncMode", VelveTia.Common.Constant.ImptDbType[2]);
+            SetSetting("AutoSyncTime", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"));
+            using (new ScheduleService("AutoSyncInfo_DueTime", "0"))
+            {
+                Assert.True(ScheduleService.WaitFor(() => Scalar("SELECT UserID FROM Users WHERE UserName = 'old'") == null));
+            }
+            Assert.Equal("alice/Sales/10001,bob/Sales/10002,gone/velvetia\\Sales/,itguy/IT/", UserList());
+            Assert.Equal("Alice Smith", Scalar("SELECT UserFullName FROM Users WHERE UserName = 'alice'"));
+
+            // The directory (slapd, OU mode): each group is an OU path of the domain.
+            Environment.SetEnvironmentVariable("USERDNSDOMAIN", "127.0.0.1");
+            Db.Sql("DELETE FROM `Groups` WHERE GroupName IN ('Sales','IT')");
+            SetSetting("Impt_AutoSyncMode", VelveTia.Common.Constant.ImptMode[0]);
+            SetSetting("AutoSyncTime", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"));
+            using (new ScheduleService("AutoSyncInfo_DueTime", "0"))
+            {
+                Assert.True(ScheduleService.WaitFor(() => Scalar("SELECT UserID FROM Users WHERE UserName = 'gone'") == null));
+            }
+            Assert.Equal("alice/velvetia\\Sales/10001,bob/velvetia\\Sales/10002,dave/velvetia\\IT/10004", UserList());
+            Assert.Equal(DateTime.Today, DateTime.Parse(OptionValue("AutoSyncTime")).Date);
+        }
+
+        private static string OptionValue(string key)
+        {
+            return (string)Scalar("SELECT F1 FROM Settings WHERE F0 = ?", key);
+        }
     }
 }
