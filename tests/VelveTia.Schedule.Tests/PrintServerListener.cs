@@ -10,7 +10,7 @@ namespace VelveTia.Schedule.Tests
 {
     /// <summary>
     /// Stands in on 127.0.0.1 for a print server's HTTP service: records each request (URL and body)
-    /// and answers with Reply(url, body).
+    /// and answers with Reply(url, body) (null: 404).
     /// </summary>
     public sealed class PrintServerListener : IDisposable
     {
@@ -64,6 +64,11 @@ namespace VelveTia.Schedule.Tests
                     _requests.Add(url + " " + body);
                 }
                 byte[] answer = Reply(url, body);
+                if (answer == null)
+                {
+                    context.Response.StatusCode = 404;
+                    answer = new byte[0];
+                }
                 context.Response.ContentLength64 = answer.Length;
                 context.Response.OutputStream.Write(answer, 0, answer.Length);
                 context.Response.Close();

@@ -308,5 +308,41 @@ namespace VelveTia.Schedule.Tests
         {
             return (string)Scalar("SELECT F1 FROM Settings WHERE F0 = ?", key);
         }
+
+        [Fact]
+        public void J12_SpoolFilesAreFetchedAndDeletedOnTheServerOncePerPeriod()
+        {
+            Db.Sql("DELETE FROM Servers");
+            Db.Sql("DELETE FROM Printers");
+            Db.Sql("DELETE FROM PrintLogs");
+            SetSetting("TransferAndDelete", "D");
+            Db.Sql("UPDATE Settings SET F2 = ? WHERE F0 = 'TransferAndDelete'", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+            using (var listener = new PrintServerListener())
+            {
+                listener.Reply = (url, body) => url.Contains("file=sp0003") ? null
+                    : Encoding.UTF8.GetBytes(url.StartsWith("/Content?") ? "PCL of " + url : body.Contains("sp0001") ? "DONE" : "BUSY");
+                int server = AddServer(listener);
+                Db.Sql("INSERT INTO Printers(ServerID,PrinterName,DPI) VALUES (?,'laser',600)", server);
+                int printer = Convert.ToInt32(Scalar("SELECT MAX(PrinterID) FROM Printers"));
+                foreach (string file in new[] { "sp0001.spl", "sp0002.spl", "sp0003.spl" })
+                {
+                    Db.Sql("INSERT INTO PrintLogs(ServerID,PrinterID,ImgFileName,TransFlag) VALUES (?,?,?,'')", server, printer, file);
+                }
+                using (new ScheduleService("TransferAndDeleteSPL_Switch", "On", "TransferAndDeleteSPL_FirtTime", "0"))
+                {
+                    Assert.True(ScheduleService.WaitFor(() => listener.Requests.Count == 5 && DateTime.Parse(OptionField("TransferAndDelete", "F2")) == DateTime.Today));
+                }
+                // Fetched and deleted: done. Fetched, delete refused: left for the next period. Not fetched: done.
+                Assert.Equal("1,,1", Scalar("SELECT GROUP_CONCAT(TransFlag ORDER BY JobID) FROM PrintLogs"));
+                Assert.Equal("/ {\"MsgType\":\"Delete\",\"Value\":\"sp0001.spl\"}", listener.Requests[1]);
+                string fetched = File.ReadAllText(Db.InFolder("Avalon", "Export", "PrintImage", "sp", "sp0001.spl"));
+                Assert.Equal("PCL of /Content?file=sp0001&type=PCLPS&dpi=600&drive=C", fetched);
+            }
+        }
+
+        private static string OptionField(string key, string field)
+        {
+            return (string)Scalar("SELECT " + field + " FROM Settings WHERE F0 = ?", key);
+        }
     }
 }
