@@ -7,3 +7,5 @@ if ! mysqladmin -uroot status >/dev/null 2>&1; then
 fi
 # The test directory of the user import (007): slapd on 127.0.0.1:389.
 bash "$(dirname "$0")/slapd.sh"
+# The FTP server of the schedule service's report summary (006): vsftpd on 127.0.0.1:21.
+bash "$(dirname "$0")/ftp-setup.sh"

@@ -818,7 +818,7 @@ namespace VelveTia.Schedule {
         }
 
         private static string GetPathInFolder(string folder, string fileName) {
-            string baseDir = System.IO.Path.GetFullPath(folder).TrimEnd('\\', '/') + "\\";
+            string baseDir = System.IO.Path.GetFullPath(folder).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
             string fullPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(baseDir, fileName));
             if (fullPath.Length > baseDir.Length && fullPath.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase)) {
                 return fullPath;

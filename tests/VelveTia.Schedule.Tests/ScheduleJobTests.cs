@@ -344,5 +344,47 @@ namespace VelveTia.Schedule.Tests
         {
             return (string)Scalar("SELECT " + field + " FROM Settings WHERE F0 = ?", key);
         }
+
+        [Fact]
+        public void J11_ReportSummaryIsSentOverFtpAndTheServerClientCollects()
+        {
+            Db.Sql("DELETE FROM PrintLogs");
+            DateTime thisMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            DateTime start = thisMonth.AddMonths(-1);
+            Db.Sql("DELETE FROM Settings WHERE F0 = 'ReportSummary'");
+            Db.Sql("INSERT INTO Settings(F0,F1,F2,F3,F4,F5,F6,F7,F8,F9,F10) VALUES ('ReportSummary','Server Client','127.0.0.1','M','00:00:00',?,?,?,'velvetiaftp','velvetiaftp','FTP')",
+                thisMonth.ToString("yyyy-MM-dd HH:mm:ss"), start.ToString("yyyy-MM-dd HH:mm:ss"), start.AddDays(3).ToString("yyyy-MM-dd HH:mm:ss"));
+            string sql = "INSERT INTO PrintLogs(UserID,`User`,GroupID,GroupName,PrinterID,PrinterName,ServerID,PrinterServer,TotalPages,TotalCost,Status,LogType,SubmitTime) VALUES (?,?,1,'Sales',1,'laser',1,'ps1',?,?,?,'P',?)";
+            Db.Sql(sql, 1, "alice", 3, 0.3m, "P", start.AddDays(2));
+            Db.Sql(sql, 1, "alice", 2, 0.2m, "P", start.AddDays(5));
+            Db.Sql(sql, 2, "bob", 7, 0.7m, "P", start.AddDays(5));
+            Db.Sql(sql, 2, "bob", 9, 0.9m, "D", start.AddDays(5));
+            Db.Sql(sql, 2, "bob", 9, 0.9m, "P", thisMonth.AddDays(1));
+            // Another site's summary waiting on the FTP server for the collector.
+            string day = start.ToString("yyyy-MM-dd");
+            string remote = Path.Combine("/srv/velvetia-ftp/PrintUsage/ReportSummary", day);
+            if (Directory.Exists("/srv/velvetia-ftp/PrintUsage"))
+            {
+                Directory.Delete("/srv/velvetia-ftp/PrintUsage", true);
+            }
+            Directory.CreateDirectory(remote);
+            File.WriteAllText(Path.Combine(remote, "site2.xml"), "<Root />");
+            TestInstall.Run("chown", "-R velvetiaftp /srv/velvetia-ftp/PrintUsage");
+            string local = Db.InFolder("ReportSummary", day);
+            using (new ScheduleService("SetQuota_DueTime", "0"))
+            {
+                Assert.True(ScheduleService.WaitFor(() => !File.Exists(Path.Combine(remote, "site2.xml")) && File.Exists(Path.Combine(local, "site2.xml"))));
+            }
+            string sent = Directory.GetFiles(remote).Single();
+            Assert.StartsWith(System.Net.Dns.GetHostName() + "_" + DateTime.Today.ToString("yyyy-MM-dd") + "_", Path.GetFileName(sent));
+            var xml = new System.Xml.XmlDocument();
+            xml.Load(sent);
+            Assert.Equal("alice:5:2,bob:7:1", string.Join(",", xml.SelectNodes("/Root/Users/User").Cast<System.Xml.XmlElement>()
+                .Select(u => u["Name"].InnerText + ":" + u["TotalPages"].InnerText + ":" + u["TotalJobs"].InnerText).OrderBy(u => u)));
+            Assert.Equal("12", xml.SelectSingleNode("/Root/Servers/Server/TotalPages").InnerText);
+            Assert.Equal(thisMonth.AddMonths(1).ToString("yyyy-MM-dd") + " 00:00:00", OptionField("ReportSummary", "F5"));
+            Assert.Equal(thisMonth.ToString("yyyy-MM-dd") + " 00:00:00", OptionField("ReportSummary", "F6"));
+            Assert.Equal(DateTime.Today, DateTime.Parse(OptionField("ReportSummary", "F7")).Date);
+        }
     }
 }
