@@ -386,5 +386,18 @@ namespace VelveTia.Schedule.Tests
             Assert.Equal(thisMonth.ToString("yyyy-MM-dd") + " 00:00:00", OptionField("ReportSummary", "F6"));
             Assert.Equal(DateTime.Today, DateTime.Parse(OptionField("ReportSummary", "F7")).Date);
         }
+
+        [Fact]
+        public void J9_CardReadersArePingedAMinuteAfterStart()
+        {
+            Db.Sql("DELETE FROM Printers");
+            Db.Sql("INSERT INTO Printers(PrinterName,CardReaderURI) VALUES ('near','127.0.0.1'), ('unknown','no-such-reader.invalid'), ('none','')");
+            using (var service = new ScheduleService("Active_PingCardReader", "600000", "Active_PingCount", "2"))
+            {
+                Assert.True(ScheduleService.WaitFor(() => service.Log.Contains("no-such-reader.invalid error"), 90));
+                Assert.Contains("Ping card reader ip:127.0.0.1 success.", service.Log);
+                Assert.Equal(2, service.Log.Split('\n').Count(line => line.Contains("Ping card reader ip:")));
+            }
+        }
     }
 }

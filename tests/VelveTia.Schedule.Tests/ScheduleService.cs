@@ -89,12 +89,12 @@ namespace VelveTia.Schedule.Tests
         }
 
         /// <summary>
-        /// Waits up to 30 seconds for the condition; true when it came.
+        /// Waits up to 30 seconds (or the given seconds) for the condition; true when it came.
         /// </summary>
-        public static bool WaitFor(Func<bool> condition)
+        public static bool WaitFor(Func<bool> condition, int seconds = 30)
         {
             var watch = Stopwatch.StartNew();
-            while (watch.Elapsed < TimeSpan.FromSeconds(30))
+            while (watch.Elapsed < TimeSpan.FromSeconds(seconds))
             {
                 if (condition())
                 {
