@@ -298,7 +298,7 @@ using System.Windows.Resources;
             int j;
             int textLen;
             String findStr;
-            for (i = 0; i < headers.Count - 1; )
+            for (i = 0; i < headers.Count; )
             {
                 String oldStr = testStr;
                 testStr = "";
@@ -308,7 +308,7 @@ using System.Windows.Resources;
                     testStr += headers[i];
                     textLen += headers[i].Length;
                     i++;
-                } while (i < headers.Count - 1 && textLen < lineLen);
+                } while (i < headers.Count && textLen < lineLen);
                 findStr = oldStr + testStr;
                 // Both sides are upper-cased, so matching ignores case using the current culture's
                 // rules.
@@ -349,7 +349,7 @@ using System.Windows.Resources;
                 }
             }
             testStr = "";
-            for (i = 0; i < footers.Count; i++)
+            for (i = 0; i < footers.Count; )
             {
                 String oldStr = testStr;
                 testStr = "";
@@ -359,7 +359,7 @@ using System.Windows.Resources;
                     testStr += footers[i];
                     textLen += footers[i].Length;
                     i++;
-                } while (i < footers.Count - 1 && textLen < lineLen);
+                } while (i < footers.Count && textLen < lineLen);
                 findStr = oldStr + testStr;
                 findStr = findStr.ToUpper();
                 if (keyWord != null && isFindkeyWord == false)

@@ -56,12 +56,14 @@ public class AnalyzerTests
     [Fact]
     public void FindsKeywordsInBodyAndBanners()
     {
-        string xps = MakeXps(new[] { "Confidential Report", "Department 7", "Total SECRET amount" },
-                             new[] { "Confidential Report", "Department 7", "Draft figures" });
+        string xps = MakeXps(new[] { "Confidential Report", "Department 7", "Total SECRET amount", "Printed by clerk", "End of page" },
+                             new[] { "Confidential Report", "Department 7", "Draft figures", "Printed by clerk", "End of page" });
         Assert.Equal(new[] { true, true, false }, Analyze(xps, "nothing;secret", "absent"));
         Assert.Equal(new[] { true, false, true }, Analyze(xps, "absent", "draft"));
-        // Only in the header's first line, which is stripped from the pages as a banner.
+        // Header and footer lines are stripped from the pages as banners and searched as such.
         Assert.Equal(new[] { true, true, false }, Analyze(xps, "confidential", null));
+        Assert.Equal(new[] { true, false, true }, Analyze(xps, null, "department"));
+        Assert.Equal(new[] { true, true, false }, Analyze(xps, "printed", null));
 
         string text = Path.GetTempFileName();
         File.WriteAllText(text, "Total SECRET amount");
