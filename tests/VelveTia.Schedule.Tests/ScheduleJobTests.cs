@@ -1,0 +1,251 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using VelveTia.Tests;
+using Xunit;
+
+namespace VelveTia.Schedule.Tests
+{
+    /// <summary>
+    /// The schedule service's jobs, each run by the service under mono-service (or, where its timer waits a
+    /// fixed minute, by the Schedule instance OnStart creates) against the test database; the print
+    /// servers are loopback listeners.
+    /// </summary>
+    public class ScheduleJobTests
+    {
+        private static TestInstall Db
+        {
+            get { return TestInstall.Current; }
+        }
+
+        private static object Scalar(string sql, params object[] args)
+        {
+            DataTable table = Db.Query(sql, args);
+            return table.Rows.Count == 0 ? null : table.Rows[0][0];
+        }
+
+        /// <summary>
+        /// One print server row pointing at the listener (HTTP port Uda04, monitor port Uda02); returns its ServerID.
+        /// </summary>
+        private static int AddServer(PrintServerListener listener, string uda01 = "N", string uda05 = "", string uda06 = "")
+        {
+            Db.Sql("INSERT INTO Servers(ServerName,Uda01,Uda02,Uda04,Uda05,Uda06) VALUES ('127.0.0.1',?,?,?,?,?)",
+                uda01, listener.Port.ToString(), listener.Port.ToString(), uda05, uda06);
+            return Convert.ToInt32(Scalar("SELECT MAX(ServerID) FROM Servers"));
+        }
+
+        private static void Call(object target, string method)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, new object[] { null });
+        }
+
+        private static void SetSetting(string key, string value)
+        {
+            Db.Sql("DELETE FROM Settings WHERE F0 = ?", key);
+            Db.Sql("INSERT INTO Settings(F0,F1) VALUES (?,?)", key, value);
+        }
+
+        [Fact]
+        public void J1_StartsOnlyWithTheDatabase_TimersRunUntilStop()
+        {
+            string ini = Db.InFolder("bin", "SysConfig.ini");
+            string good = File.ReadAllText(ini);
+            File.WriteAllText(ini, good.Replace("Database=" + Db.DbName, "Database=" + Db.DbName + "_missing"));
+            try
+            {
+                using (var service = new ScheduleService())
+                {
+                    Assert.True(ScheduleService.WaitFor(() => !service.Running));
+                    Assert.Contains("connect my sql error.", service.Log);
+                    Assert.DoesNotContain("Schedule service is runing normally.", service.Log);
+                }
+            }
+            finally
+            {
+                File.WriteAllText(ini, good);
+            }
+
+            Db.Sql("DELETE FROM PrintQueue");
+            SetSetting("PauseJobOverTime", "60");
+            Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('j1-old',?,'H')", DateTime.Now.AddHours(-1));
+            var running = new ScheduleService("DeleteOverTimePrintQueue_DueTime", "0", "DeleteOverTimePrintQueue_Period", "500");
+            using (running)
+            {
+                Assert.True(running.Started);
+                Assert.True(ScheduleService.WaitFor(() => Db.Query("SELECT * FROM PrintQueue").Rows.Count == 0));
+                // The timer repeats: a job that passes its limit later is denied too.
+                Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('j1-new',?,'H')", DateTime.Now.AddSeconds(-59));
+                Assert.True(ScheduleService.WaitFor(() => Db.Query("SELECT * FROM PrintQueue").Rows.Count == 0));
+                Assert.Contains("Schedule service is runing normally.", running.Log);
+                Assert.Contains("AutoSyncSchedule running.", running.Log);
+            }
+            Assert.Contains("Schedule Stopped.", running.Log);
+            Assert.Contains("autoSyncSchedule Stopped.", running.Log);
+            Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('j1-late',?,'H')", DateTime.Now.AddHours(-1));
+            System.Threading.Thread.Sleep(1500);
+            Assert.Equal(1, Db.Query("SELECT * FROM PrintQueue").Rows.Count);
+        }
+
+        [Fact]
+        public void J3_QuotaComesBackWhenItsPeriodRolledOver()
+        {
+            Db.Sql("DELETE FROM Users");
+            Db.Sql("DELETE FROM ConfigQuota WHERE ConfigID = 31");
+            Db.Sql("INSERT INTO ConfigQuota(ConfigID,QuotaType,QuotaValue,ColorPrintValue) VALUES (31,'D',100,20)");
+            Db.Sql("INSERT INTO Users(UserName,ConfigID,CurrentQuota,CurrentColorPrintQuota,QuotaLastUpdate) VALUES ('today',31,3,1,?)", DateTime.Now);
+            Db.Sql("INSERT INTO Users(UserName,ConfigID,CurrentQuota,CurrentColorPrintQuota,QuotaLastUpdate) VALUES ('yesterday',31,3,1,?)", DateTime.Now.AddDays(-1));
+            using (new ScheduleService("SetQuota_DueTime", "0"))
+            {
+                Assert.True(ScheduleService.WaitFor(() => Convert.ToDecimal(Scalar("SELECT CurrentQuota FROM Users WHERE UserName = 'yesterday'")) == 100));
+            }
+            DataRow reset = Db.Query("SELECT * FROM Users WHERE UserName = 'yesterday'").Rows[0];
+            Assert.Equal(20m, Convert.ToDecimal(reset["CurrentColorPrintQuota"]));
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(reset["QuotaLastUpdate"]).Date);
+            Assert.Equal(3m, Convert.ToDecimal(Scalar("SELECT CurrentQuota FROM Users WHERE UserName = 'today'")));
+        }
+
+        [Fact]
+        public void J4_DeniesHeldJobsPastThePauseLimit()
+        {
+            Db.Sql("DELETE FROM PrintQueue");
+            Db.Sql("DELETE FROM PrintLogs");
+            SetSetting("PauseJobOverTime", "3600");
+            Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('over',?,'H')", DateTime.Now.AddSeconds(-3610));
+            Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('within',?,'H')", DateTime.Now.AddSeconds(-3500));
+            Db.Sql("INSERT INTO PrintLogs(FunctionGUID,Status) VALUES ('over','H')");
+            new Schedule().DeleteOverTimePrintQueue(null);
+            Assert.Equal("within", Scalar("SELECT GROUP_CONCAT(QUEUE_ID) FROM PrintQueue"));
+            DataRow log = Db.Query("SELECT Status, ResultDesc FROM PrintLogs WHERE FunctionGUID = 'over'").Rows[0];
+            Assert.Equal("D", log["Status"]);
+            Assert.Equal("OverTime", log["ResultDesc"]);
+
+            // A limit that is not a number counts as 12 hours.
+            SetSetting("PauseJobOverTime", "soon");
+            Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('half-day',?,'H')", DateTime.Now.AddSeconds(-43210));
+            new Schedule().DeleteOverTimePrintQueue(null);
+            Assert.Equal("within", Scalar("SELECT GROUP_CONCAT(QUEUE_ID) FROM PrintQueue"));
+        }
+
+        [Fact]
+        public void J5_CompressIsPostedToTheServerWhoseTimeHasCome()
+        {
+            Db.Sql("DELETE FROM Servers");
+            using (var due = new PrintServerListener())
+            using (var other = new PrintServerListener())
+            {
+                if (DateTime.Now.Second > 55)
+                {
+                    System.Threading.Thread.Sleep(6000);
+                }
+                AddServer(due, DateTime.Now.ToString("HH:mm"));
+                AddServer(other, DateTime.Now.AddMinutes(5).ToString("HH:mm"));
+                AddServer(other, "N");
+                new Schedule().CheckCompress(null);
+                Assert.Equal(new[] { "/ {\"MsgType\":\"Compress\",\"Value\":\"\"}" }, due.Requests);
+                Assert.Empty(other.Requests);
+            }
+        }
+
+        [Fact]
+        public void J8_CleanContentIsPostedAndTheServersContentCleared()
+        {
+            Db.Sql("DELETE FROM Servers");
+            Db.Sql("DELETE FROM PrintLogs");
+            Db.Sql("DELETE FROM PrintLogsContent");
+            using (var listener = new PrintServerListener())
+            {
+                int daily = AddServer(listener, "N", "D", DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd HH:mm:ss"));
+                int never = AddServer(listener, "N", "N", "");
+                foreach (int server in new[] { daily, never })
+                {
+                    Db.Sql("INSERT INTO PrintLogs(ServerID) VALUES (?)", server);
+                    Db.Sql("INSERT INTO PrintLogsContent(Pu_JobID,Pu_Content) VALUES (?,'text')", Scalar("SELECT MAX(JobID) FROM PrintLogs"));
+                }
+                using (new ScheduleService("CleanContent_DueTime", "0"))
+                {
+                    Assert.True(ScheduleService.WaitFor(() => Db.Query("SELECT * FROM PrintLogsContent").Rows.Count == 1));
+                }
+                Assert.Equal(new[] { "/ {\"MsgType\":\"CleanContent\",\"Value\":\"\"}" }, listener.Requests);
+                Assert.Equal(DateTime.Today, DateTime.Parse((string)Scalar("SELECT Uda06 FROM Servers WHERE ServerID = ?", daily)).Date);
+                Assert.Equal(never, Convert.ToInt32(Scalar("SELECT l.ServerID FROM PrintLogsContent c JOIN PrintLogs l ON l.JobID = c.Pu_JobID")));
+            }
+        }
+
+        [Fact]
+        public void J10_XpsFilesAreFetchedTheirTextStoredAndRemoved()
+        {
+            Db.Sql("DELETE FROM Servers");
+            Db.Sql("DELETE FROM PrintLogs");
+            Db.Sql("DELETE FROM PrintLogsContent");
+            byte[] xps = File.ReadAllBytes(Path.Combine(Db.RepoRoot, "001_part", "example", "job.xps"));
+            using (var listener = new PrintServerListener())
+            {
+                listener.Reply = (url, body) => url.Contains("file=xp0001&type=XPS") ? xps : Encoding.UTF8.GetBytes("not an xps file");
+                int server = AddServer(listener);
+                string sql = "INSERT INTO PrintLogs(ServerID,ImgFileName,Uda01,TransFlag) VALUES (?,?,'XPS','')";
+                Db.Sql(sql, server, "xp0001.spl");
+                Db.Sql(sql, server, "xp0002.spl");
+                Db.Sql(sql, server, "xp0003.spl");
+                int good = Convert.ToInt32(Scalar("SELECT MIN(JobID) FROM PrintLogs"));
+                // The third job's text is stored already: it is only marked as done.
+                Db.Sql("INSERT INTO PrintLogsContent(Pu_JobID,Pu_Content) VALUES (?,'stored')", good + 2);
+                using (var service = new ScheduleService("DueTime_TransferXPS", "0"))
+                {
+                    Assert.True(ScheduleService.WaitFor(() => Db.Query("SELECT * FROM PrintLogs WHERE TransFlag = ''").Rows.Count == 0
+                        && service.Log.Contains("TransferXPS_Schedule task end")));
+                    Assert.Contains("<add key=\"AutoXps_TimeToRunScheduleSwitch\" value=\"on\" />", File.ReadAllText(service.ConfigPath));
+                }
+                Assert.Equal("1,2,1", Scalar("SELECT GROUP_CONCAT(TransFlag ORDER BY JobID) FROM PrintLogs"));
+                Assert.Contains("Confidential Report", (string)Scalar("SELECT Pu_Content FROM PrintLogsContent WHERE Pu_JobID = ?", good));
+                Assert.Equal(2, listener.Requests.Count);
+                Assert.Empty(Directory.GetFiles(Db.InFolder("Avalon", "Export", "PrintImage", "xp")));
+            }
+        }
+
+        private static string Msg(string type)
+        {
+            return "/ {\"MsgType\":\"" + type + "\",\"Value\":\"\"}";
+        }
+
+        [Fact]
+        public void J6_RefusedLicenceStopsThePrintServers_CodeAndDongle()
+        {
+            Db.Sql("DELETE FROM Servers");
+            using (var stops = new PrintServerListener())
+            using (var old = new PrintServerListener())
+            {
+                // An older print server does not answer "Y" to STOP and gets license_expired instead.
+                old.Reply = (url, body) => Encoding.UTF8.GetBytes("\"N\"");
+                AddServer(stops);
+                AddServer(old);
+                foreach (string regType in new[] { "0", "1" })
+                {
+                    SetSetting("RegType", regType);
+                    Call(new Schedule(), "CheckRegCode");
+                }
+                Assert.Equal(new[] { Msg("STOP"), Msg("STOP") }, stops.Requests);
+                Assert.Equal(new[] { Msg("STOP"), Msg("license_expired"), Msg("STOP"), Msg("license_expired") }, old.Requests);
+            }
+        }
+
+        [Fact]
+        public void J7_WithinThePrinterLimitStoppedServersAreStarted()
+        {
+            Db.Sql("DELETE FROM Servers");
+            using (var stopped = new PrintServerListener())
+            using (var running = new PrintServerListener())
+            {
+                stopped.Reply = (url, body) => Encoding.UTF8.GetBytes(body.Contains("Status") ? "STOP" : "\"Y\"");
+                running.Reply = (url, body) => Encoding.UTF8.GetBytes("RUN");
+                AddServer(stopped);
+                AddServer(running);
+                Call(new Schedule(), "CheckMaxPrinters");
+                Assert.Equal(new[] { Msg("Status"), Msg("START") }, stopped.Requests);
+                Assert.Equal(new[] { Msg("Status") }, running.Requests);
+            }
+        }
+    }
+}
