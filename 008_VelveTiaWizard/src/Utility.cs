@@ -365,7 +365,7 @@ namespace VelveTia.Wizard
         private static string GetCassiniPort()
         {
             string iniPath = _installPath + "\\bin\\SysConfig.ini";
-            return IniReadValue(iniPath, "IIS", "GetCassiniPort");
+            return IniReadValue(iniPath, "IIS", "CassiniPort");
         }
 
         /// <summary>
