@@ -36,6 +36,7 @@ namespace VelveTia.PRISADEX.Tests
             {
                 ESB_ESB_ESB_ImportEmpBasicInfoRouteSrvInputCollection = new[]
                 {
+                    Item(0, null, "frank", "E000", "Frank", "Sales", null, null),
                     Item(1, "I", "alice", "E001", "Alice Liddell", "Sales", "A 100", "alice@example.org"),
                     Item(2, "u", "dave", "E002", "Dave Jones", "Support", "C200", null),
                     Item(3, "D", "carol", "E003", "Carol", null, null, null),
@@ -51,14 +52,15 @@ namespace VelveTia.PRISADEX.Tests
             // update: the card moves from bob to dave
             Assert.Equal(new object[] { "Dave Jones", "C200", "Support" }, new[] { User("dave")["UserFullName"], User("dave")["CardID"], User("dave")["GroupName"] });
             Assert.Equal("", User("bob")["CardID"]);
-            // delete, skip (no login name, logged), unknown operation and unknown user
+            // delete, skip (no login name, logged), no or unknown operation, unknown user
             Assert.Null(User("carol"));
             Assert.Null(User("erin"));
+            Assert.Null(User("frank"));
             Assert.Equal(0, install.Query("SELECT * FROM Users WHERE UserFullName = 'Nobody'").Rows.Count);
             Assert.Contains(log.GetEvents(), e => e.RenderedMessage.Contains("C_LOGINNAME is empty for user E004"));
 
             Assert.Equal(new[] { "1", "2", "3", "4" }, response.ResponseCollection.Select(r => r.PRI_KEY));
-            Assert.Equal(new[] { "E005", "E006" }, response.ErrorCollection.Select(e => e.C_CODE));
+            Assert.Equal(new[] { "E000", "E005", "E006" }, response.ErrorCollection.Select(e => e.C_CODE));
             Assert.Equal("FALSE", response.SERVICE_FLAG);
         }
     }
