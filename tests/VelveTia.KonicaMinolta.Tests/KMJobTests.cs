@@ -1,0 +1,319 @@
+using System;
+using System.IO;
+using System.Linq;
+using KONICAMINOLTA.OpenAPISDK.CommonLibrary.Facade;
+using KONICAMINOLTA.OpenAPISDK.SequenceAuthLibrary.Facade;
+using KONICAMINOLTA.OpenAPISDK.SequenceAuthLibrary.Facade.AppRequests;
+using KONICAMINOLTA.OpenAPISDK.SequencePullLibrary.Facade;
+using KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.Facade;
+using KonicaMinoltaStandIn;
+using Xunit;
+
+namespace VelveTia.KonicaMinolta.Tests
+{
+    /// <summary>
+    /// The KM jobs through KMHelper and the services it starts, the stand-in SDK playing the MFP and its panel.
+    /// </summary>
+    public class KMJobTests
+    {
+        private static UserAuthenticateEventArgs Login(AuthServer auth, string user, string password)
+        {
+            UserAuthenticateEventArgs e = new UserAuthenticateEventArgs();
+            e.Request.AuthenticationScreen.ScreenID = "ENHANCEDAUTH";
+            e.Request.AuthenticationScreen.InputControlValues.Add("USERNAME", user);
+            e.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORD", password);
+            auth.RaiseUserAuthenticate(e);
+            return e;
+        }
+
+        private static UserAuthenticateEventArgs CardLogin(AuthServer auth, params byte[] card)
+        {
+            UserAuthenticateEventArgs e = new UserAuthenticateEventArgs();
+            e.Request.AuthenticationScreen.ScreenID = "ENHANCEDAUTH";
+            e.Request.CardType = AuthenticationDeviceCardType.IcCard;
+            e.Request.AuthenticationData = new MemoryStream(card);
+            auth.RaiseUserAuthenticate(e);
+            return e;
+        }
+
+        [Fact]
+        public void J1_PanelLoginByNameAndPasswordGivesTheUsersLimitsAndCredit()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.1";
+            int config = KMTestBed.AddConfig("j1config", "YNYYYN", "M");
+            int alice = KMTestBed.AddUser("j1alice", "secret", "alice@example.org", configId: config, quota: 12.5m);
+            KMTestBed.AddPrinter(ip);
+            KMHelper km = KMTestBed.Start(ip);
+            try
+            {
+                AuthServer auth = Mfp.Listener<AuthServer>(KMTestBed.AuthPort);
+
+                UserAuthenticateEventArgs ok = Login(auth, "j1alice", "secret");
+                Assert.True(ok.Response.Result, ok.Response.ErrorMessage);
+                Assert.True(ok.Response.Completion);
+                Assert.Equal(alice.ToString(), ok.Response.User.UserID);
+                Assert.Equal(alice.ToString(), ok.Response.AnyParameterList.Single());
+                Assert.Equal("alice@example.org", ok.Response.User.EmailAddress.Address);
+                FunctionLimitationInfo limits = ok.Response.User.FunctionLimitation;
+                Assert.True(limits.AllowPrint && limits.AllowCopy && limits.AllowScan);
+                Assert.False(limits.AllowFax);
+                Assert.True(ok.Response.User.Credit.Charge.Enabled);
+                Assert.Equal(12.5m, ok.Response.User.Credit.Charge.Remaining);
+
+                UserAuthenticateEventArgs wrong = Login(auth, "j1alice", "guess");
+                Assert.False(wrong.Response.Result);
+                Assert.Equal("Login failed.", wrong.Response.ErrorMessage);
+
+                UserAuthenticateEventArgs publicUser = Login(auth, "PUPublic1010", "12345678");
+                Assert.True(publicUser.Response.Result);
+                Assert.Equal("0", publicUser.Response.User.UserID);
+            }
+            finally
+            {
+                km.StopService();
+            }
+        }
+
+        [Fact]
+        public void J1_PanelCardLoginReleasesHeldJobsAndAnUnknownCardIsBoundBySelfRegistration()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.2";
+            int config = KMTestBed.AddConfig("j1bconfig", "YYYYYY");
+            int carol = KMTestBed.AddUser("j1carol", "pw", cardId: "AB01", configId: config);
+            KMTestBed.AddUser("j1dave", "pw2", configId: config);
+            int printer = KMTestBed.AddPrinter(ip);
+            KMTestBed.AddQueue("q-j1-card", "C", carol, "j1carol", printer, "card job", DateTime.Now);
+            KMTestBed.AddQueue("q-j1-follow", "F", carol, "j1carol", printer, "follow job", DateTime.Now);
+            using (LoopbackServer printServer = new LoopbackServer(KMTestBed.PrintServerPort, (action, body) => "OK"))
+            {
+                KMHelper km = KMTestBed.Start(ip);
+                try
+                {
+                    AuthServer auth = Mfp.Listener<AuthServer>(KMTestBed.AuthPort);
+
+                    UserAuthenticateEventArgs card = CardLogin(auth, 0xAB, 0x01);
+                    Assert.True(card.Response.Result, card.Response.ErrorMessage);
+                    Assert.Equal("j1carol", card.Response.User.UserName);
+                    var released = printServer.Requests(2);
+                    Assert.Equal(2, released.Count);
+                    Assert.Contains(released, r => r.Value.Contains("release_job") && r.Value.Contains("q-j1-card"));
+                    Assert.Contains(released, r => r.Value.Contains("release_job") && r.Value.Contains("q-j1-follow"));
+                    Assert.Equal(0L, Convert.ToInt64(KMTestBed.Query("SELECT COUNT(*) FROM PrintQueue WHERE USERID=?", carol).Rows[0][0]));
+
+                    UserAuthenticateEventArgs unknown = CardLogin(auth, 0xCD, 0x02);
+                    Assert.True(unknown.Response.ChangeUserRegistrationScreen);
+
+                    UserAuthenticateEventArgs register = new UserAuthenticateEventArgs();
+                    register.Request.AuthenticationScreen.ScreenID = "SELFREG";
+                    register.Request.AuthenticationScreen.InputControlValues.Add("USERNAMEREG", "j1dave");
+                    register.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORDREG", "pw2");
+                    auth.RaiseUserAuthenticate(register);
+                    Assert.True(register.Response.Result);
+                    Assert.Equal("j1dave", register.Response.User.UserName);
+                    Assert.Equal("CD02", KMTestBed.Query("SELECT CardID FROM Users WHERE UserName='j1dave'").Rows[0][0]);
+                }
+                finally
+                {
+                    km.StopService();
+                }
+            }
+        }
+
+        [Fact]
+        public void J2_FunctionLimitsCreditAndChargeSettingsComeFromTheUsersAndPrintersConfigs()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.3";
+            int userConfig = KMTestBed.AddConfig("j2user", "YYNNYN", "M");
+            int printerConfig = KMTestBed.AddConfig("j2printer", "YYYYNY", "N", 0.1m, 0.5m);
+            int erin = KMTestBed.AddUser("j2erin", "pw", configId: userConfig, quota: 3m);
+            KMTestBed.AddPrinter(ip, printerConfig);
+            KMHelper km = KMTestBed.Start(ip);
+            try
+            {
+                AuthServer auth = Mfp.Listener<AuthServer>(KMTestBed.AuthPort);
+                Assert.True(Login(auth, "j2erin", "pw").Response.Result);
+
+                FunctionLimitationRequestEventArgs limits = new FunctionLimitationRequestEventArgs();
+                limits.Request.UserID = erin.ToString();
+                auth.RaiseFunctionLimitationRequest(limits);
+                Assert.True(limits.Response.Result);
+                Assert.True(limits.Response.FunctionLimitation.AllowPrint);
+                Assert.False(limits.Response.FunctionLimitation.AllowCopy);
+                // The user may scan, the printer's config forbids it.
+                Assert.False(limits.Response.FunctionLimitation.AllowScan);
+
+                FunctionLimitationRequestEventArgs guest = new FunctionLimitationRequestEventArgs();
+                guest.Request.UserID = "0";
+                auth.RaiseFunctionLimitationRequest(guest);
+                Assert.True(guest.Response.FunctionLimitation.AllowPrint);
+                Assert.False(guest.Response.FunctionLimitation.AllowCopy);
+
+                CreditRequestEventArgs credit = new CreditRequestEventArgs();
+                auth.RaiseCreditRequest(credit);
+                Assert.Equal(3m, credit.Response.Credit.Charge.Remaining);
+
+                ChargeSettingRequestEventArgs charge = new ChargeSettingRequestEventArgs();
+                charge.FunctionVersion.Major = 3;
+                auth.RaiseChargeSettingRequest(charge);
+                ChargeSettingInfo prices = charge.Response.ChargeSetting;
+                Assert.Equal(0.1m, prices.Print.Documents[0].Color.Black.Simplex);
+                Assert.Equal(0.5m, prices.Print.Documents[0].Color.FullColor.Simplex);
+                // A3 is a large paper: two pages.
+                Assert.Equal(0.2m, prices.Print.Documents[1].Color.Black.Simplex);
+                Assert.Equal(0.1m, prices.FaxLine1.Documents[0].Standard);
+                Assert.False(prices.FaxLine3.Enabled);
+            }
+            finally
+            {
+                km.StopService();
+            }
+        }
+
+        [Fact]
+        public void J3_PullPrintListsTheFollowMeJobsAndReleasesOrDeniesThemThroughTheDataServer()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.4";
+            int printer = KMTestBed.AddPrinter(ip, group: "PG-J3");
+            int sibling = KMTestBed.AddPrinter("127.0.1.5", group: "PG-J3");
+            int elsewhere = KMTestBed.AddPrinter("127.0.1.15", group: "PG-OTHER");
+            int fred = KMTestBed.AddUser("j3fred", "pw");
+            DateTime t1 = new DateTime(2026, 12, 1, 9, 0, 0);
+            KMTestBed.AddQueue("q-j3-1", "F", fred, "j3fred", sibling, "Report", t1);
+            KMTestBed.AddQueue("q-j3-2", "CF", fred, "j3fred", printer, "Slides", t1.AddHours(1));
+            KMTestBed.AddQueue("q-j3-3", "F", fred, "j3fred", elsewhere, "Elsewhere", t1);
+            using (LoopbackServer dataServer = new LoopbackServer(KMTestBed.PluginSvcPort, (action, body) => KMTestBed.Soap(action.Substring(action.LastIndexOf('/') + 1))))
+            {
+                KMHelper km = KMTestBed.Start(ip);
+                try
+                {
+                    PullPrintServer pull = Mfp.Listener<PullPrintServer>(KMTestBed.PullPort);
+                    pull.RaiseSessionBegin(new SessionBeginEventArgs { IPAddress = ip });
+                    ApplicationAuthenticateEventArgs login = new ApplicationAuthenticateEventArgs();
+                    login.Request.UserName = "j3fred";
+                    pull.RaiseApplicationAuthenticate(login);
+                    PrintObjectScreenItemsRequestEventArgs list = new PrintObjectScreenItemsRequestEventArgs();
+                    pull.RaisePrintObjectScreenItemsRequest(list);
+                    Assert.Equal(new[] { "Report (2026-12-01 09:00:00)", "Slides (2026-12-01 10:00:00)" }, list.Response.PrintObjects.Select(p => p.Name).ToArray());
+
+                    JobStartEventArgs print = new JobStartEventArgs();
+                    print.Request.SelectedPrintObjects.Add(new SelectedPrintObject { ID = "PrintObject000" });
+                    pull.RaiseJobStart(print);
+                    Assert.True(print.Response.Result);
+                    var calls = dataServer.Requests(1);
+                    Assert.EndsWith("/ReleaseFollowMeJob", calls[0].Key);
+                    Assert.Contains("q-j3-1", calls[0].Value);
+                    Assert.Contains(ip, calls[0].Value);
+
+                    PrintObjectDeleteEventArgs delete = new PrintObjectDeleteEventArgs();
+                    delete.Request.SelectedPrintObjects.Add(new SelectedPrintObject { ID = "PrintObject001" });
+                    pull.RaisePrintObjectDelete(delete);
+                    calls = dataServer.Requests(2);
+                    Assert.EndsWith("/DenyPrintQueues", calls[1].Key);
+                    Assert.Contains("q-j3-2", calls[1].Value);
+                    Assert.Contains("Manual Delete", calls[1].Value);
+                }
+                finally
+                {
+                    km.StopService();
+                }
+            }
+        }
+
+        [Fact]
+        public void J6_DeviceSetupClearsOldAppsAndInstallsNoneWithoutTheVendorLicence()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.6";
+            KMTestBed.AddPrinter(ip);
+            Mfp.Install(ip, "OtherAuth", ApplicationType.Authentication);
+            Mfp.Install(ip, "OtherJobLog", ApplicationType.ExternalServices);
+            KMHelper km = new KMHelper(ip, "12345678");
+
+            var steps = km.SetApplications();
+
+            Assert.Equal(new[]
+            {
+                "GetDeviceInfo Success", "DeleteAnyAuthApps Success", "SetupApplicationAuth Fail", "SetupApplicationScan Fail",
+                "SetupApplicationPull Fail", "DeleteAnyJobManagementApp Success", "SetupJobManagement Fail",
+                "SetChargeConfiguration Success", "SetJobLogConfiguration Success", "SetLanguage Success"
+            }, steps.Select(s => s.FunctionName + " " + s.Result).ToArray());
+            Assert.Contains("KMApplication.slk", steps[2].ErrorInfo);
+            Assert.Empty(Mfp.Applications(ip));
+            Assert.Equal("ENHANCEDAUTH", Mfp.Received<SetAuthenticationScreenResourceRequest>(ip).Single().ScreenResource.ID);
+        }
+
+        [Fact]
+        public void J7_DeviceRemovalSwitchesRelayAuthenticationOffAndDeletesTheFourApps()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.7";
+            KMTestBed.AddPrinter(ip);
+            Mfp.Install(ip, KMCommonHelper.AuthServiceName, ApplicationType.AuthenticationConcealment);
+            Mfp.Install(ip, KMCommonHelper.ScanServiceName, ApplicationType.ScanTypeD);
+            Mfp.Install(ip, KMCommonHelper.PrintServiceName, ApplicationType.PullPrint);
+            Mfp.Install(ip, KMCommonHelper.jobManagementServiceName, ApplicationType.ExternalServices);
+            KMHelper km = new KMHelper(ip, "12345678");
+
+            var steps = km.DeleteApplications();
+
+            Assert.Equal(new[] { "ChangeAuthenticationSettingFalse Success", "DeleteAuth Success", "DeleteScan Success", "DeletePullPrint Success", "DeleteJobMangement Success" },
+                steps.Select(s => s.FunctionName + " " + s.Result).ToArray());
+            Assert.Empty(Mfp.Applications(ip));
+            Assert.False(Mfp.Received<ChangeAuthenticationSettingRequest>(ip).Single().RelayAuthentication);
+        }
+
+        [Fact]
+        public void J8_PreconditionCheckNeedsOpenApiSslOnPort50003()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.8";
+            KMTestBed.AddPrinter(ip);
+            KMHelper km = new KMHelper(ip, "12345678");
+            try
+            {
+                var ok = km.PreconditionCheck().Single();
+                Assert.Equal("Precondition Success", ok.FunctionName + " " + ok.Result);
+
+                Mfp.OpenApiSsl = false;
+                Mfp.OpenApiPort = 50001;
+                var fail = km.PreconditionCheck().Single();
+                Assert.Equal("Precondition Fail", fail.FunctionName + " " + fail.Result);
+                Assert.Contains("SSL is turned off", fail.ErrorInfo);
+                Assert.Contains("must be 50003", fail.ErrorInfo);
+            }
+            finally
+            {
+                Mfp.OpenApiSsl = true;
+                Mfp.OpenApiPort = 50003;
+            }
+        }
+
+        [Fact]
+        public void J9_CardReaderLogsAKnownUserInOnThePanelAndOffersAnUnknownCardForBinding()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.9";
+            string reader = "127.0.2.9";
+            int printer = KMTestBed.AddPrinter(ip, cardReader: reader);
+            KMTestBed.AddUser("j9gina", "pw", "gina@example.org", "F00D");
+            int appNo = Mfp.Install(ip, KMCommonHelper.AuthServiceName, ApplicationType.AuthenticationConcealment);
+            KMHelper km = new KMHelper(ip, "12345678");
+
+            km.LoginKonicaMinoltaByCardReader(reader, "F00D");
+            km.LoginKonicaMinoltaByCardReader(reader, "BEEF");
+
+            var sent = Mfp.Received<AuthenticateUserWithNetworkDeviceRequest>(ip);
+            Assert.Equal(2, sent.Count);
+            Assert.Equal("j9gina", sent[0].User.UserName);
+            Assert.Equal(appNo, sent[0].ApplicationNo);
+            Assert.True(sent[0].Completion);
+            Assert.True(sent[1].ChangeBiometricRegistrationScreen);
+            Assert.False(sent[1].Completion);
+            Assert.Equal("BEEF", KMCommonHelper.GetCardIdFromHashtable(printer));
+        }
+    }
+}
