@@ -70,9 +70,9 @@ namespace VelveTia.KonicaMinolta.Tests
             return Id("SELECT UserID FROM Users WHERE UserName=?", name);
         }
 
-        public static int AddPrinter(string ip, int configId = 0, string cardReader = null, string group = null, string cardLogin = "Y")
+        public static int AddPrinter(string ip, int configId = 0, string cardReader = null, string group = null, string cardLogin = "Y", string serverName = "PS1")
         {
-            int server = Id("SELECT ServerID FROM Servers WHERE ServerName='PS1'");
+            int server = Id("SELECT ServerID FROM Servers WHERE ServerName=?", serverName);
             Install.Sql("INSERT INTO Printers(ServerID,ConfigID,PrinterName,PrinterIP,PrinterType,PrinterGroupID,KMPassword,CardReaderURI,IsCardLogin,IsCardAudit,IsFollowMe) VALUES (?,?,?,?,'KonicaMinolta',?,'12345678',?,?,'Y','Y')",
                 server, configId, "KM-" + ip, ip, group, cardReader, cardLogin);
             return Id("SELECT PrinterID FROM Printers WHERE PrinterIP=?", ip);
