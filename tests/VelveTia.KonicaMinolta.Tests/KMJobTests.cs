@@ -224,6 +224,39 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
+        public void J5_TheJobLogIsFetchedOnTheTimerAcknowledgedAndRecordedThroughTheDataServer()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.10";
+            KMTestBed.AddPrinter(ip);
+            Mfp.Install(ip, KMCommonHelper.jobManagementServiceName, ApplicationType.ExternalServices);
+            Mfp.SetJobLog(ip, "<JobLog><Job><JobID>11</JobID><JobType>C</JobType><UserName>j5hank</UserName><DocumentName>copy</DocumentName>"
+                + "<PaperSize>A4</PaperSize><Duplex>S</Duplex><Copies>2</Copies><ColorPages>1</ColorPages><MonoPages>3</MonoPages>"
+                + "<EndTime>2026-12-13 10:00:00</EndTime></Job></JobLog>");
+            string cost = "<GetTotalScanMonoColorPaperCostResult>1.5</GetTotalScanMonoColorPaperCostResult><monoCost>1</monoCost><colorCost>0.5</colorCost><paperCost>0</paperCost>";
+            using (LoopbackServer dataServer = new LoopbackServer(KMTestBed.PluginSvcPort, (action, body) =>
+                KMTestBed.Soap(action.Substring(action.LastIndexOf('/') + 1), action.EndsWith("/GetTotalScanMonoColorPaperCost") ? cost : "")))
+            {
+                KMHelper km = KMTestBed.Start(ip);
+                try
+                {
+                    var calls = dataServer.Requests(2, 30000);
+                    Assert.Equal(2, calls.Count);
+                    Assert.EndsWith("/GetTotalScanMonoColorPaperCost", calls[0].Key);
+                    Assert.Contains(">A4<", calls[0].Value);
+                    Assert.EndsWith("/SendKMJobResultWithCost", calls[1].Key);
+                    Assert.Contains("j5hank", calls[1].Value);
+                    Assert.Contains(">1.5<", calls[1].Value);
+                    Assert.Null(Mfp.JobLog(ip));
+                }
+                finally
+                {
+                    km.StopService();
+                }
+            }
+        }
+
+        [Fact]
         public void J6_DeviceSetupClearsOldAppsAndInstallsNoneWithoutTheVendorLicence()
         {
             Mfp.Reset();
