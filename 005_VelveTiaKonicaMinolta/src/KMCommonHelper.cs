@@ -17,8 +17,9 @@ namespace VelveTia.KonicaMinolta
 {
     /// <summary>
     /// What the KM services share: the apps' IDs and names, the OpenAPI function versions, local files and
-    /// folders (App.config keys KMCertFile, KMSLKFile, KMFTPDownloadPath, KMJobLogsTempPath), panel texts,
-    /// the device's application list, the cards waiting for a binding and the job-log forwarding.
+    /// folders (App.config keys KMCertFile, KMSLKFile, KMFTPDownloadPath, KMJobLogsTempPath, relative to the
+    /// program's folder), panel texts, the device's application list, the cards waiting for a binding and the
+    /// job-log forwarding.
     /// </summary>
     public static class KMCommonHelper
     {
@@ -63,7 +64,7 @@ namespace VelveTia.KonicaMinolta
 
         private static string AppFile(string key, string defaultName)
         {
-            return ConfigurationManager.AppSettings[key] ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, defaultName);
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings[key] ?? defaultName);
         }
 
         private static string AppFolder(string key, string defaultName)
