@@ -7,7 +7,7 @@ namespace VelveTia.BO
     /// </summary>
     public class BOPrintLog
     {
-        public string JobId { get; set; }
+        public int JobId { get; set; }
         public string UserName { get; set; }
         public string UserFullName { get; set; }
         public string GroupName { get; set; }

@@ -1,3 +1,5 @@
+using System.Linq;
+using VelveTia.Entity;
 using VelveTia.Dal;
 
 namespace VelveTia.Business
@@ -10,6 +12,18 @@ namespace VelveTia.Business
         public static void SystemTest()
         {
             DbHelper.ExecuteScalar("SELECT 1");
+        }
+
+
+        public static bool Validate(string adminName, string password)
+        {
+            AdminsEntity admin = GetAdminsByName(adminName);
+            return admin != null && (admin.AdminPWD ?? "") == (password ?? "");
+        }
+
+        public static AdminsEntity GetAdminsByName(string adminName)
+        {
+            return new CommonDal().GetEntities<AdminsEntity>("AdminName=?", adminName).FirstOrDefault();
         }
     }
 }

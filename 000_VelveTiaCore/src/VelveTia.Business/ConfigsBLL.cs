@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
@@ -81,6 +83,21 @@ namespace VelveTia.Business
             a4_price = fee.A4Price;
             a3_ocr_price = fee.A3OcrPrice;
             isHD = fee.IsHD == "Y";
+        }
+
+        /// <summary>
+        /// The function rights of a user: his own config's, else his group's (or its parents'), else the default's.
+        /// </summary>
+        public static ConfigFunctionEntity GetConfigFunctionByUserID(int userId)
+        {
+            UsersEntity user = UsersBLL.GetUserByID(userId);
+            if (user == null)
+            {
+                return null;
+            }
+            int defaultConfigId;
+            int configId = GetConfigID("U", userId, out defaultConfigId);
+            return GetConfigFunctionByConfigID(configId) ?? GetNotNullFunctionConfigEntity(user.GroupID) ?? GetConfigFunctionByConfigID(defaultConfigId);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
@@ -46,6 +47,18 @@ namespace VelveTia.Business
             group.Uda05 = path;
             new CommonDal().SaveEntity(group);
             return group.GroupID;
+        }
+
+        private static readonly CommonDal _groupsDal = new CommonDal();
+
+        public static GroupsEntity GetGroupByID(int groupId)
+        {
+            return _groupsDal.GetEntities<GroupsEntity>("GroupID=?", groupId).FirstOrDefault();
+        }
+
+        public static void UpdateGroup(GroupsEntity group)
+        {
+            _groupsDal.SaveEntity(group);
         }
     }
 }

@@ -1,3 +1,4 @@
+using VelveTia.Common;
 using System;
 using System.Linq;
 using VelveTia.Dal;
@@ -40,6 +41,9 @@ namespace VelveTia.Business
         {
             SettingsEntity setting = GetSettingByF0("IsDomainAuth");
             return setting != null && setting.F1 == "Y";
+        }
+
+        /// <summary>
         /// F1 of the Settings row whose key (F0) is key, "" when there is none.
         /// </summary>
         public static string GetAutoSyncSetting(string key)
@@ -182,6 +186,76 @@ namespace VelveTia.Business
         public static RegInfoEntity GetRegInfo()
         {
             return new CommonDal().GetEntities<RegInfoEntity>("1=1 ORDER BY RegID").FirstOrDefault() ?? new RegInfoEntity { RegCode = "" };
+        }
+
+        public static void SaveSetting(SettingsEntity setting)
+        {
+            new CommonDal().SaveEntity(setting);
+        }
+
+        private static bool IsOn(string f0)
+        {
+            return GetAutoSyncSetting(f0) == "Y";
+        }
+
+        public static bool EnableProject() { return IsOn("EnableProject"); }
+
+        public static bool EnableClient() { return IsOn("EnableClient"); }
+
+        public static bool EnableHA() { return IsOn("EnableHA"); }
+
+        public static bool EnableChargeOnlyOnProject() { return IsOn("EnableChargeOnlyOnProject"); }
+
+        public static string GetCustomerCode() { return GetAutoSyncSetting("CustomerCode"); }
+
+        /// <summary>
+        /// The Solvimex web site address, "{0}" standing for the master server's IP.
+        /// </summary>
+        public static string GetRegInfoEWBPath() { return GetAutoSyncSetting("RegInfoEWBPath"); }
+
+        /// <summary>
+        /// Registration state as the print servers take it: 0 registered, 1 not registered or expired
+        /// (2 no servers and 3 machine code error are the licence service's other answers).
+        /// </summary>
+        public static int CheckReg()
+        {
+            return string.IsNullOrEmpty(Utility.GetRegInfo(GetRegInfo().RegCode).CompanyName) ? 1 : 0;
+        }
+
+        /// <summary>
+        /// The stored registration code, for the print servers.
+        /// </summary>
+        public static string CheckRegInfo(string machineCode)
+        {
+            return GetRegInfo().RegCode ?? string.Empty;
+        }
+
+        public static void SaveOriginalRefreshCardID(string cardId) { SaveAutoSyncSetting("OriginalRefreshCardID", cardId); }
+
+        public static void SaveRefreshCardID(string cardId) { SaveAutoSyncSetting("RefreshCardID", cardId); }
+
+        public static string GetOpenLdapAddress() { return GetAutoSyncSetting("OpenLdapAddress"); }
+
+        public static void SaveOpenLdapAddress(string address, bool changeCard)
+        {
+            SaveAutoSyncSetting("OpenLdapAddress", address);
+            SaveChangeCardID(changeCard);
+        }
+
+        public static void SaveChangeCardID(bool changeCard) { SaveAutoSyncSetting("ChangeCardID", changeCard ? "Y" : "N"); }
+
+        public static bool NeedChangeCardID() { return IsOn("ChangeCardID"); }
+
+        public static bool UserNameBaseOnMFP() { return IsOn("UserNameBaseOnMFP"); }
+
+        public static void SaveUserNameBaseOnMFP(bool value) { SaveAutoSyncSetting("UserNameBaseOnMFP", value ? "Y" : "N"); }
+
+        /// <summary>
+        /// Whether a paper size is in the comma list LargePaperSizes.
+        /// </summary>
+        public static bool IsLargePaper(string paperSize)
+        {
+            return GetAutoSyncSetting("LargePaperSizes").Split(',').Any(p => p.Trim().Equals(paperSize, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

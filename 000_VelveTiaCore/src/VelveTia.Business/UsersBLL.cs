@@ -1,3 +1,6 @@
+using log4net;
+using VelveTia.BO;
+using VelveTia.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,6 +77,8 @@ namespace VelveTia.Business
             isInfinity = quota == null || quota.QuotaType == "N";
             UsersEntity user = GetUserByID(userId);
             return user == null ? 0 : user.CurrentQuota;
+        }
+
         public static List<UsersEntity> GetUsers()
         {
             return new CommonDal().GetEntities<UsersEntity>("");
@@ -129,6 +134,182 @@ namespace VelveTia.Business
             user.UpdateDate = DateTime.Now;
             dal.SaveEntity(user);
             return user.UserID;
+        }
+
+        private static readonly CommonDal _usersDal = new CommonDal();
+        private static readonly ILog _usersLog = LogManager.GetLogger("DataServerLog");
+
+        private static UsersEntity FirstUser(string where, params object[] args)
+        {
+            return _usersDal.GetEntities<UsersEntity>(where, args).FirstOrDefault();
+        }
+
+        public static UsersEntity GetUserByMfpLoginId(string mfpLoginId)
+        {
+            return string.IsNullOrEmpty(mfpLoginId) ? null : FirstUser("MFPLoginID=?", mfpLoginId);
+        }
+
+        /// <summary>
+        /// Checks a user's password against the database.
+        /// </summary>
+        public static bool Validate(string userName, string password)
+        {
+            UsersEntity user = GetUserByName(userName);
+            return user != null && (user.UserPassword ?? "") == (password ?? "");
+        }
+
+        /// <summary>
+        /// Checks a user's password by binding to the directory (setting DomainServer, an LDAP host).
+        /// </summary>
+        public static bool ValidateUserByDomain(string userName, string password)
+        {
+            try
+            {
+                string server = OptionBLL.GetAutoSyncSetting("DomainServer");
+                using (var entry = new System.DirectoryServices.DirectoryEntry("LDAP://" + server, userName, password))
+                {
+                    return entry.NativeObject != null;
+                }
+            }
+            catch (Exception ex)
+            {
+                _usersLog.Warn("Domain validate failed for " + userName, ex);
+                return false;
+            }
+        }
+
+        public static void UpdateUser(UsersEntity user)
+        {
+            _usersDal.SaveEntity(user);
+        }
+
+        private static AccountInfo ToAccount(UsersEntity user)
+        {
+            bool unlimited;
+            decimal balance = GetBalance(user.UserID, out unlimited);
+            return new AccountInfo
+            {
+                UserID = user.UserID,
+                UserName = user.UserName,
+                FullName = user.UserFullName,
+                CardID = user.CardID,
+                Balance = balance,
+                IsUnLimited = unlimited,
+                RoleBase = GetUserRoleBase(user.UserName)
+            };
+        }
+
+        public static AccountInfo GetAccountInfo(string userName, string printerIp)
+        {
+            UsersEntity user = GetUserByName(userName);
+            return user == null ? null : ToAccount(user);
+        }
+
+        public static List<AccountInfo> GetAllAccount()
+        {
+            return GetUsers().Select(ToAccount).ToList();
+        }
+
+        /// <summary>
+        /// One page (100 users, ordered by name) of the accounts; index counts from 0.
+        /// </summary>
+        public static List<AccountInfo> GetAccountByIndex(int index)
+        {
+            return GetUsers().OrderBy(u => u.UserName).Skip(index * 100).Take(100).Select(ToAccount).ToList();
+        }
+
+        /// <summary>
+        /// The user who last swiped a card at a printer (its IP or its card reader's IP in Uda01).
+        /// </summary>
+        public static string GetCurrentSweapCardUserName(string printerIp)
+        {
+            PrintersEntity printer = PrintersBLL.GetPrinterByPrinterIP(printerIp);
+            string readerIp = printer == null ? printerIp : printer.CardReaderURI;
+            UsersEntity user = _usersDal.GetEntities<UsersEntity>("Uda01=? OR Uda01=? ORDER BY Uda02 DESC", printerIp, readerIp ?? printerIp).FirstOrDefault();
+            return user == null ? string.Empty : user.UserName;
+        }
+
+        /// <summary>
+        /// The copy rights of a user: "CC" colour and mono, "CN" mono only, "NN" none.
+        /// </summary>
+        public static string GetUserRoleBase(string userName)
+        {
+            UsersEntity user = GetUserByName(userName);
+            ConfigFunctionEntity config = user == null ? null : ConfigsBLL.GetConfigFunctionByUserID(user.UserID);
+            if (config == null)
+            {
+                return "NN";
+            }
+            if (config.ColorCopy == "Y" && config.MonoCopy == "Y")
+            {
+                return "CC";
+            }
+            return config.MonoCopy == "Y" ? "CN" : "NN";
+        }
+
+        /// <summary>
+        /// Asks an MFP (or its web service) to log the card's user in; failures are only logged.
+        /// </summary>
+        private static void SendCardLogin(string url, string cardId, string deviceIp)
+        {
+            try
+            {
+                UsersEntity user = GetUserByCardId(cardId);
+                var http = new HttpHelper
+                {
+                    HttpUrl = url,
+                    Method = "POST",
+                    Data = Utility.GetSerializerJson(new { MsgType = "Login", CardId = cardId, DeviceIP = deviceIp, UserName = user == null ? "" : user.UserName })
+                };
+                _usersLog.Info(string.Format("Card login at {0}: {1}", url, http.Request()));
+            }
+            catch (Exception ex)
+            {
+                _usersLog.Error("Card login at " + url + " failed.", ex);
+            }
+        }
+
+        private static string DeviceUrl(PrintersEntity printer, string portSetting)
+        {
+            return string.Format("http://{0}:{1}/", printer.PrinterIP, OptionBLL.GetAutoSyncSetting(portSetting));
+        }
+
+        /// <summary>
+        /// Kyocera MFP card login (device port: setting KyoceraLoginPort).
+        /// </summary>
+        public static void LoginByCardReader(string cardId, string cardReaderIp)
+        {
+            PrintersEntity printer = PrintersBLL.GetPrinterByCardReaderIP(cardReaderIp);
+            if (printer != null)
+            {
+                SendCardLogin(DeviceUrl(printer, "KyoceraLoginPort"), cardId, printer.PrinterIP);
+            }
+        }
+
+        public static void LoginSolvimexByCardReader(string cardId, string cardReaderIp, string url)
+        {
+            PrintersEntity printer = PrintersBLL.GetPrinterByCardReaderIP(cardReaderIp);
+            SendCardLogin(url, cardId, printer == null ? cardReaderIp : printer.PrinterIP);
+        }
+
+        public static void LoginSolvimexByIdGate(string cardId, PrintersEntity printer, string url)
+        {
+            SendCardLogin(url, cardId, printer.PrinterIP);
+        }
+
+        /// <summary>
+        /// Sharp MFP logins (device port: setting SharpLoginPort).
+        /// </summary>
+        public static class Sharp
+        {
+            public static void LoginByTcpIpCardReader(string originalCardId, string cardReaderIp)
+            {
+                PrintersEntity printer = PrintersBLL.GetPrinterByCardReaderIP(cardReaderIp);
+                if (printer != null)
+                {
+                    SendCardLogin(DeviceUrl(printer, "SharpLoginPort"), CardBLL.GetCard(originalCardId), printer.PrinterIP);
+                }
+            }
         }
     }
 }

@@ -121,6 +121,9 @@ namespace VelveTia.Common
         public static string GetProductName()
         {
             return IniReadValue("Sys", "ProductName");
+        }
+
+        /// <summary>
         /// The licence of a registration code. The code's format and key are not part of this
         /// repository, so no code is accepted: the licence names no company and grants no option.
         /// </summary>

@@ -17,5 +17,6 @@ namespace VelveTia.Entity
         public string Uda04 { get; set; }
         public string Uda05 { get; set; }
         public string Uda06 { get; set; }
+        public string HttpServerPort { get; set; }
     }
 }

@@ -41,3 +41,14 @@ INSERT INTO Settings(F0,F1) VALUES
 -- scans are mailed through (F1 host, F2 port, F3 sender address, F4 user, F5 password).
 INSERT INTO Settings(F0,F1,F2,F3) VALUES ('FTPServer','127.0.0.1','','');
 INSERT INTO Settings(F0,F1,F2,F3) VALUES ('MailServer','127.0.0.1','25','velvetia@localhost');
+-- Data server: the print server's envelope queue port and the client pop-up port (the normal queue's port is
+-- Servers.HttpServerPort, 8082 when empty), the print-server agent's key (empty refuses every agent) and
+-- version, the MFP card-login ports (Kyocera, Sharp) and the LDAP host users are checked against.
+INSERT INTO Settings(F0,F1) VALUES
+    ('EnvelopePrinterPort','8081'),
+    ('ClientPort','8083'),
+    ('AgentKey',''),
+    ('AgentVersion','5.0'),
+    ('KyoceraLoginPort','8088'),
+    ('SharpLoginPort','8089'),
+    ('DomainServer','localhost');
