@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using Microsoft.Win32;
+using VelveTia.Common.DataStructure;
 
 namespace VelveTia.Common
 {
@@ -120,6 +121,15 @@ namespace VelveTia.Common
         public static string GetProductName()
         {
             return IniReadValue("Sys", "ProductName");
+        }
+
+        /// <summary>
+        /// The licence of a registration code. The code's format and key are not part of this
+        /// repository, so no code is accepted: the licence names no company and grants no option.
+        /// </summary>
+        public static RegInfo GetRegInfo(string regCode)
+        {
+            return new RegInfo { CompanyName = "", RegCode = regCode ?? "" };
         }
     }
 }
