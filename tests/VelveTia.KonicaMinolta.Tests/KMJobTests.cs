@@ -1,12 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
 using KONICAMINOLTA.OpenAPISDK.CommonLibrary.Facade;
 using KONICAMINOLTA.OpenAPISDK.SequenceAuthLibrary.Facade;
 using KONICAMINOLTA.OpenAPISDK.SequenceAuthLibrary.Facade.AppRequests;
 using KONICAMINOLTA.OpenAPISDK.SequencePullLibrary.Facade;
 using KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.Facade;
 using KonicaMinoltaStandIn;
+using Scan = KONICAMINOLTA.OpenAPISDK.SequenceScanLibrary.Facade;
 using Xunit;
 
 namespace VelveTia.KonicaMinolta.Tests
@@ -215,6 +218,81 @@ namespace VelveTia.KonicaMinolta.Tests
                     Assert.EndsWith("/DenyPrintQueues", calls[1].Key);
                     Assert.Contains("q-j3-2", calls[1].Value);
                     Assert.Contains("Manual Delete", calls[1].Value);
+                }
+                finally
+                {
+                    km.StopService();
+                }
+            }
+        }
+
+        private static void Upload(string folder, string name, byte[] content)
+        {
+            FtpWebRequest put = (FtpWebRequest)WebRequest.Create("ftp://127.0.0.1/" + folder + "/" + name);
+            put.Method = WebRequestMethods.Ftp.UploadFile;
+            put.Credentials = new NetworkCredential("velvetiaftp", "velvetiaftp");
+            using (Stream stream = put.GetRequestStream())
+            {
+                stream.Write(content, 0, content.Length);
+            }
+            put.GetResponse().Close();
+        }
+
+        [Fact]
+        public void J4_ScanToEmailOffersTheTicketToAllowedUsersAndMailsTheScanFromTheFtpFolder()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.11";
+            KMTestBed.Install.Sql("UPDATE Settings SET F1='127.0.0.1', F2='velvetiaftp', F3='velvetiaftp' WHERE F0='FTPServer'");
+            KMTestBed.Install.Sql("UPDATE Settings SET F1='127.0.0.1', F2=?, F3='scan@example.org' WHERE F0='MailServer'", KMTestBed.SmtpPort.ToString());
+            KMTestBed.AddPrinter(ip);
+            KMTestBed.AddUser("j4ivan", "pw", "ivan@example.org", configId: KMTestBed.AddConfig("j4scan", "YYYYYY"));
+            KMTestBed.AddUser("j4judy", "pw", "judy@example.org", configId: KMTestBed.AddConfig("j4noscan", "YYYYNY"));
+            using (SmtpSink smtp = new SmtpSink(KMTestBed.SmtpPort))
+            {
+                KMHelper km = KMTestBed.Start(ip);
+                try
+                {
+                    Scan.ScanServer scan = Mfp.Listener<Scan.ScanServer>(KMTestBed.ScanPort);
+                    scan.RaiseSessionBegin(new Scan.SessionBeginEventArgs { IPAddress = ip });
+                    Func<string, Scan.JobTicketScreenItemsRequestEventArgs> ticketFor = user =>
+                    {
+                        var login = new Scan.ApplicationAuthenticateEventArgs();
+                        login.Request.UserName = user;
+                        scan.RaiseApplicationAuthenticate(login);
+                        var ticket = new Scan.JobTicketScreenItemsRequestEventArgs();
+                        ticket.Request.ScreenID = "JOBTICKET4CHILD";
+                        scan.RaiseJobTicketScreenItemsRequest(ticket);
+                        return ticket;
+                    };
+                    var refused = ticketFor("j4judy");
+                    Assert.False(refused.Response.Result);
+                    Assert.Equal("You are not allowed to scan.", refused.Response.ErrorMessage);
+                    var offered = ticketFor("j4ivan");
+                    Assert.True(offered.Response.Result);
+                    Assert.Equal("JOBTICKET2", offered.Response.JobTicketObjects.Single().ID);
+
+                    var transfer = new Scan.ImageTransferSettingRequestEventArgs();
+                    scan.RaiseImageTransferSettingRequest(transfer);
+                    string folder = transfer.Response.ImageTransferSetting.Directory;
+                    Assert.Equal("PrintUsage_KMScanD_127011", folder.Substring(0, 25));
+
+                    // The MFP drops the scan, its control file and the end marker into the FTP folder.
+                    Upload(folder, "j4scan.tif", new byte[] { 0x49, 0x49, 0x2A, 0x00 });
+                    Upload(folder, "j4scan_2.kmcf", Encoding.UTF8.GetBytes("<KMCF><CategoryNode>CAT1-Sales</CategoryNode></KMCF>"));
+                    Upload(folder, "j4scan.end", new byte[0]);
+                    var done = new Scan.JobStatusNotifyEventArgs { IPAddress = ip };
+                    done.Report.JobID = "4";
+                    done.Report.UserName = "j4ivan";
+                    done.Report.Status = JobStatusType.Job_Completed;
+                    scan.RaiseJobStatusNotify(done);
+
+                    string mail = smtp.Mails.Single();
+                    Assert.Contains("RCPT TO:<ivan@example.org>", mail);
+                    Assert.Contains("ScanFile_", mail);
+                    Assert.Contains("j4scan.tif", mail);
+                    Assert.Empty(new VelveTia.Common.FTPHelper("127.0.0.1", folder, "velvetiaftp", "velvetiaftp", 21).GetFileList());
+                    Assert.False(File.Exists(Path.Combine(KMCommonHelper.GetFTPDownloadPath(), "j4scan.end")));
                 }
                 finally
                 {

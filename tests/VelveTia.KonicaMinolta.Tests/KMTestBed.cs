@@ -18,6 +18,7 @@ namespace VelveTia.KonicaMinolta.Tests
     {
         public const int PluginSvcPort = 18301;
         public const int PrintServerPort = 18302;
+        public const int SmtpPort = 18325;
         public const int AuthPort = 50010;
         public const int PullPort = 50011;
         public const int ScanPort = 50012;
