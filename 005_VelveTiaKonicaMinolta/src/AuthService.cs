@@ -489,7 +489,7 @@ namespace VelveTia.KonicaMinolta
         {
             e.Response.Result = true;
             e.Response.ChargeSetting = getChargeSettingInfo();
-            if (e.FunctionVersion.Major < 4 || (e.FunctionVersion.Major == 4 && e.FunctionVersion.Major < 2))
+            if (e.FunctionVersion.Major < 4 || (e.FunctionVersion.Major == 4 && e.FunctionVersion.Minor < 2))
             {
                 e.Response.ChargeSetting.FaxLine3.Enabled = false;
                 e.Response.ChargeSetting.FaxLine4.Enabled = false;
@@ -565,7 +565,7 @@ namespace VelveTia.KonicaMinolta
             if (puFunctions != null)
             {
                 allowPrint = puFunctions.MonoPrint == "Y";
-                allowColorPrint = puFunctions.ColorCopy == "Y";
+                allowColorPrint = puFunctions.ColorPrint == "Y";
                 allowMonoCopy = puFunctions.MonoCopy == "Y";
                 allowColorCopy = puFunctions.ColorCopy == "Y";
                 allowScan = puFunctions.Scan == "Y";

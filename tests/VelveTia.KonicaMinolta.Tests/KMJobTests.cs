@@ -144,7 +144,9 @@ namespace VelveTia.KonicaMinolta.Tests
                 auth.RaiseFunctionLimitationRequest(limits);
                 Assert.True(limits.Response.Result);
                 Assert.True(limits.Response.FunctionLimitation.AllowPrint);
+                Assert.True(limits.Response.FunctionLimitation.AllowColorPrint);
                 Assert.False(limits.Response.FunctionLimitation.AllowCopy);
+                Assert.False(limits.Response.FunctionLimitation.ColorLimitation.AllowCopy);
                 // The user may scan, the printer's config forbids it.
                 Assert.False(limits.Response.FunctionLimitation.AllowScan);
 
@@ -168,6 +170,18 @@ namespace VelveTia.KonicaMinolta.Tests
                 Assert.Equal(0.2m, prices.Print.Documents[1].Color.Black.Simplex);
                 Assert.Equal(0.1m, prices.FaxLine1.Documents[0].Standard);
                 Assert.False(prices.FaxLine3.Enabled);
+
+                // Fax lines 3 and 4 need function version 4.2.
+                charge = new ChargeSettingRequestEventArgs();
+                charge.FunctionVersion.Major = 4;
+                charge.FunctionVersion.Minor = 1;
+                auth.RaiseChargeSettingRequest(charge);
+                Assert.False(charge.Response.ChargeSetting.FaxLine4.Enabled);
+                charge = new ChargeSettingRequestEventArgs();
+                charge.FunctionVersion.Major = 4;
+                charge.FunctionVersion.Minor = 2;
+                auth.RaiseChargeSettingRequest(charge);
+                Assert.True(charge.Response.ChargeSetting.FaxLine4.Enabled);
             }
             finally
             {
