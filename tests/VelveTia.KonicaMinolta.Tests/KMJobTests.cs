@@ -439,6 +439,25 @@ namespace VelveTia.KonicaMinolta.Tests
             Assert.True(sent[1].ChangeBiometricRegistrationScreen);
             Assert.False(sent[1].Completion);
             Assert.Equal("BEEF", KMCommonHelper.GetCardIdFromHashtable(printer));
+
+            // The panel's registration screen then binds that card to the user who signs in on it.
+            KMTestBed.AddUser("j9hugo", "pw");
+            km.StartService();
+            try
+            {
+                UserAuthenticateEventArgs register = new UserAuthenticateEventArgs();
+                register.Request.AuthenticationScreen.ScreenID = "SELFREG";
+                register.Request.AuthenticationScreen.InputControlValues.Add("USERNAMEREG", "j9hugo");
+                register.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORDREG", "pw");
+                Mfp.Listener<AuthServer>(KMTestBed.AuthPort).RaiseUserAuthenticate(register);
+                Assert.True(register.Response.Result);
+                Assert.Equal("BEEF", KMTestBed.Query("SELECT CardID FROM Users WHERE UserName='j9hugo'").Rows[0][0]);
+                Assert.Null(KMCommonHelper.GetCardIdFromHashtable(printer));
+            }
+            finally
+            {
+                km.StopService();
+            }
         }
     }
 }
