@@ -115,7 +115,6 @@ namespace VelveTia.Schedule.Tests
             SetSetting("PauseJobOverTime", "3600");
             Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('over',?,'H')", DateTime.Now.AddSeconds(-3610));
             Db.Sql("INSERT INTO PrintQueue(QUEUE_ID,SUBMIT_TIME,STATUS) VALUES ('within',?,'H')", DateTime.Now.AddSeconds(-3500));
-            Db.Sql("INSERT INTO PrintLogs(FunctionGUID,Status) VALUES ('over','H')");
             new Schedule().DeleteOverTimePrintQueue(null);
             Assert.Equal("within", Scalar("SELECT GROUP_CONCAT(QUEUE_ID) FROM PrintQueue"));
             DataRow log = Db.Query("SELECT Status, ResultDesc FROM PrintLogs WHERE FunctionGUID = 'over'").Rows[0];

@@ -1,6 +1,8 @@
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using System;
+using System.Collections.Generic;
 
 namespace VelveTia.Business
 {
@@ -128,6 +130,22 @@ namespace VelveTia.Business
             }
             ConfigsEntity config = new CommonDal().GetEntities<ConfigsEntity>("ConfigID = ?", configID).FirstOrDefault();
             return config == null ? string.Empty : config.RoleBase ?? string.Empty;
+        }
+
+
+        /// <summary>
+        /// The function rights of a user: his own config's, else his group's (or its parents'), else the default's.
+        /// </summary>
+        public static ConfigFunctionEntity GetConfigFunctionByUserID(int userId)
+        {
+            UsersEntity user = UsersBLL.GetUserByID(userId);
+            if (user == null)
+            {
+                return null;
+            }
+            int defaultConfigId;
+            int configId = GetConfigID("U", userId, out defaultConfigId);
+            return GetConfigFunctionByConfigID(configId) ?? GetNotNullFunctionConfigEntity(user.GroupID) ?? GetConfigFunctionByConfigID(defaultConfigId);
         }
     }
 }

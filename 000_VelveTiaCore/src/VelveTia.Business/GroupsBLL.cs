@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using System;
 
 namespace VelveTia.Business
 {
@@ -54,6 +55,19 @@ namespace VelveTia.Business
         public static GroupsEntity GetTempGroup()
         {
             return GetGroupByName("TempGroup");
+        }
+
+
+        private static readonly CommonDal _groupsDal = new CommonDal();
+
+        public static GroupsEntity GetGroupByID(int groupId)
+        {
+            return _groupsDal.GetEntities<GroupsEntity>("GroupID=?", groupId).FirstOrDefault();
+        }
+
+        public static void UpdateGroup(GroupsEntity group)
+        {
+            _groupsDal.SaveEntity(group);
         }
     }
 }

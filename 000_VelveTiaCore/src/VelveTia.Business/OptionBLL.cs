@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using VelveTia.Common;
 
 namespace VelveTia.Business
 {
@@ -216,6 +217,65 @@ namespace VelveTia.Business
         public static bool EnableChargeOnlyOnProject()
         {
             return GetAutoSyncSetting("EnableChargeOnlyOnProject") == "Y";
+        }
+
+        private static bool IsOn(string f0)
+        {
+            return GetAutoSyncSetting(f0) == "Y";
+        }
+
+        public static bool EnableProject() { return IsOn("EnableProject"); }
+
+        public static bool EnableClient() { return IsOn("EnableClient"); }
+
+        public static bool EnableHA() { return IsOn("EnableHA"); }
+
+        public static string GetCustomerCode() { return GetAutoSyncSetting("CustomerCode"); }
+
+        /// <summary>
+        /// The Solvimex web site address, "{0}" standing for the master server's IP.
+        /// </summary>
+        public static string GetRegInfoEWBPath() { return GetAutoSyncSetting("RegInfoEWBPath"); }
+
+        /// <summary>
+        /// Registration state as the print servers take it: 0 registered, 1 not registered or expired
+        /// (2 no servers and 3 machine code error are the licence service's other answers).
+        /// </summary>
+        public static int CheckReg()
+        {
+            return string.IsNullOrEmpty(Utility.GetRegInfo(GetRegInfo().RegCode).CompanyName) ? 1 : 0;
+        }
+
+        /// <summary>
+        /// The stored registration code, for the print servers.
+        /// </summary>
+        public static string CheckRegInfo(string machineCode)
+        {
+            return GetRegInfo().RegCode ?? string.Empty;
+        }
+
+        public static void SaveOriginalRefreshCardID(string cardId) { SaveAutoSyncSetting("OriginalRefreshCardID", cardId); }
+
+        public static void SaveRefreshCardID(string cardId) { SaveAutoSyncSetting("RefreshCardID", cardId); }
+
+        public static void SaveOpenLdapAddress(string address, bool changeCard)
+        {
+            SaveAutoSyncSetting("OpenLdapAddress", address);
+            SaveChangeCardID(changeCard);
+        }
+
+        public static void SaveChangeCardID(bool changeCard) { SaveAutoSyncSetting("ChangeCardID", changeCard ? "Y" : "N"); }
+
+        public static bool UserNameBaseOnMFP() { return IsOn("UserNameBaseOnMFP"); }
+
+        public static void SaveUserNameBaseOnMFP(bool value) { SaveAutoSyncSetting("UserNameBaseOnMFP", value ? "Y" : "N"); }
+
+        /// <summary>
+        /// Whether a paper size is in the comma list LargePaperSizes.
+        /// </summary>
+        public static bool IsLargePaper(string paperSize)
+        {
+            return GetAutoSyncSetting("LargePaperSizes").Split(',').Any(p => p.Trim().Equals(paperSize, StringComparison.OrdinalIgnoreCase));
         }
     }
 }
