@@ -227,6 +227,14 @@ namespace VelveTia.Schedule
             {
                 _timerTransferFiles.Dispose();
             }
+            if (_timerTransferReportSumXML != null)
+            {
+                _timerTransferReportSumXML.Dispose();
+            }
+            if (_timerPrintersCount != null)
+            {
+                _timerPrintersCount.Dispose();
+            }
         }
         #endregion
 

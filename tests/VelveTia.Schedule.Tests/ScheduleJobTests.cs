@@ -90,6 +90,45 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
+        public void J1_StopDisposesEveryTimerThatRunStarted()
+        {
+            // The Schedule as OnStart creates it, in a domain reading the service's .config.
+            string config = Path.Combine(Path.GetTempPath(), Db.DbName, "stop-test.config");
+            ScheduleService.WriteConfig(config);
+            AppDomain domain = AppDomain.CreateDomain("schedule", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(Schedule).Assembly.Location), ConfigurationFile = config });
+            try
+            {
+                domain.DoCallBack(RunAndStop);
+                Assert.Equal("9 started, still running: ", domain.GetData("timers"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void RunAndStop()
+        {
+            var schedule = new Schedule();
+            schedule.Run();
+            var timers = typeof(Schedule).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                .Where(f => f.FieldType == typeof(System.Threading.Timer) && f.GetValue(schedule) != null).ToList();
+            schedule.Stop();
+            var running = timers.Where(f =>
+            {
+                try
+                {
+                    return ((System.Threading.Timer)f.GetValue(schedule)).Change(3600000, 3600000);
+                }
+                catch (ObjectDisposedException)
+                {
+                    return false;
+                }
+            });
+            AppDomain.CurrentDomain.SetData("timers", timers.Count + " started, still running: " + string.Join(",", running.Select(f => f.Name)));
+        }
+
+        [Fact]
         public void J3_QuotaComesBackWhenItsPeriodRolledOver()
         {
             Db.Sql("DELETE FROM Users");

@@ -32,6 +32,16 @@ namespace VelveTia.Schedule.Tests
             {
                 Directory.Delete(Path.Combine(Folder, "Logs"), true);
             }
+            WriteConfig(ConfigPath, settings);
+            _service = new MonoService(Path.Combine(Folder, "VelveTia.Schedule.exe"));
+        }
+
+        /// <summary>
+        /// Writes the shipped App.config with the settings changed (every job timer not named: due in an hour).
+        /// </summary>
+        public static void WriteConfig(string path, params string[] settings)
+        {
+            string build = Path.Combine(TestInstall.Current.RepoRoot, "006_VelveTiaSchedule", "bin", "Debug");
             var values = new Dictionary<string, string>();
             foreach (string key in DueTimes)
             {
@@ -47,8 +57,7 @@ namespace VelveTia.Schedule.Tests
             {
                 ((XmlElement)config.SelectSingleNode("/configuration/appSettings/add[@key='" + pair.Key + "']")).SetAttribute("value", pair.Value);
             }
-            config.Save(ConfigPath);
-            _service = new MonoService(Path.Combine(Folder, "VelveTia.Schedule.exe"));
+            config.Save(path);
         }
 
         public string Folder { get; private set; }
