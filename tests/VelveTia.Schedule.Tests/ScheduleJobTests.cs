@@ -339,12 +339,7 @@ namespace VelveTia.Schedule.Tests
                 Assert.True(ScheduleService.WaitFor(() => Scalar("SELECT UserID FROM Users WHERE UserName = 'gone'") == null));
             }
             Assert.Equal("alice/velvetia\\Sales/10001,bob/velvetia\\Sales/10002,dave/velvetia\\IT/10004", UserList());
-            Assert.Equal(DateTime.Today, DateTime.Parse(OptionValue("AutoSyncTime")).Date);
-        }
-
-        private static string OptionValue(string key)
-        {
-            return (string)Scalar("SELECT F1 FROM Settings WHERE F0 = ?", key);
+            Assert.Equal(DateTime.Today, DateTime.Parse(OptionField("AutoSyncTime", "F1")).Date);
         }
 
         [Fact]
