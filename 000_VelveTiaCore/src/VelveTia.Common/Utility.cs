@@ -23,6 +23,7 @@ namespace VelveTia.Common
         public static string GetInstallPath()
         {
             string root = IntPtr.Size == 4 ? "SOFTWARE\\" : "SOFTWARE\\Wow6432Node\\";
+            lock (_registryLock) // Mono's registry gives "" when read by several threads at once
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(root + "PrintUsage") ?? Registry.LocalMachine.OpenSubKey(root + "PrintQuatelin"))
             {
                 object value = key == null ? null : key.GetValue("InstallPath");
@@ -65,6 +66,8 @@ namespace VelveTia.Common
         {
             return IniReadValue("Solvimex", "Enable").Equals("Y", StringComparison.OrdinalIgnoreCase);
         }
+
+        private static readonly object _registryLock = new object();
 
         /// <summary>
         /// The data server's HTTP port ([PrintCenter] MasterServerPort, as the wizard writes it; 8300 when missing).
