@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
+using VelveTia.Contracts;
 using VelveTia.SolvimexSDK4._0._1.EventService;
 using Xunit;
 
@@ -105,6 +106,33 @@ namespace VelveTia.DataServer.Tests
             factory.Close();
             Assert.Contains("release_job", _f.PrintServer.WaitFor("J5-SOLVIMEX-JOB"));
             Assert.Equal("10.5.0.2", _f.Scalar("SELECT Uda01 FROM Users WHERE UserID=?", user));
+        }
+
+        [Fact]
+        public void CardLogin_KyoceraIsAskedAtItsAddressAndAnUnknownKmCardIsBoundThroughThePlugIn()
+        {
+            _f.Db.Sql("UPDATE Settings SET F1=? WHERE F0='KyoceraLoginPort'", DataServerFixture.PrintServerPort.ToString());
+            _f.Insert("Printers", "PrinterName,PrinterIP,ServerID,CardReaderURI,PrinterType,IsCardLogin", "P-J5K", "127.0.0.1", _f.ServerId, "127.0.0.7", "Kyocera", "Y");
+            _f.Insert("Users", "UserName,GroupID,CardID", "j5k", 1, "4242");
+            _f.SendUdp("BB FF 00 00 00 10 92", "127.0.0.7");
+            string login = _f.PrintServer.WaitFor("\"CardId\":\"4242\"");
+            Assert.Contains("\"UserName\":\"j5k\"", login);
+
+            // J6: a card nobody holds, swiped at a KM MFP, waits there until the plug-in binds it to a user
+            _f.Insert("Printers", "PrinterName,PrinterIP,ServerID,CardReaderURI,PrinterType,IsCardLogin,KMPassword", "P-J6", "127.0.1.60", _f.ServerId, "127.0.0.6", "KonicaMinolta", "Y", "12345678");
+            int user = _f.Insert("Users", "UserName,GroupID", "j6", 1);
+            _f.SendUdp("BB FF 00 00 00 06 06", "127.0.0.6");
+            Assert.True(_f.WaitFor("1542", LastCard));
+            IPlugInService plugin = new ChannelFactory<IPlugInService>(new BasicHttpBinding(), "http://localhost:" + DataServerFixture.Port + "/PluginSvc").CreateChannel();
+            bool bound = false;
+            for (int i = 0; i < 50 && !bound; i++)
+            {
+                bound = plugin.CardBinding("127.0.1.60", user);
+                if (!bound) Thread.Sleep(100);
+            }
+            Assert.True(bound);
+            Assert.Equal("1542", _f.Scalar("SELECT CardID FROM Users WHERE UserID=?", user));
+            Assert.False(plugin.CardBinding("127.0.1.99", user));
         }
     }
 }
