@@ -59,6 +59,12 @@ namespace VelveTia.Business
         public static void UpdateGroup(GroupsEntity group)
         {
             _groupsDal.SaveEntity(group);
+        /// <summary>
+        /// The group that users without a group are imported into.
+        /// </summary>
+        public static GroupsEntity GetTempGroup()
+        {
+            return GetGroupByName("TempGroup");
         }
     }
 }

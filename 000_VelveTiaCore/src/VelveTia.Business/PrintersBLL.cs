@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using VelveTia.BO;
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
@@ -97,6 +99,19 @@ namespace VelveTia.Business
                 table[p.PrinterName] = p.PrinterIP;
             }
             return table;
+        public static List<PrintersEntity> GetPrinters()
+        {
+            return new CommonDal().GetEntities<PrintersEntity>("");
+        }
+
+        public static List<PrintersEntity> GetAllPrintersHaveCardReaderIP()
+        {
+            return new CommonDal().GetEntities<PrintersEntity>("CardReaderURI IS NOT NULL AND CardReaderURI <> ''");
+        }
+
+        public static int GetPrintersCount()
+        {
+            return Convert.ToInt32(DbHelper.ExecuteScalar("SELECT COUNT(*) FROM Printers"));
         }
     }
 }

@@ -5,13 +5,6 @@ namespace VelveTia.Common
     /// </summary>
     public static class Constant
     {
-        // Settings keys (Settings.F0) of the KM plug-in.
-        public const string SettingFTPServer = "FTPServer";
-        public const string SettingMailServer = "MailServer";
-        public const string KonicaMinoltaAuthPort = "KonicaMinoltaAuthPort";
-        public const string KonicaMinoltaPullPrintPort = "KonicaMinoltaPullPrintPort";
-        public const string KonicaMinoltaScanPort = "KonicaMinoltaScanPort";
-        public const string KonicaMiniltaJobManagementPort = "KonicaMinoltaJobManagementPort";
         // User import settings: the Settings keys (F0) and the values of Impt_AutoSyncMode.
         public static readonly string Impt_PeriodSet = "Impt_PeriodSet";
         public static readonly string AutoSyncTime = "AutoSyncTime";
@@ -33,5 +26,19 @@ namespace VelveTia.Common
         public const string PrinterModelKonicaMinolta = "KonicaMinolta";
         public const string PrinterModelSharp = "Sharp";
         public const string SettingCardReaderForCharge = "CardReaderForCharge";
+        // Settings keys (Settings.F0) of the KM plug-in.
+        public const string SettingFTPServer = "FTPServer";
+        public const string SettingMailServer = "MailServer";
+        public const string KonicaMinoltaAuthPort = "KonicaMinoltaAuthPort";
+        public const string KonicaMinoltaPullPrintPort = "KonicaMinoltaPullPrintPort";
+        public const string KonicaMinoltaScanPort = "KonicaMinoltaScanPort";
+        public const string KonicaMiniltaJobManagementPort = "KonicaMinoltaJobManagementPort";
+        // Settings keys (F0) of multi-field rows.
+        public static readonly string SettingRegType = "RegType";
+        public static readonly string SettingReportSummary = "ReportSummary";
+        public static readonly string TransferAndDelete = "TransferAndDelete";
+        // PrintLogs.Uda01 of jobs printed through the XPS driver.
+        public static readonly string XPSDriverType = "XPS";
+        public static readonly string ClientlanguageDefault = "ENG";
     }
 }
