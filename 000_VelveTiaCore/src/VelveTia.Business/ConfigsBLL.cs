@@ -98,6 +98,8 @@ namespace VelveTia.Business
             int defaultConfigId;
             int configId = GetConfigID("U", userId, out defaultConfigId);
             return GetConfigFunctionByConfigID(configId) ?? GetNotNullFunctionConfigEntity(user.GroupID) ?? GetConfigFunctionByConfigID(defaultConfigId);
+        }
+
         public static ConfigQuotaEntity GetConfigQuotaByConfigID(int configID)
         {
             return new CommonDal().GetEntities<ConfigQuotaEntity>("ConfigID = ?", configID).FirstOrDefault();

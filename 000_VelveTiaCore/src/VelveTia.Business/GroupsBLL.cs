@@ -59,6 +59,8 @@ namespace VelveTia.Business
         public static void UpdateGroup(GroupsEntity group)
         {
             _groupsDal.SaveEntity(group);
+        }
+
         /// <summary>
         /// The group that users without a group are imported into.
         /// </summary>

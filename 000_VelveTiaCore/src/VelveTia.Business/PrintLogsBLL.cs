@@ -38,6 +38,8 @@ namespace VelveTia.Business
         public static PrintLogsEntity GetPrintLogByFunctionGUIDPurely(string functionGuid)
         {
             return _logsDal.GetEntities<PrintLogsEntity>("FunctionGUID=?", functionGuid).FirstOrDefault();
+        }
+
         /// <summary>
         /// Print logs matching every condition (column X for a name "Pu_X"; an empty value also matches NULL).
         /// </summary>
@@ -249,7 +251,6 @@ namespace VelveTia.Business
         public static void SavePrintLogForKM(JobDetailPlugIn job, decimal totalCost, decimal monoCost, decimal colorCost, decimal paperCost)
         {
             SavePrintLog(job, totalCost, monoCost, colorCost, paperCost);
-            new CommonDal().SaveEntity(printLog);
         }
 
         /// <summary>

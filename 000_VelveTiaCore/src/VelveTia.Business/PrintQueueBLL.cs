@@ -270,6 +270,9 @@ namespace VelveTia.Business
             else
             {
                 DenyPrintQueues(queues, string.IsNullOrEmpty(reason) ? "Audit Deny by " + auditUserName : reason);
+            }
+        }
+
         /// <summary>
         /// The jobs held in the print queue.
         /// </summary>
@@ -278,16 +281,5 @@ namespace VelveTia.Business
             return new CommonDal().GetEntities<PrintQueueEntity>("");
         }
 
-        /// <summary>
-        /// Denies held jobs: their print logs get Status "D" with the reason, and they leave the queue.
-        /// </summary>
-        public static void DenyPrintQueues(List<PrintQueueEntity> queues, string reason)
-        {
-            foreach (PrintQueueEntity queue in queues)
-            {
-                DbHelper.ExecuteNonQuery("UPDATE PrintLogs SET Status = 'D', ResultDesc = ? WHERE FunctionGUID = ?", reason, queue.QUEUE_ID);
-                DbHelper.ExecuteNonQuery("DELETE FROM PrintQueue WHERE ID = ?", queue.ID);
-            }
-        }
     }
 }

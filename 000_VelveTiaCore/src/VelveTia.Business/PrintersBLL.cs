@@ -55,11 +55,6 @@ namespace VelveTia.Business
             return string.IsNullOrEmpty(serialNumber) ? null : FirstPrinter("MfpSerialNumber=?", serialNumber);
         }
 
-        public static List<PrintersEntity> GetPrinters()
-        {
-            return _printersDal.GetEntities<PrintersEntity>("");
-        }
-
         /// <summary>
         /// The printers of a print server, as the server's agent takes them.
         /// </summary>
@@ -99,6 +94,8 @@ namespace VelveTia.Business
                 table[p.PrinterName] = p.PrinterIP;
             }
             return table;
+        }
+
         public static List<PrintersEntity> GetPrinters()
         {
             return new CommonDal().GetEntities<PrintersEntity>("");

@@ -43,6 +43,8 @@ namespace VelveTia.Business
             }
             server.HttpServerPort = port;
             _serversDal.SaveEntity(server);
+        }
+
         public static List<ServersEntity> GetServers()
         {
             return new CommonDal().GetEntities<ServersEntity>("");

@@ -138,11 +138,6 @@ namespace VelveTia.Business
             return user == null ? 0 : user.CurrentQuota;
         }
 
-        public static List<UsersEntity> GetUsers()
-        {
-            return new CommonDal().GetEntities<UsersEntity>("");
-        }
-
         public static UsersEntity GetUserByFullName(string fullName)
         {
             return new CommonDal().GetEntities<UsersEntity>("UserFullName = ?", fullName).FirstOrDefault();
@@ -265,11 +260,6 @@ namespace VelveTia.Business
                 _usersLog.Warn("Domain validate failed for " + userName, ex);
                 return false;
             }
-        }
-
-        public static void UpdateUser(UsersEntity user)
-        {
-            _usersDal.SaveEntity(user);
         }
 
         private static AccountInfo ToAccount(UsersEntity user)
