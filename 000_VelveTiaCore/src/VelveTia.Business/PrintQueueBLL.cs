@@ -184,7 +184,8 @@ namespace VelveTia.Business
         }
 
         /// <summary>
-        /// Deletes held jobs on their print server and logs them as denied (status "D", not charged).
+        /// Deletes held jobs on their print server and marks their print logs denied (status "D", the
+        /// reason in ResultDesc); a job without a log gets a new one, not charged.
         /// </summary>
         public static void DenyPrintQueues(List<PrintQueueEntity> queues, string resultDesc)
         {
@@ -193,6 +194,10 @@ namespace VelveTia.Business
                 PrintersEntity printer = PrintersBLL.GetPrinterByPrinterID(q.PRINTERID);
                 SendToPrintServer("delete_job", q, printer == null ? null : printer.PrinterName);
                 DeletePrintQueue(q);
+                if (DbHelper.ExecuteNonQuery("UPDATE PrintLogs SET Status='D', ResultDesc=? WHERE FunctionGUID IN (?,?)", resultDesc, q.QUEUE_ID, PrintLogsBLL.Guid16(q.QUEUE_ID)) > 0)
+                {
+                    continue;
+                }
                 PrintLogsEntity printLog = PrintLogsBLL.NewPrintLog(ToJobDetail(q, printer == null ? null : printer.PrinterName), UsersBLL.GetUserByID(q.USERID), printer);
                 printLog.Status = "D";
                 printLog.ResultDesc = resultDesc;
