@@ -75,6 +75,12 @@ namespace VelveTia.DataServer.Tests
             }
             Assert.Equal("\"NA\"", Login("Logoff", "j3", "", "127.0.0.3"));
             Assert.Equal("N", _f.Scalar("SELECT ClientLoginStatus FROM Users WHERE UserID=?", user));
+
+            using (var bootPc = new HttpCapture("http://127.0.0.4:8083/"))
+            {
+                Assert.Equal("\"NA\"", Login("Login", "j3boot", "pw", "127.0.0.5"));
+                Assert.Contains("Logoff", bootPc.WaitFor("Logoff"));
+            }
         }
     }
 }

@@ -37,6 +37,8 @@ namespace VelveTia.DataServer.Tests
             Db.Sql("UPDATE ConfigFee SET BlackPrice=0.1, ColorPrice=0.5, NormalPurchase=0.05 WHERE ConfigID=1");
             Db.Sql("UPDATE ConfigQuota SET QuotaType='M' WHERE ConfigID=1");
             Db.Sql("UPDATE Settings SET F1='Y' WHERE F0 IN ('EnableClient','EnableProject')");
+            // logged in before the start: OnStart loads him into the login table
+            Db.Sql("INSERT INTO Users (UserName, UserPassword, GroupID, ClientIP, ClientHostName, ClientLoginStatus) VALUES ('j3boot','pw',1,'127.0.0.4','pc-boot','Y')");
             string exe = Path.Combine(Db.RepoRoot, "004_VelveTiaDataServer", "bin", "Debug", "VelveTia.DataServer.exe");
             _service = new MonoService(exe);
             if (!MonoService.WaitForPort(Port) || !_service.Started)

@@ -50,6 +50,21 @@ namespace VelveTia.DataServer.Tests
             Assert.Equal("2/20/5.00", Totals("Users", "UserID", user));
             Assert.Equal("\"NA\"", _f.Post("ManualDeleteJob", "{\"MsgType\":\"other\",\"JobID\":\"J4-JOB-000000001\"}"));
             Assert.Equal("\"DEL\"", _f.Post("ManualDeleteJob", "not json"));
+
+            // charged on projects only: a project job never charged the group, so the group keeps its totals
+            _f.Db.Sql("UPDATE Settings SET F1='Y' WHERE F0='EnableChargeOnlyOnProject'");
+            try
+            {
+                PrintLog("J4-PROJECT-00001", user, group, project.ToString(), 1m);
+                Assert.Equal("\"NA\"", _f.Post("ManualDeleteJob", "{\"MsgType\":\"Manual_delete\",\"JobID\":\"J4-PROJECT-00001\"}"));
+                Assert.Equal("1/10/4.00", Totals("Users", "UserID", user));
+                Assert.Equal("2/20/5.00", Totals("Groups", "GroupID", group));
+                Assert.Equal("-1/-10/-1.00", Totals("ProjectInfo", "ProjectID", project));
+            }
+            finally
+            {
+                _f.Db.Sql("UPDATE Settings SET F1='N' WHERE F0='EnableChargeOnlyOnProject'");
+            }
         }
 
         [Fact]
