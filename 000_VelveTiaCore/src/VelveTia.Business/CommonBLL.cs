@@ -17,7 +17,7 @@ namespace VelveTia.Business
         public static Hashtable HtLoginUserInfo { get; set; }
 
         /// <summary>
-        /// The rule check of a submitted job. Answers "NA" (server or printer not monitored: no rule
+        /// The rule check of a submitted job. Answers "NA" (server not monitored or printer unknown: no rule
         /// applies), "DEL" (unknown user, no right for its colour, or not enough quota), "PC" (held in
         /// PrintQueue, QUEUE_TYPE P for the client's confirmation, C card release, F follow-me, CF both) or "WP"
         /// (print: logged and charged). The ports are where the print server (normal and envelope
@@ -36,7 +36,7 @@ namespace VelveTia.Business
             PrintersEntity printer = PrintersBLL.GetPrinterByPrinterName(job.PrinterName);
             if (server == null || server.IsMonitored != "Y" || printer == null)
             {
-                ruleMsg = "Server or printer not monitored";
+                ruleMsg = "Server not monitored or printer unknown";
                 return "NA";
             }
             serverName = server.ServerName;
