@@ -1,8 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using System;
 
 namespace VelveTia.Business
 {
@@ -48,6 +48,15 @@ namespace VelveTia.Business
             new CommonDal().SaveEntity(group);
             return group.GroupID;
         }
+
+        /// <summary>
+        /// The group that users without a group are imported into.
+        /// </summary>
+        public static GroupsEntity GetTempGroup()
+        {
+            return GetGroupByName("TempGroup");
+        }
+
 
         private static readonly CommonDal _groupsDal = new CommonDal();
 

@@ -68,5 +68,23 @@ namespace VelveTia.Business
             result = PostMsg(serverName, port, command, fileName);
             return result != null;
         }
+
+        /// <summary>
+        /// Whether a print server's U-service accepts TCP connections on its port (3 s timeout).
+        /// </summary>
+        public static bool TestConnectUService(string serverName, string port)
+        {
+            try
+            {
+                using (var client = new System.Net.Sockets.TcpClient())
+                {
+                    return client.ConnectAsync(serverName, int.Parse(port)).Wait(3000) && client.Connected;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -104,6 +104,48 @@ namespace VelveTia.Business
             _logsDal.SaveEntity(printLog);
         }
 
+        }
+
+        public static void UpdatePrintLog(PrintLogsEntity printLog)
+        {
+            new CommonDal().SaveEntity(printLog);
+        }
+
+        /// <summary>
+        /// Removes the stored text content of the print logs of a server (after the server cleaned its files).
+        /// </summary>
+        public static void CleanPrintContent(int serverID)
+        {
+            DbHelper.ExecuteNonQuery("DELETE c FROM PrintLogsContent c JOIN PrintLogs l ON l.JobID = c.Pu_JobID WHERE l.ServerID = ?", serverID);
+        }
+
+        private static readonly CommonDal _logsDal = new CommonDal();
+
+        /// <summary>
+        /// Print logs submitted between start and end, each non-empty filter matched as a substring.
+        /// </summary>
+        public static List<PrintLogsEntity> GetPrintLogs(string userName, string groupName, string printerName, string serverName, string ipAddress, string computer, string docName, DateTime start, DateTime end)
+        {
+            var where = new List<string> { "SubmitTime>=?", "SubmitTime<=?" };
+            var args = new List<object> { start, end };
+            string[] columns = { "User", "GroupName", "PrinterName", "PrinterServer", "IP", "Computer", "Document" };
+            string[] values = { userName, groupName, printerName, serverName, ipAddress, computer, docName };
+            for (int i = 0; i < columns.Length; i++)
+            {
+                if (!string.IsNullOrEmpty(values[i]))
+                {
+                    where.Add("`" + columns[i] + "` LIKE ?");
+                    args.Add("%" + values[i] + "%");
+                }
+            }
+            return _logsDal.GetEntities<PrintLogsEntity>(string.Join(" AND ", where), args.ToArray());
+        }
+
+        public static PrintLogsEntity GetPrintLogByFunctionGUIDPurely(string functionGuid)
+        {
+            return _logsDal.GetEntities<PrintLogsEntity>("FunctionGUID=?", functionGuid).FirstOrDefault();
+        }
+
         /// <summary>
         /// Stores the outcome a plug-in reports for a job.
         /// </summary>

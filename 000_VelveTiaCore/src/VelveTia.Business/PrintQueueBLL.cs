@@ -1,10 +1,10 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using VelveTia.BO;
 using VelveTia.Common;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using System;
 
 namespace VelveTia.Business
 {
@@ -70,6 +70,14 @@ namespace VelveTia.Business
             };
             new HttpHelper { HttpUrl = string.Format("http://{0}:{1}/", host, port), Method = "POST", Data = Utility.GetSerializerJson(job) }.Request();
             DbHelper.ExecuteNonQuery("DELETE FROM PrintQueue WHERE ID=?", queue.ID);
+        }
+
+        /// <summary>
+        /// The jobs held in the print queue.
+        /// </summary>
+        public static List<PrintQueueEntity> GetPrintQueue()
+        {
+            return new CommonDal().GetEntities<PrintQueueEntity>("");
         }
 
         private static readonly CommonDal _queueDal = new CommonDal();

@@ -1,8 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using System;
 
 namespace VelveTia.Business
 {
@@ -12,6 +12,17 @@ namespace VelveTia.Business
         {
             return new CommonDal().GetEntities<ServersEntity>("ServerID=?", serverId).FirstOrDefault();
         }
+
+        public static List<ServersEntity> GetServers()
+        {
+            return new CommonDal().GetEntities<ServersEntity>("");
+        }
+
+        public static void UpdateServer(ServersEntity server)
+        {
+            new CommonDal().SaveEntity(server);
+        }
+
 
         private static readonly CommonDal _serversDal = new CommonDal();
 

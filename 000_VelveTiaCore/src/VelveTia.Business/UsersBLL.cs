@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using log4net;
+using VelveTia.BO;
 
 namespace VelveTia.Business
 {
@@ -218,6 +220,52 @@ namespace VelveTia.Business
             user.UpdateDate = DateTime.Now;
             new CommonDal().SaveEntity(user);
             return user.UserID;
+        }
+
+        /// <summary>
+        /// Writes users (rows UserName, CardID, RoleBase) to the Solvimex device directory at the OpenLDAP
+        /// address ("host[:port]/base DN"): entry uid=UserName (inetOrgPerson) with the card ID in
+        /// employeeNumber and the role in employeeType, added when missing.
+        /// </summary>
+        public static void SolvimexSaveUser(DataTable users)
+        {
+            using (var root = new DirectoryEntry("LDAP://" + OptionBLL.GetOpenLdapAddress()))
+            {
+                foreach (DataRow row in users.Rows)
+                {
+                    string name = Convert.ToString(row["UserName"]);
+                    if (string.IsNullOrEmpty(name))
+                    {
+                        continue;
+                    }
+                    DirectoryEntry entry = root.Children.Cast<DirectoryEntry>().FirstOrDefault(e => e.Name == "uid=" + name);
+                    if (entry == null)
+                    {
+                        entry = root.Children.Add("uid=" + name, "inetOrgPerson");
+                        entry.Properties["cn"].Value = name;
+                        entry.Properties["sn"].Value = name;
+                    }
+                    if (!string.IsNullOrEmpty(Convert.ToString(row["CardID"])))
+                    {
+                        entry.Properties["employeeNumber"].Value = Convert.ToString(row["CardID"]);
+                    }
+                    if (!string.IsNullOrEmpty(Convert.ToString(row["RoleBase"])))
+                    {
+                        entry.Properties["employeeType"].Value = Convert.ToString(row["RoleBase"]);
+                    }
+                    entry.CommitChanges();
+                }
+            }
+        }
+
+        public static void SolvimexSaveUser(UsersEntity user)
+        {
+            var users = new DataTable("DataSolvimex");
+            users.Columns.Add("UserName");
+            users.Columns.Add("CardID");
+            users.Columns.Add("RoleBase");
+            users.Rows.Add(user.UserName, user.CardID, ConfigsBLL.GetUserRoleBase(user));
+            SolvimexSaveUser(users);
         }
 
         private static readonly CommonDal _usersDal = new CommonDal();

@@ -40,5 +40,13 @@ namespace VelveTia.Common
         // PrintLogs.Uda01 of jobs printed through the XPS driver.
         public static readonly string XPSDriverType = "XPS";
         public static readonly string ClientlanguageDefault = "ENG";
+
+
+        public const string PrinterModelKyocera = "Kyocera";
+        public const string PrinterModelSolvimexEb2 = "SolvimexEB2";
+        public const string PrinterModelSolvimexEb3 = "SolvimexEB3";
+        public const string PrinterModelKonicaMinolta = "KonicaMinolta";
+        public const string PrinterModelSharp = "Sharp";
+        public const string SettingCardReaderForCharge = "CardReaderForCharge";
     }
 }
