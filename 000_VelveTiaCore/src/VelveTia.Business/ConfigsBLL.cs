@@ -85,21 +85,6 @@ namespace VelveTia.Business
             isHD = fee.IsHD == "Y";
         }
 
-        /// <summary>
-        /// The function rights of a user: his own config's, else his group's (or its parents'), else the default's.
-        /// </summary>
-        public static ConfigFunctionEntity GetConfigFunctionByUserID(int userId)
-        {
-            UsersEntity user = UsersBLL.GetUserByID(userId);
-            if (user == null)
-            {
-                return null;
-            }
-            int defaultConfigId;
-            int configId = GetConfigID("U", userId, out defaultConfigId);
-            return GetConfigFunctionByConfigID(configId) ?? GetNotNullFunctionConfigEntity(user.GroupID) ?? GetConfigFunctionByConfigID(defaultConfigId);
-        }
-
         public static ConfigQuotaEntity GetConfigQuotaByConfigID(int configID)
         {
             return new CommonDal().GetEntities<ConfigQuotaEntity>("ConfigID = ?", configID).FirstOrDefault();

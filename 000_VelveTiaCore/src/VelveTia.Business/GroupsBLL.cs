@@ -69,13 +69,5 @@ namespace VelveTia.Business
         {
             _groupsDal.SaveEntity(group);
         }
-
-        /// <summary>
-        /// The group that users without a group are imported into.
-        /// </summary>
-        public static GroupsEntity GetTempGroup()
-        {
-            return GetGroupByName("TempGroup");
-        }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-
 using VelveTia.BO;
 using VelveTia.Common;
 namespace VelveTia.Business
@@ -7,22 +6,6 @@ namespace VelveTia.Business
     public static class HttpSvcBLL
     {
         /// <summary>
-        /// Whether a print server's U-service accepts TCP connections on its port (3 s timeout).
-        /// </summary>
-        public static bool TestConnectUService(string serverName, string port)
-        {
-            try
-            {
-                using (var client = new System.Net.Sockets.TcpClient())
-                {
-                    return client.ConnectAsync(serverName, int.Parse(port)).Wait(3000) && client.Connected;
-                }
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-        }
         /// Posts {"MsgType":command,"Value":value} to the print server's HTTP service
         /// (http://serverName:port/, port 8100 when empty) and returns the reply text, or null on error.
         /// </summary>

@@ -154,6 +154,41 @@ namespace VelveTia.Business
         }
 
         /// <summary>
+        /// The settings row with this key (F0), null when there is none.
+        /// </summary>
+        public static SettingsEntity GetSettingByF0(string f0)
+        {
+            return new CommonDal().GetEntities<SettingsEntity>("F0=?", f0).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The listen port of a KM plug-in server (settings key = Constant.KonicaMinolta*Port).
+        /// </summary>
+        public static string GetKonicaMinoltaPort(string portKey)
+        {
+            SettingsEntity setting = GetSettingByF0(portKey);
+            return setting == null ? null : setting.F1;
+        }
+
+        public static string GetMasterServerPrimaryIp()
+        {
+            SettingsEntity setting = GetSettingByF0("MasterServerPrimaryIp");
+            return setting == null ? null : setting.F1;
+        }
+
+        public static string GetMasterServerSecondaryIp()
+        {
+            SettingsEntity setting = GetSettingByF0("MasterServerSecondaryIp");
+            return setting == null ? null : setting.F1;
+        }
+
+        public static bool IsDomainAuth()
+        {
+            SettingsEntity setting = GetSettingByF0("IsDomainAuth");
+            return setting != null && setting.F1 == "Y";
+        }
+
+        /// <summary>
         /// Saves a Settings row (a new one when its SettingID is 0).
         /// </summary>
         public static void SaveSetting(SettingsEntity setting)
@@ -241,29 +276,6 @@ namespace VelveTia.Business
         public static bool IsLargePaper(string paperSize)
         {
             return GetAutoSyncSetting("LargePaperSizes").Split(',').Any(p => p.Trim().Equals(paperSize, StringComparison.OrdinalIgnoreCase));
-        }
-
-        public static string GetOpenLdapAddress()
-        {
-            return GetAutoSyncSetting("OpenLdapAddress");
-        }
-
-        public static bool NeedChangeCardID()
-        {
-            return GetAutoSyncSetting("ChangeCardID") == "Y";
-        }
-
-        /// <summary>
-        /// Seconds a paused job may wait before it is denied.
-        /// </summary>
-        public static string GetPauseJobOverTime()
-        {
-            return GetAutoSyncSetting("PauseJobOverTime");
-        }
-
-        public static bool EnableChargeOnlyOnProject()
-        {
-            return GetAutoSyncSetting("EnableChargeOnlyOnProject") == "Y";
         }
     }
 }

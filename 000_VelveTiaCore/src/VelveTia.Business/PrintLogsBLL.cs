@@ -1,45 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VelveTia.BO;
-using VelveTia.Dal;
-using VelveTia.Entity;
-
 using System.Text;
 using VelveTia.Common.DataStructure;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using VelveTia.BO;
 namespace VelveTia.Business
 {
     public static class PrintLogsBLL
     {
-        private static readonly CommonDal _logsDal = new CommonDal();
-
-        /// <summary>
-        /// Print logs submitted between start and end, each non-empty filter matched as a substring.
-        /// </summary>
-        public static List<PrintLogsEntity> GetPrintLogs(string userName, string groupName, string printerName, string serverName, string ipAddress, string computer, string docName, DateTime start, DateTime end)
-        {
-            var where = new List<string> { "SubmitTime>=?", "SubmitTime<=?" };
-            var args = new List<object> { start, end };
-            string[] columns = { "User", "GroupName", "PrinterName", "PrinterServer", "IP", "Computer", "Document" };
-            string[] values = { userName, groupName, printerName, serverName, ipAddress, computer, docName };
-            for (int i = 0; i < columns.Length; i++)
-            {
-                if (!string.IsNullOrEmpty(values[i]))
-                {
-                    where.Add("`" + columns[i] + "` LIKE ?");
-                    args.Add("%" + values[i] + "%");
-                }
-            }
-            return _logsDal.GetEntities<PrintLogsEntity>(string.Join(" AND ", where), args.ToArray());
-        }
-
-        public static PrintLogsEntity GetPrintLogByFunctionGUIDPurely(string functionGuid)
-        {
-            return _logsDal.GetEntities<PrintLogsEntity>("FunctionGUID=?", functionGuid).FirstOrDefault();
-        }
-
         /// <summary>
         /// Print logs matching every condition (column X for a name "Pu_X"; an empty value also matches NULL).
         /// </summary>
@@ -97,13 +67,6 @@ namespace VelveTia.Business
         public static PrintLogsEntity GetPrintLogByJobID(int jobID)
         {
             return new CommonDal().GetEntities<PrintLogsEntity>("JobID = ?", jobID).FirstOrDefault();
-        }
-
-        public static void UpdatePrintLog(PrintLogsEntity printLog)
-        {
-            _logsDal.SaveEntity(printLog);
-        }
-
         }
 
         public static void UpdatePrintLog(PrintLogsEntity printLog)
@@ -293,14 +256,6 @@ namespace VelveTia.Business
         public static void SavePrintLogForKM(JobDetailPlugIn job, decimal totalCost, decimal monoCost, decimal colorCost, decimal paperCost)
         {
             SavePrintLog(job, totalCost, monoCost, colorCost, paperCost);
-        }
-
-        /// <summary>
-        /// Removes the stored text content of the print logs of a server (after the server cleaned its files).
-        /// </summary>
-        public static void CleanPrintContent(int serverID)
-        {
-            DbHelper.ExecuteNonQuery("DELETE c FROM PrintLogsContent c JOIN PrintLogs l ON l.JobID = c.Pu_JobID WHERE l.ServerID = ?", serverID);
         }
     }
 }

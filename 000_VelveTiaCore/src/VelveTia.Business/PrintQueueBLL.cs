@@ -285,14 +285,5 @@ namespace VelveTia.Business
                 DenyPrintQueues(queues, string.IsNullOrEmpty(reason) ? "Audit Deny by " + auditUserName : reason);
             }
         }
-
-        /// <summary>
-        /// The jobs held in the print queue.
-        /// </summary>
-        public static List<PrintQueueEntity> GetPrintQueue()
-        {
-            return new CommonDal().GetEntities<PrintQueueEntity>("");
-        }
-
     }
 }

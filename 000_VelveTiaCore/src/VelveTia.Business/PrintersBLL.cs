@@ -1,6 +1,3 @@
-using System.Collections;
-using System.Collections.Generic;
-using VelveTia.BO;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -111,21 +108,6 @@ namespace VelveTia.Business
                 table[p.PrinterName] = p.PrinterIP;
             }
             return table;
-        }
-
-        public static List<PrintersEntity> GetPrinters()
-        {
-            return new CommonDal().GetEntities<PrintersEntity>("");
-        }
-
-        public static List<PrintersEntity> GetAllPrintersHaveCardReaderIP()
-        {
-            return new CommonDal().GetEntities<PrintersEntity>("CardReaderURI IS NOT NULL AND CardReaderURI <> ''");
-        }
-
-        public static int GetPrintersCount()
-        {
-            return Convert.ToInt32(DbHelper.ExecuteScalar("SELECT COUNT(*) FROM Printers"));
         }
     }
 }

@@ -55,15 +55,5 @@ namespace VelveTia.Business
             server.HttpServerPort = port;
             _serversDal.SaveEntity(server);
         }
-
-        public static List<ServersEntity> GetServers()
-        {
-            return new CommonDal().GetEntities<ServersEntity>("");
-        }
-
-        public static void UpdateServer(ServersEntity server)
-        {
-            new CommonDal().SaveEntity(server);
-        }
     }
 }

@@ -1,5 +1,3 @@
-using log4net;
-using VelveTia.BO;
 using System.Data;
 using System.DirectoryServices;
 using VelveTia.Common;
@@ -437,52 +435,6 @@ namespace VelveTia.Business
                     SendCardLogin(DeviceUrl(printer, "SharpLoginPort"), CardBLL.GetCard(originalCardId), printer.PrinterIP);
                 }
             }
-        }
-
-        /// <summary>
-        /// Writes users (rows UserName, CardID, RoleBase) to the Solvimex device directory at the OpenLDAP
-        /// address ("host[:port]/base DN"): entry uid=UserName (inetOrgPerson) with the card ID in
-        /// employeeNumber and the role in employeeType, added when missing.
-        /// </summary>
-        public static void SolvimexSaveUser(DataTable users)
-        {
-            using (var root = new DirectoryEntry("LDAP://" + OptionBLL.GetOpenLdapAddress()))
-            {
-                foreach (DataRow row in users.Rows)
-                {
-                    string name = Convert.ToString(row["UserName"]);
-                    if (string.IsNullOrEmpty(name))
-                    {
-                        continue;
-                    }
-                    DirectoryEntry entry = root.Children.Cast<DirectoryEntry>().FirstOrDefault(e => e.Name == "uid=" + name);
-                    if (entry == null)
-                    {
-                        entry = root.Children.Add("uid=" + name, "inetOrgPerson");
-                        entry.Properties["cn"].Value = name;
-                        entry.Properties["sn"].Value = name;
-                    }
-                    if (!string.IsNullOrEmpty(Convert.ToString(row["CardID"])))
-                    {
-                        entry.Properties["employeeNumber"].Value = Convert.ToString(row["CardID"]);
-                    }
-                    if (!string.IsNullOrEmpty(Convert.ToString(row["RoleBase"])))
-                    {
-                        entry.Properties["employeeType"].Value = Convert.ToString(row["RoleBase"]);
-                    }
-                    entry.CommitChanges();
-                }
-            }
-        }
-
-        public static void SolvimexSaveUser(UsersEntity user)
-        {
-            var users = new DataTable("DataSolvimex");
-            users.Columns.Add("UserName");
-            users.Columns.Add("CardID");
-            users.Columns.Add("RoleBase");
-            users.Rows.Add(user.UserName, user.CardID, ConfigsBLL.GetUserRoleBase(user));
-            SolvimexSaveUser(users);
         }
     }
 }

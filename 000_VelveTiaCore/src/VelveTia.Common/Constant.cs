@@ -19,13 +19,6 @@ namespace VelveTia.Common
         public static readonly string[] ImptTableCol = { "ImptTableCol0", "ImptTableCol1", "ImptTableCol2", "ImptTableCol3", "ImptTableCol4", "ImptTableCol5" };
         /// <summary>Exclusion rule on (Y/N), its mode (Prefix/Surfix) and keyword.</summary>
         public static readonly string[] ImptHasException = { "ImptHasException0", "ImptHasException1", "ImptHasException2" };
-
-        public const string PrinterModelKyocera = "Kyocera";
-        public const string PrinterModelSolvimexEb2 = "SolvimexEB2";
-        public const string PrinterModelSolvimexEb3 = "SolvimexEB3";
-        public const string PrinterModelKonicaMinolta = "KonicaMinolta";
-        public const string PrinterModelSharp = "Sharp";
-        public const string SettingCardReaderForCharge = "CardReaderForCharge";
         // Settings keys (Settings.F0) of the KM plug-in.
         public const string SettingFTPServer = "FTPServer";
         public const string SettingMailServer = "MailServer";

@@ -263,7 +263,6 @@ CREATE TABLE IF NOT EXISTS PrintQueue (
 --   ImptHasException0-2, ImptDbInfo0-6, ImptTableCol0-5   user import settings (the F1 value)
 --   CardReaderForCharge        F1 card reader address, F2 last card ID read there
 --   FTPServer                  F1 host, F2 user, F3 password of the scan FTP server
---   MailServer                 F1 host, F2 port, F3 sender address, F4 user, F5 password of the SMTP server
 --   ReportSummary              F1 to F10 of the report summary upload
 --   TransferAndDelete          F1 period D, M or Y, F2 date of the last run
 CREATE TABLE IF NOT EXISTS Settings (
