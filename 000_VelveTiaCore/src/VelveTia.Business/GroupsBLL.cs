@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using System;
 
 namespace VelveTia.Business
 {
@@ -46,6 +47,27 @@ namespace VelveTia.Business
             group.Uda05 = path;
             new CommonDal().SaveEntity(group);
             return group.GroupID;
+        }
+
+        /// <summary>
+        /// The group that users without a group are imported into.
+        /// </summary>
+        public static GroupsEntity GetTempGroup()
+        {
+            return GetGroupByName("TempGroup");
+        }
+
+
+        private static readonly CommonDal _groupsDal = new CommonDal();
+
+        public static GroupsEntity GetGroupByID(int groupId)
+        {
+            return _groupsDal.GetEntities<GroupsEntity>("GroupID=?", groupId).FirstOrDefault();
+        }
+
+        public static void UpdateGroup(GroupsEntity group)
+        {
+            _groupsDal.SaveEntity(group);
         }
     }
 }

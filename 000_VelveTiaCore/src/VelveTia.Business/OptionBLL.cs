@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using VelveTia.Dal;
 using VelveTia.Entity;
+using VelveTia.Common;
 
 namespace VelveTia.Business
 {
@@ -150,6 +151,131 @@ namespace VelveTia.Business
         public static RegInfoEntity GetRegInfo()
         {
             return new CommonDal().GetEntities<RegInfoEntity>("1=1 ORDER BY RegID").FirstOrDefault() ?? new RegInfoEntity { RegCode = "" };
+        }
+
+        /// <summary>
+        /// The settings row with this key (F0), null when there is none.
+        /// </summary>
+        public static SettingsEntity GetSettingByF0(string f0)
+        {
+            return new CommonDal().GetEntities<SettingsEntity>("F0=?", f0).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The listen port of a KM plug-in server (settings key = Constant.KonicaMinolta*Port).
+        /// </summary>
+        public static string GetKonicaMinoltaPort(string portKey)
+        {
+            SettingsEntity setting = GetSettingByF0(portKey);
+            return setting == null ? null : setting.F1;
+        }
+
+        public static string GetMasterServerPrimaryIp()
+        {
+            SettingsEntity setting = GetSettingByF0("MasterServerPrimaryIp");
+            return setting == null ? null : setting.F1;
+        }
+
+        public static string GetMasterServerSecondaryIp()
+        {
+            SettingsEntity setting = GetSettingByF0("MasterServerSecondaryIp");
+            return setting == null ? null : setting.F1;
+        }
+
+        public static bool IsDomainAuth()
+        {
+            SettingsEntity setting = GetSettingByF0("IsDomainAuth");
+            return setting != null && setting.F1 == "Y";
+        }
+
+        /// <summary>
+        /// Saves a Settings row (a new one when its SettingID is 0).
+        /// </summary>
+        public static void SaveSetting(SettingsEntity setting)
+        {
+            new CommonDal().SaveEntity(setting);
+        }
+
+        public static string GetOpenLdapAddress()
+        {
+            return GetAutoSyncSetting("OpenLdapAddress");
+        }
+
+        public static bool NeedChangeCardID()
+        {
+            return GetAutoSyncSetting("ChangeCardID") == "Y";
+        }
+
+        /// <summary>
+        /// Seconds a paused job may wait before it is denied.
+        /// </summary>
+        public static string GetPauseJobOverTime()
+        {
+            return GetAutoSyncSetting("PauseJobOverTime");
+        }
+
+        public static bool EnableChargeOnlyOnProject()
+        {
+            return GetAutoSyncSetting("EnableChargeOnlyOnProject") == "Y";
+        }
+
+        private static bool IsOn(string f0)
+        {
+            return GetAutoSyncSetting(f0) == "Y";
+        }
+
+        public static bool EnableProject() { return IsOn("EnableProject"); }
+
+        public static bool EnableClient() { return IsOn("EnableClient"); }
+
+        public static bool EnableHA() { return IsOn("EnableHA"); }
+
+        public static string GetCustomerCode() { return GetAutoSyncSetting("CustomerCode"); }
+
+        /// <summary>
+        /// The Solvimex web site address, "{0}" standing for the master server's IP.
+        /// </summary>
+        public static string GetRegInfoEWBPath() { return GetAutoSyncSetting("RegInfoEWBPath"); }
+
+        /// <summary>
+        /// Registration state as the print servers take it: 0 registered, 1 not registered or expired
+        /// (2 no servers and 3 machine code error are the licence service's other answers).
+        /// </summary>
+        public static int CheckReg()
+        {
+            return string.IsNullOrEmpty(Utility.GetRegInfo(GetRegInfo().RegCode).CompanyName) ? 1 : 0;
+        }
+
+        /// <summary>
+        /// The stored registration code, for the print servers.
+        /// </summary>
+        public static string CheckRegInfo(string machineCode)
+        {
+            return GetRegInfo().RegCode ?? string.Empty;
+        }
+
+        public static void SaveOriginalRefreshCardID(string cardId) { SaveAutoSyncSetting("OriginalRefreshCardID", cardId); }
+
+        public static void SaveRefreshCardID(string cardId) { SaveAutoSyncSetting("RefreshCardID", cardId); }
+
+        public static void SaveOpenLdapAddress(string address, bool changeCard)
+        {
+            SaveAutoSyncSetting("OpenLdapAddress", address);
+            SaveChangeCardID(changeCard);
+        }
+
+        public static void SaveChangeCardID(bool changeCard) { SaveAutoSyncSetting("ChangeCardID", changeCard ? "Y" : "N"); }
+
+        public static bool UserNameBaseOnMFP() { return IsOn("UserNameBaseOnMFP"); }
+
+        public static void SaveUserNameBaseOnMFP(bool value) { SaveAutoSyncSetting("UserNameBaseOnMFP", value ? "Y" : "N"); }
+
+        /// <summary>
+        /// Whether a paper size is in the comma list LargePaperSizes.
+        /// </summary>
+        public static bool IsLargePaper(string paperSize)
+        {
+            return GetAutoSyncSetting("LargePaperSizes").Split(',').Any(p => p.Trim().Equals(paperSize, StringComparison.OrdinalIgnoreCase));
         }
     }
 }
