@@ -21,6 +21,8 @@ pasv_min_port=40000
 pasv_max_port=40100
 seccomp_sandbox=NO
 CONF
-if ! (exec 3<>/dev/tcp/127.0.0.1/21) 2>/dev/null; then
+if ! pgrep -f "vsftpd /etc/vsftpd-velvetia.conf" >/dev/null; then
+    # A vsftpd that the package started (its own settings) would hold the port.
+    service vsftpd stop >/dev/null 2>&1 || true
     vsftpd /etc/vsftpd-velvetia.conf
 fi

@@ -98,6 +98,8 @@ dn: cn=PC02,ou=Computers,dc=velvetia,dc=test
 objectClass: device
 cn: PC02
 LDIF
+# A slapd that the package started (its own suffix) would hold the port.
+service slapd stop >/dev/null 2>&1 || true
 slapd -f "$DIR/slapd.conf" -h "ldap://127.0.0.1:389/"
 for i in $(seq 50); do
     ldapsearch -x -H ldap://127.0.0.1:389 -b "dc=velvetia,dc=test" -s base dn >/dev/null 2>&1 && exit 0
