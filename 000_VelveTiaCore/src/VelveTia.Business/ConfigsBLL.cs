@@ -34,10 +34,9 @@ namespace VelveTia.Business
         /// </summary>
         public static ConfigFunctionEntity GetNotNullFunctionConfigEntity(int groupId)
         {
-            CommonDal dal = new CommonDal();
             for (int depth = 0; groupId != 0 && depth < 100; depth++)
             {
-                GroupsEntity group = dal.GetEntities<GroupsEntity>("GroupID=?", groupId).FirstOrDefault();
+                GroupsEntity group = GroupsBLL.GetGroupByID(groupId);
                 if (group == null)
                 {
                     break;
@@ -98,7 +97,7 @@ namespace VelveTia.Business
         {
             for (int depth = 0; groupID != 0 && depth < 100; depth++)
             {
-                GroupsEntity group = new CommonDal().GetEntities<GroupsEntity>("GroupID = ?", groupID).FirstOrDefault();
+                GroupsEntity group = GroupsBLL.GetGroupByID(groupID);
                 if (group == null)
                 {
                     return null;
@@ -125,10 +124,10 @@ namespace VelveTia.Business
             int configID = user.ConfigID;
             if (configID == 0)
             {
-                GroupsEntity group = new CommonDal().GetEntities<GroupsEntity>("GroupID = ?", user.GroupID).FirstOrDefault();
+                GroupsEntity group = GroupsBLL.GetGroupByID(user.GroupID);
                 configID = group == null ? 0 : group.ConfigID;
             }
-            ConfigsEntity config = new CommonDal().GetEntities<ConfigsEntity>("ConfigID = ?", configID).FirstOrDefault();
+            ConfigsEntity config = GetConfigByConfigID(configID);
             return config == null ? string.Empty : config.RoleBase ?? string.Empty;
         }
 

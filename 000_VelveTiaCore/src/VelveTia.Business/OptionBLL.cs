@@ -13,8 +13,16 @@ namespace VelveTia.Business
         /// </summary>
         public static string GetAutoSyncSetting(string key)
         {
-            object value = DbHelper.ExecuteScalar("SELECT F1 FROM Settings WHERE F0=? ORDER BY SettingID LIMIT 1", key);
-            return value == null || value is DBNull ? "" : value.ToString();
+            return GetF1(key) ?? "";
+        }
+
+        /// <summary>
+        /// F1 of the Settings row keyed f0, null when there is no such row.
+        /// </summary>
+        private static string GetF1(string f0)
+        {
+            SettingsEntity setting = GetSettingByF0(f0);
+            return setting == null ? null : setting.F1;
         }
 
         /// <summary>
@@ -34,7 +42,7 @@ namespace VelveTia.Business
 
         public static bool GetAutoSyncStatus()
         {
-            return GetAutoSyncSetting("AutoSyncStatus") == "Y";
+            return IsOn("AutoSyncStatus");
         }
 
         public static void SaveAutoSyncStatus(bool on)
@@ -84,7 +92,7 @@ namespace VelveTia.Business
 
         public static bool GetUpdateExistsUser()
         {
-            return GetAutoSyncSetting("UpdateExistsUser") == "Y";
+            return IsOn("UpdateExistsUser");
         }
 
         public static void SaveUpdateExistsUser(bool update)
@@ -94,7 +102,7 @@ namespace VelveTia.Business
 
         public static bool GetIsImportSubdomainData()
         {
-            return GetAutoSyncSetting("IsImportSubdomainData") == "Y";
+            return IsOn("IsImportSubdomainData");
         }
 
         public static void SaveIsImportSubdomainData(bool import)
@@ -137,7 +145,7 @@ namespace VelveTia.Business
         /// </summary>
         public static bool EnableMultipleGroup()
         {
-            return GetAutoSyncSetting("MultipleGroup") == "Y";
+            return IsOn("MultipleGroup");
         }
 
         public static void SaveMultipleGroup(bool enable)
@@ -158,7 +166,7 @@ namespace VelveTia.Business
         /// </summary>
         public static SettingsEntity GetSettingByF0(string f0)
         {
-            return new CommonDal().GetEntities<SettingsEntity>("F0=?", f0).FirstOrDefault();
+            return new CommonDal().GetEntities<SettingsEntity>("F0=? ORDER BY SettingID", f0).FirstOrDefault();
         }
 
         /// <summary>
@@ -166,26 +174,22 @@ namespace VelveTia.Business
         /// </summary>
         public static string GetKonicaMinoltaPort(string portKey)
         {
-            SettingsEntity setting = GetSettingByF0(portKey);
-            return setting == null ? null : setting.F1;
+            return GetF1(portKey);
         }
 
         public static string GetMasterServerPrimaryIp()
         {
-            SettingsEntity setting = GetSettingByF0("MasterServerPrimaryIp");
-            return setting == null ? null : setting.F1;
+            return GetF1("MasterServerPrimaryIp");
         }
 
         public static string GetMasterServerSecondaryIp()
         {
-            SettingsEntity setting = GetSettingByF0("MasterServerSecondaryIp");
-            return setting == null ? null : setting.F1;
+            return GetF1("MasterServerSecondaryIp");
         }
 
         public static bool IsDomainAuth()
         {
-            SettingsEntity setting = GetSettingByF0("IsDomainAuth");
-            return setting != null && setting.F1 == "Y";
+            return IsOn("IsDomainAuth");
         }
 
         /// <summary>
@@ -203,7 +207,7 @@ namespace VelveTia.Business
 
         public static bool NeedChangeCardID()
         {
-            return GetAutoSyncSetting("ChangeCardID") == "Y";
+            return IsOn("ChangeCardID");
         }
 
         /// <summary>
@@ -216,7 +220,7 @@ namespace VelveTia.Business
 
         public static bool EnableChargeOnlyOnProject()
         {
-            return GetAutoSyncSetting("EnableChargeOnlyOnProject") == "Y";
+            return IsOn("EnableChargeOnlyOnProject");
         }
 
         private static bool IsOn(string f0)

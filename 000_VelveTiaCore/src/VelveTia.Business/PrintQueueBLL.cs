@@ -58,9 +58,6 @@ namespace VelveTia.Business
         /// </summary>
         public static void ReleaseQueueToPrinter(PrintQueueEntity queue, PrintersEntity printer)
         {
-            ServersEntity server = new CommonDal().GetEntities<ServersEntity>("ServerName=?", queue.PRINT_SERVER).FirstOrDefault();
-            string host = server != null && !string.IsNullOrEmpty(server.HostIP) ? server.HostIP : queue.PRINT_SERVER;
-            string port = server != null && !string.IsNullOrEmpty(server.Uda02) ? server.Uda02 : "8082";
             int jobNum;
             int.TryParse(queue.JOB_NUM, out jobNum);
             PrintJobs job = new PrintJobs
@@ -68,7 +65,7 @@ namespace VelveTia.Business
                 MsgType = "release_job",
                 Queues = new List<PQueue> { new PQueue { JobId = queue.QUEUE_ID, PrinterName = printer.PrinterName, JobNum = jobNum } }
             };
-            new HttpHelper { HttpUrl = string.Format("http://{0}:{1}/", host, port), Method = "POST", Data = Utility.GetSerializerJson(job) }.Request();
+            new HttpHelper { HttpUrl = UServiceUrl(queue), Method = "POST", Data = Utility.GetSerializerJson(job) }.Request();
             DbHelper.ExecuteNonQuery("DELETE FROM PrintQueue WHERE ID=?", queue.ID);
         }
 
@@ -163,13 +160,21 @@ namespace VelveTia.Business
         }
 
         /// <summary>
+        /// The U-service address of a held job's print server: its HostIP (else its name), port Uda02 (8082 when unset).
+        /// </summary>
+        private static string UServiceUrl(PrintQueueEntity q)
+        {
+            ServersEntity server = ServersBLL.GetServerByServerName(q.PRINT_SERVER);
+            string host = server != null && !string.IsNullOrEmpty(server.HostIP) ? server.HostIP : q.PRINT_SERVER;
+            string port = server != null && !string.IsNullOrEmpty(server.Uda02) ? server.Uda02 : "8082";
+            return string.Format("http://{0}:{1}/", host, port);
+        }
+
+        /// <summary>
         /// Sends delete_job for a held job to its print server's U-service (Uda02), as ReleaseQueueToPrinter sends release_job.
         /// </summary>
         private static void SendToPrintServer(string msgType, PrintQueueEntity q, string printerName)
         {
-            ServersEntity server = ServersBLL.GetServerByServerName(q.PRINT_SERVER);
-            string host = server != null && !string.IsNullOrEmpty(server.HostIP) ? server.HostIP : q.PRINT_SERVER;
-            string port = server == null || string.IsNullOrEmpty(server.Uda02) ? "8082" : server.Uda02;
             int jobNum;
             int.TryParse(q.JOB_NUM, out jobNum);
             var jobs = new PrintJobs
@@ -177,7 +182,7 @@ namespace VelveTia.Business
                 MsgType = msgType,
                 Queues = new List<PQueue> { new PQueue { JobId = q.QUEUE_ID, FunctionGuid = q.QUEUE_ID, PrinterName = printerName, EnableAdv = "N", JobNum = jobNum } }
             };
-            var http = new HttpHelper { HttpUrl = string.Format("http://{0}:{1}/", host, port), Method = "POST", Data = Utility.GetSerializerJson(jobs) };
+            var http = new HttpHelper { HttpUrl = UServiceUrl(q), Method = "POST", Data = Utility.GetSerializerJson(jobs) };
             new RequestUserviceHelper(http, q.QUEUE_ID, string.Empty).Request();
         }
 

@@ -12,7 +12,7 @@ namespace VelveTia.Business
     {
         public static PrintersEntity GetPrinterByPrinterIP(string printerIp)
         {
-            return new CommonDal().GetEntities<PrintersEntity>("PrinterIP=?", printerIp).FirstOrDefault();
+            return FirstPrinter("PrinterIP=?", printerIp);
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace VelveTia.Business
         /// </summary>
         public static PrintersEntity GetPrinterByCardReaderIP(string cardReaderIp)
         {
-            return new CommonDal().GetEntities<PrintersEntity>("CardReaderURI=?", cardReaderIp).FirstOrDefault();
+            return FirstPrinter("CardReaderURI=?", cardReaderIp);
         }
 
         public static List<PrintersEntity> GetPrinters()

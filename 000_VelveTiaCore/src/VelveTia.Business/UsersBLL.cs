@@ -20,7 +20,7 @@ namespace VelveTia.Business
 
         public static int SaveUser(int groupId, string userName, string fullName, string email)
         {
-            GroupsEntity group = new CommonDal().GetEntities<GroupsEntity>("GroupID=?", groupId).FirstOrDefault();
+            GroupsEntity group = GroupsBLL.GetGroupByID(groupId);
             return SaveUser(group == null ? null : group.GroupName, userName, fullName, email, null, null, null, false, true, false, null, null);
         }
 
@@ -77,12 +77,12 @@ namespace VelveTia.Business
 
         public static UsersEntity GetUserByID(int userId)
         {
-            return new CommonDal().GetEntities<UsersEntity>("UserID=?", userId).FirstOrDefault();
+            return FirstUser("UserID=?", userId);
         }
 
         public static UsersEntity GetUserByName(string userName)
         {
-            return new CommonDal().GetEntities<UsersEntity>("UserName=?", userName).FirstOrDefault();
+            return FirstUser("UserName=?", userName);
         }
 
         public static UsersEntity GetUserByCardId(string cardId)
@@ -91,7 +91,7 @@ namespace VelveTia.Business
             {
                 return null;
             }
-            return new CommonDal().GetEntities<UsersEntity>("CardID=?", cardId).FirstOrDefault();
+            return FirstUser("CardID=?", cardId);
         }
 
         public static UsersEntity GetUserByPIN(string pinCode)
@@ -100,7 +100,7 @@ namespace VelveTia.Business
             {
                 return null;
             }
-            return new CommonDal().GetEntities<UsersEntity>("PINCode=?", pinCode).FirstOrDefault();
+            return FirstUser("PINCode=?", pinCode);
         }
 
         /// <summary>
@@ -130,9 +130,7 @@ namespace VelveTia.Business
         {
             int defaultConfigId;
             int configId = ConfigsBLL.GetConfigID("U", userId, out defaultConfigId);
-            CommonDal dal = new CommonDal();
-            ConfigQuotaEntity quota = dal.GetEntities<ConfigQuotaEntity>("ConfigID=?", configId).FirstOrDefault()
-                ?? dal.GetEntities<ConfigQuotaEntity>("ConfigID=?", defaultConfigId).FirstOrDefault();
+            ConfigQuotaEntity quota = ConfigsBLL.GetConfigQuotaByConfigID(configId) ?? ConfigsBLL.GetConfigQuotaByConfigID(defaultConfigId);
             isInfinity = quota == null || quota.QuotaType == "N";
             UsersEntity user = GetUserByID(userId);
             return user == null ? 0 : user.CurrentQuota;
@@ -140,7 +138,7 @@ namespace VelveTia.Business
 
         public static UsersEntity GetUserByFullName(string fullName)
         {
-            return new CommonDal().GetEntities<UsersEntity>("UserFullName = ?", fullName).FirstOrDefault();
+            return FirstUser("UserFullName = ?", fullName);
         }
 
         public static void UpdateUser(UsersEntity user)
