@@ -29,24 +29,17 @@ namespace VelveTia.Dal
             PropertyInfo[] props = PropertiesOf(typeof(T));
             PropertyInfo key = props[0];
             PropertyInfo[] columns = props.Skip(1).ToArray();
-            object[] values = columns.Select(p => p.GetValue(entity, null)).ToArray();
             bool insert = Convert.ToInt64(key.GetValue(entity, null)) == 0;
+            // the column values, then the key for an update's WHERE
+            object[] values = columns.Select(p => p.GetValue(entity, null)).Concat(insert ? new object[0] : new[] { key.GetValue(entity, null) }).ToArray();
             string sql = insert
                 ? string.Format("INSERT INTO `{0}` ({1}) VALUES ({2})", TableOf(typeof(T)),
                     string.Join(",", columns.Select(p => "`" + p.Name + "`")), string.Join(",", columns.Select(p => "?")))
                 : string.Format("UPDATE `{0}` SET {1} WHERE `{2}`=?", TableOf(typeof(T)),
                     string.Join(",", columns.Select(p => "`" + p.Name + "`=?")), key.Name);
             using (OdbcConnection conn = DbHelper.GetConnection())
-            using (OdbcCommand cmd = new OdbcCommand(sql, conn))
+            using (OdbcCommand cmd = DbHelper.CreateCommand(conn, sql, values))
             {
-                foreach (object value in values)
-                {
-                    cmd.Parameters.AddWithValue("?", value ?? DBNull.Value);
-                }
-                if (!insert)
-                {
-                    cmd.Parameters.AddWithValue("?", key.GetValue(entity, null));
-                }
                 cmd.ExecuteNonQuery();
                 if (insert)
                 {

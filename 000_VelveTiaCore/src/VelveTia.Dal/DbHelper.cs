@@ -16,7 +16,7 @@ namespace VelveTia.Dal
             return conn;
         }
 
-        private static OdbcCommand CreateCommand(OdbcConnection conn, string sql, object[] args)
+        internal static OdbcCommand CreateCommand(OdbcConnection conn, string sql, object[] args)
         {
             OdbcCommand cmd = new OdbcCommand(sql, conn);
             if (args != null)
