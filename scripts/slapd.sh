@@ -1,6 +1,6 @@
 #!/bin/bash
 # Starts the test directory: a private Debian slapd on 127.0.0.1:389 holding dc=velvetia,dc=test
-# (OUs, a group, users with a card ID in employeeNumber, computers), read anonymously.
+# (OUs, a group, users with a card ID in employeeNumber, computers), read anonymously; alice's password is alice-pw.
 # Used by scripts/services.sh, the tests and the README. Idempotent: a running instance is reused.
 set -e
 DIR=${VELVETIA_LDAP_DIR:-/tmp/velvetia-slapd}
@@ -56,6 +56,7 @@ sn: Smith
 displayName: Alice Smith
 mail: alice@velvetia.test
 employeeNumber: 10001
+userPassword: alice-pw
 
 dn: uid=bob,ou=Sales,dc=velvetia,dc=test
 objectClass: inetOrgPerson

@@ -258,7 +258,7 @@ namespace VelveTia.UserInfoImport
                     break;
 
                 case "BelveDor":
-                    bImg = Properties.Resources.PrintSabay;
+                    bImg = Properties.Resources.BelveDor;
                     break;
 
                 case "Solvimex":

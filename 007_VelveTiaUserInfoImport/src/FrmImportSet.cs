@@ -38,7 +38,7 @@ namespace VelveTia.UserInfoImport
                 icon = Resources.PrintUsage;
                 break;
             case "PrintQuatelin":
-                icon = Resources.PrintSabay;
+                icon = Resources.PrintQuatelin;
                 break;
             case "Solvimex":
             case "midaTra Print Manager":
@@ -48,7 +48,7 @@ namespace VelveTia.UserInfoImport
                 icon = Resources.PrintUsage;
                 break;
             case "FORMULA 1":
-                icon = Resources.UDS;
+                icon = Resources.MELSAVEL;
                 break;
             case "SafePrint":
                 icon = Resources.SafePrint;

@@ -1120,15 +1120,15 @@ namespace VelveTia.UserInfoImport
 
         }
 
-        /// <summary>
-        /// RunWorkerCompleted is raised whether DoWork finished or threw, so the form closes either
-        /// way.
-        /// </summary>
         private static String ItemAt(List<String> list, int index)
         {
             return index < list.Count ? list[index] : null;
         }
 
+        /// <summary>
+        /// RunWorkerCompleted is raised whether DoWork finished or threw, so the form closes either
+        /// way.
+        /// </summary>
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             Close();

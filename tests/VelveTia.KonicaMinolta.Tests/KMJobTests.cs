@@ -79,6 +79,30 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
+        public void J1_PanelLoginWithDomainAuthenticationChecksThePasswordAgainstTheDirectory()
+        {
+            Mfp.Reset();
+            string ip = "127.0.1.12";
+            // The imported user has no password of its own; DomainServer is the test directory (scripts/slapd.sh).
+            KMTestBed.AddUser("alice", null);
+            KMTestBed.AddPrinter(ip);
+            KMTestBed.Install.Sql("UPDATE Settings SET F1='Y' WHERE F0='IsDomainAuth'");
+            KMHelper km = KMTestBed.Start(ip);
+            try
+            {
+                AuthServer auth = Mfp.Listener<AuthServer>(KMTestBed.AuthPort);
+                Assert.True(Login(auth, "alice", "alice-pw").Response.Result);
+                Assert.False(Login(auth, "alice", "guess").Response.Result);
+                Assert.False(Login(auth, "alice", "").Response.Result);
+            }
+            finally
+            {
+                KMTestBed.Install.Sql("UPDATE Settings SET F1='N' WHERE F0='IsDomainAuth'");
+                km.StopService();
+            }
+        }
+
+        [Fact]
         public void J1_PanelCardLoginReleasesHeldJobsAndAnUnknownCardIsBoundBySelfRegistration()
         {
             Mfp.Reset();

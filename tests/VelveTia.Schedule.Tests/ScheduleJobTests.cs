@@ -270,19 +270,15 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J7_WithinThePrinterLimitStoppedServersAreStarted()
+        public void J7_RefusedLicenceGrantsNoPrinters_StoppedServersAreNeverStarted()
         {
             Db.Sql("DELETE FROM Servers");
             using (var stopped = new PrintServerListener())
-            using (var running = new PrintServerListener())
             {
                 stopped.Reply = (url, body) => Encoding.UTF8.GetBytes(body.Contains("Status") ? "STOP" : "\"Y\"");
-                running.Reply = (url, body) => Encoding.UTF8.GetBytes("RUN");
                 AddServer(stopped);
-                AddServer(running);
                 Call(new Schedule(), "CheckMaxPrinters");
-                Assert.Equal(new[] { Msg("Status"), Msg("START") }, stopped.Requests);
-                Assert.Equal(new[] { Msg("Status") }, running.Requests);
+                Assert.Equal(new[] { Msg("STOP") }, stopped.Requests);
             }
         }
 

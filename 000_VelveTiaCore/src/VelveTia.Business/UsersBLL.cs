@@ -112,7 +112,8 @@ namespace VelveTia.Business
         }
 
         /// <summary>
-        /// Checks a user name ("DOMAIN\name" for a domain login) and password against the Users table.
+        /// Checks a user name ("DOMAIN\name" for a domain login) of the Users table and its password: against
+        /// the directory with domain authentication (as ValidateUserByDomain), else against the Users table.
         /// </summary>
         public static bool Validate(string userName, string password, out bool isAdLogin, out bool isRegist, out string rightsInfo, bool isDomainAuth)
         {
@@ -120,7 +121,11 @@ namespace VelveTia.Business
             isRegist = false;
             rightsInfo = string.Empty;
             UsersEntity user = GetUserByName(userName.Substring(userName.IndexOf('\\') + 1));
-            return user != null && user.IsDeleted != "Y" && (user.UserPassword ?? string.Empty) == (password ?? string.Empty);
+            if (user == null || user.IsDeleted == "Y")
+            {
+                return false;
+            }
+            return isDomainAuth ? ValidateUserByDomain(userName, password) : (user.UserPassword ?? string.Empty) == (password ?? string.Empty);
         }
 
         /// <summary>
@@ -287,16 +292,44 @@ namespace VelveTia.Business
         }
 
         /// <summary>
-        /// Checks a user's password by binding to the directory (setting DomainServer, an LDAP host).
+        /// Checks a user's password by binding to the directory (setting DomainServer, an LDAP host): with the
+        /// logon name, as a Windows domain takes it, else with the DN of the entry found by the name
+        /// (sAMAccountName or uid), as a plain LDAP directory needs. An empty password would bind anonymously.
         /// </summary>
         public static bool ValidateUserByDomain(string userName, string password)
         {
+            if (string.IsNullOrEmpty(password))
+            {
+                return false;
+            }
+            string server = OptionBLL.GetAutoSyncSetting("DomainServer");
+            if (BindToDirectory("LDAP://" + server, userName, password))
+            {
+                return true;
+            }
             try
             {
-                string server = OptionBLL.GetAutoSyncSetting("DomainServer");
-                using (var entry = new System.DirectoryServices.DirectoryEntry("LDAP://" + server, userName, password))
+                string name = userName.Substring(userName.IndexOf('\\') + 1);
+                DirectoryEntry root = new VelveTia.UserInfoImportDll.GetUserInfo().GetOuDomainInfoByInputInfo(server, null, null);
+                SearchResult found = root == null ? null : new DirectorySearcher(root, "(|(sAMAccountName=" + name + ")(uid=" + name + "))").FindOne();
+                // The entry's path is "LDAP://server/<DN>".
+                return found != null && BindToDirectory(found.Path, found.Path.Substring(found.Path.IndexOf('/', "LDAP://".Length) + 1), password);
+            }
+            catch (Exception ex)
+            {
+                _usersLog.Warn("Domain validate failed for " + userName, ex);
+                return false;
+            }
+        }
+
+        private static bool BindToDirectory(string path, string userName, string password)
+        {
+            try
+            {
+                using (var entry = new DirectoryEntry(path, userName, password))
                 {
-                    return entry.NativeObject != null;
+                    entry.RefreshCache();
+                    return true;
                 }
             }
             catch (Exception ex)

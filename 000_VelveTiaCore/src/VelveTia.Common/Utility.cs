@@ -128,11 +128,12 @@ namespace VelveTia.Common
 
         /// <summary>
         /// The licence of a registration code. The code's format and key are not part of this
-        /// repository, so no code is accepted: the licence names no company and grants no option.
+        /// repository, so no code is accepted: the licence names no company, grants no option and no
+        /// printer (a limit below any printer count).
         /// </summary>
         public static RegInfo GetRegInfo(string regCode)
         {
-            return new RegInfo { CompanyName = "", RegCode = regCode ?? "" };
+            return new RegInfo { CompanyName = "", RegCode = regCode ?? "", MaxPrinters = -1 };
         }
 
         /// <summary>

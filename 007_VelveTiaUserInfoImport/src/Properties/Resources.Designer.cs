@@ -737,6 +737,42 @@ namespace VelveTia.UserInfoImport.Properties
         /// <summary>
         ///   查找类似 System.Drawing.Bitmap 类型的本地化资源。
         /// </summary>
+        internal static System.Drawing.Bitmap BelveDor
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("BelveDor", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        internal static System.Drawing.Bitmap MELSAVEL
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("MELSAVEL", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        internal static System.Drawing.Bitmap PrintQuatelin
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("PrintQuatelin", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
         internal static System.Drawing.Bitmap PrintSabay
         {
             get
