@@ -11,6 +11,11 @@ namespace VelveTia.Wizard
         /// Sql Server 数据库
         /// </summary>
         [Description("Sql Server database.")]
-        SqlServer
+        SqlServer,
+        /// <summary>
+        /// MySQL database over ODBC, the one the services read
+        /// </summary>
+        [Description("MySQL database.")]
+        MySql
     }
 }

@@ -10,6 +10,7 @@ using System.ServiceProcess;
 using System.Threading;
 using System.Security.AccessControl;
 using System.Data.SqlClient;
+using System.Data.Odbc;
 using System.Net.NetworkInformation;
 using VelveTia.Wizard.Resources;
 using Microsoft.Web.Administration;
@@ -80,6 +81,9 @@ namespace VelveTia.Wizard
                 {
                     case DataBaseType.SqlServer:
                         return string.Format("{0}", string.Format("Password={0};Persist Security Info=True;User ID={1};Initial Catalog={3};Data Source={2}", DataBasePassword, DataBaseUserName, DataBaseServerName, dataBaseName));
+                    case DataBaseType.MySql:
+                        // The ODBC form the shared layer reads (as scripts/setup-install.sh writes it).
+                        return string.Format("Driver={0};Server={1};Port={2};Database={3};Uid={4};Pwd={5};Option=3;", DataBaseDriver, DataBaseServerName, DataBasePort, dataBaseName, DataBaseUserName, DataBasePassword);
 
                 }
                 return "";
@@ -244,6 +248,21 @@ namespace VelveTia.Wizard
                     {
                         return false;
                     }
+                case DataBaseType.MySql:
+                    if (string.IsNullOrEmpty(DataBaseServerName) || string.IsNullOrEmpty(DataBaseUserName)) return false;
+                    // information_schema opens while the product database is still missing.
+                    var odbcConnection = new OdbcConnection(DataBaseConnStr.Replace(string.Format("Database={0}", _utility.DbName), "Database=information_schema"));
+                    try
+                    {
+                        odbcConnection.Open();
+                        odbcConnection.Close();
+                        _dbUtilityBase = new MySqlUtility(DataBaseConnStr);
+                        return true;
+                    }
+                    catch
+                    {
+                        return false;
+                    }
 
 
                     
@@ -300,6 +319,9 @@ namespace VelveTia.Wizard
             {
                 case DataBaseType.SqlServer:
                     _utility.IniWriteValue(iniFile, "DataBase", "DBType", "2000");
+                    break;
+                case DataBaseType.MySql:
+                    _utility.IniWriteValue(iniFile, "DataBase", "DBType", "MySql");
                     break;
 
             }

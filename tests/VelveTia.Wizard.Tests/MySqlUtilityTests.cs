@@ -1,5 +1,6 @@
 using System.Data;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using VelveTia.Tests;
 using VelveTia.Wizard;
@@ -9,7 +10,9 @@ using Xunit;
 namespace VelveTia.Wizard.Tests
 {
     /// <summary>
-    /// J8's database part, as SysConfig.Save drives it: create or upgrade, then the RegInfo and RegType rows.
+    /// J8's database part, as SysConfig.Save drives it: create or upgrade, the RegInfo and RegType rows, then the
+    /// INI's connection string, which the shared layer opens. (Save's restart thread ends a Mono process, so the
+    /// test takes Save's steps through SysConfig's own members.)
     /// </summary>
     public class MySqlUtilityTests
     {
@@ -44,13 +47,17 @@ namespace VelveTia.Wizard.Tests
         {
             TestInstall install = TestInstall.Current;
             PointInstallAtTestDatabase(install);
-            var db = new MySqlUtility(install.ConnectionString);
+            // The database page set for MySQL (its Driver setter adds the braces): the connection test passes on
+            // the server alone and gives Finish its MySqlUtility.
+            var config = new SysConfig { DataBaseType = DataBaseType.MySql, DataBaseDriver = "{MySQL ODBC 5.1 Driver}", DataBaseServerName = "127.0.0.1", DataBasePort = 3306, DataBaseUserName = "velvetia", DataBasePassword = "velvetia" };
             Assert.Equal(install.DbName, new Utility().DbName);
 
             // Create: a missing database is found missing, then built from the scripts; an existing one is
             // dropped and built anew.
             install.Sql("DROP DATABASE " + install.DbName);
-            Assert.False(db.DbExist());
+            Assert.True(config.CheckDbConnect());
+            Assert.False(config.IsDbExist());
+            var db = Assert.IsType<MySqlUtility>(typeof(SysConfig).GetField("_dbUtilityBase", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(config));
             db.CreateDataBase();
             Assert.True(db.DbExist());
             string createTable = File.ReadAllText(install.InFolder("Data", "Script", "MySql_CreateTable.sql"));
@@ -62,10 +69,15 @@ namespace VelveTia.Wizard.Tests
 
             // RegInfo keeps one row: company, code, the INI build date and the database version.
             db.InitRegCode("CODE-123", "ACME Ltd");
-            db.InitRegCode("CODE-456", "Other Ltd");
+            db.InitRegCode(config.RegCode, config.CompanyName);
             DataTable reg = install.Query("SELECT CompanyName, RegCode, F8, F9 FROM RegInfo");
             Assert.Equal(1, reg.Rows.Count);
-            Assert.Equal(new object[] { "Other Ltd", "CODE-456", "20120101", "V5.0" }, reg.Rows[0].ItemArray);
+            Assert.Equal(new object[] { "Trial Version", "", "20120101", "V5.0" }, reg.Rows[0].ItemArray);
+
+            // Finish's INI names this database in the ODBC form the shared layer opens.
+            typeof(SysConfig).GetMethod("SaveIniConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(config, null);
+            Assert.Contains("ConnectString=" + config.DataBaseConnStr + "\n", File.ReadAllText(install.InFolder("bin", "SysConfig.ini")));
+            Assert.Equal("Trial Version", (string)VelveTia.Dal.DbHelper.ExecuteScalar("SELECT CompanyName FROM RegInfo"));
 
             // RegType is 1 for the dongle only, one row at any time.
             db.SaveRegType(LisenseMode.RegDog);

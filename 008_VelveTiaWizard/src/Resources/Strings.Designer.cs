@@ -92,6 +92,12 @@ namespace VelveTia.Wizard.Resources {
             }
         }
         
+        internal static string WizardView_DbType_MySql {
+            get {
+                return ResourceManager.GetString("WizardView_DbType_MySql", resourceCulture);
+            }
+        }
+        
         internal static string TestConnectionError {
             get {
                 return ResourceManager.GetString("TestConnectionError", resourceCulture);

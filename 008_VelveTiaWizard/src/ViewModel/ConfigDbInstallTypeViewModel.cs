@@ -181,10 +181,11 @@ namespace VelveTia.Wizard.ViewModel
 
         private void CreateAvailableDbTypes()
         {
-            // Holds one entry, so AvailableDbTypes[0] in SelectDbType always exists.
+            // Never empty, so AvailableDbTypes[0] in SelectDbType always exists.
             var dbTypes = new List<OptionViewModel<DataBaseType>>
                               {
-                                  new OptionViewModel<DataBaseType>(Strings.WizardView_DbType_MsSql, DataBaseType.SqlServer)                                  
+                                  new OptionViewModel<DataBaseType>(Strings.WizardView_DbType_MsSql, DataBaseType.SqlServer),
+                                  new OptionViewModel<DataBaseType>(Strings.WizardView_DbType_MySql, DataBaseType.MySql)
                               };
 
             _availableDbTypes = new ReadOnlyCollection<OptionViewModel<DataBaseType>>(dbTypes);
