@@ -10,6 +10,11 @@ namespace VelveTia.Wizard.ViewModel
         public ConfigWebServerViewModel(SysConfig sysConfig)
             : base(sysConfig)
         {
+            // Start from the install's settings, so Finish keeps its IIS choice and Cassini port.
+            var utility = new Utility();
+            if (utility.IISEnable == "Y") SysConfig.WebServerMode = WebServerMode.IIS;
+            int port;
+            if (int.TryParse(utility.Cassiniport, out port)) SysConfig.CassiniPort = port;
         }
 
         public override string DisplayName
