@@ -29,10 +29,12 @@ namespace VelveTia.PRISADEX
                 if (!string.IsNullOrEmpty(importUserInfo.C_LOGINNAME))
                 {
                     importUser.userName = importUserInfo.C_LOGINNAME;
-                    // This deletes by C_CODE, but the D case deletes by login name. When a user
-                    // exists under C_CODE and the record is a delete, the D case may find nothing
-                    // and return false.
-                    DeleteUser(importUserInfo.C_CODE);
+                    // This deletes by C_CODE, but the D case deletes by login name. A user whose
+                    // C_CODE equals the login name is left in place for the processing below.
+                    if (!string.Equals(importUserInfo.C_CODE, importUserInfo.C_LOGINNAME, StringComparison.OrdinalIgnoreCase))
+                    {
+                        DeleteUser(importUserInfo.C_CODE);
+                    }
                 }
                 else
                 {

@@ -28,6 +28,7 @@ namespace VelveTia.PRISADEX.Tests
         {
             TestInstall install = TestInstall.Current;
             install.Sql("INSERT INTO Users(UserName, UserFullName, CardID, GroupID, ConfigID) VALUES ('bob', 'Bob', 'C200', 1, 1), ('dave', 'Dave', 'D1', 1, 1), ('carol', 'Carol', 'C300', 1, 1)");
+            install.Sql("INSERT INTO Users(UserName, UserFullName, TotalPages, GroupID, ConfigID) VALUES ('E010', 'Eve', 50, 1, 1), ('E011', 'Fay', 0, 1, 1)");
             var service = new ImportEmpBasicInfoService();
             var log = new MemoryAppender();
             BasicConfigurator.Configure(log);
@@ -43,6 +44,8 @@ namespace VelveTia.PRISADEX.Tests
                     Item(4, "I", null, "E004", "Nobody", "Sales", "N1", null),
                     Item(5, "X", "erin", "E005", "Erin", "Sales", null, null),
                     Item(6, "D", "ghost", "E006", null, null, null, null),
+                    Item(7, "U", "E010", "E010", "Eve Adams", "Sales", null, null),
+                    Item(8, "D", "E011", "E011", null, null, null, null),
                 }
             });
 
@@ -56,10 +59,13 @@ namespace VelveTia.PRISADEX.Tests
             Assert.Null(User("carol"));
             Assert.Null(User("erin"));
             Assert.Null(User("frank"));
+            // login name equal to the employee code: the update keeps the stored totals, the delete finds its user
+            Assert.Equal(50m, install.Query("SELECT TotalPages FROM Users WHERE UserName = 'E010'").Rows[0][0]);
+            Assert.Null(User("E011"));
             Assert.Equal(0, install.Query("SELECT * FROM Users WHERE UserFullName = 'Nobody'").Rows.Count);
             Assert.Contains(log.GetEvents(), e => e.RenderedMessage.Contains("C_LOGINNAME is empty for user E004"));
 
-            Assert.Equal(new[] { "1", "2", "3", "4" }, response.ResponseCollection.Select(r => r.PRI_KEY));
+            Assert.Equal(new[] { "1", "2", "3", "4", "7", "8" }, response.ResponseCollection.Select(r => r.PRI_KEY));
             Assert.Equal(new[] { "E000", "E005", "E006" }, response.ErrorCollection.Select(e => e.C_CODE));
             Assert.Equal("FALSE", response.SERVICE_FLAG);
         }
