@@ -201,6 +201,8 @@ namespace VelveTia.DataServer
                     Thread.Sleep(10);
                     continue;
                 }
+                try
+                {
                 var originalCardId = cardInfo.CardId;
                 var cardId = CardBLL.GetCard(cardInfo.CardId);
                 var cardReaderIp = cardInfo.CardReaderIp;
@@ -331,6 +333,14 @@ namespace VelveTia.DataServer
                         }
                     }
 
+                }
+                }
+                catch (Exception e)
+                {
+                    if (!(e is System.Threading.ThreadAbortException))
+                    {
+                        log.Error("DoJob Error.", e);
+                    }
                 }
             }
             
