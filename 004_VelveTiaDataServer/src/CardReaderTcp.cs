@@ -259,7 +259,14 @@ namespace VelveTia.DataServer
                 else
                 {
                     // Not all data received. Get more.
-                    handler.BeginReceive(state.buffer, 0, VelveTia.DataServer.CardReaderTcp.BufferSize, 0, new AsyncCallback(ReadCallback), state);
+                    try
+                    {
+                        handler.BeginReceive(state.buffer, 0, VelveTia.DataServer.CardReaderTcp.BufferSize, 0, new AsyncCallback(ReadCallback), state);
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error("Tcp ReadCallback[handler.BeginReceive]method error!", ex);
+                    }
                 }
                 log.Info(string.Format("tcp Socket Receive Data:{0}", tempContent));
                 string clientIP = ((IPEndPoint)handler.RemoteEndPoint).Address.ToString();
@@ -314,6 +321,10 @@ namespace VelveTia.DataServer
                 }
 
                 #endregion
+            }
+            else
+            {
+                handler.Close();
             }
         }
 
@@ -504,6 +515,8 @@ namespace VelveTia.DataServer
         {
             while (true)
             {
+                try
+                {
                 CardInfo cardInfo = cardInfoQueue.Dequeue();
                 if (cardInfo == null)
                 {
@@ -642,6 +655,11 @@ namespace VelveTia.DataServer
                             }
                         }
                     }
+                }
+                }
+                catch (Exception ex) when (!(ex is ThreadInterruptedException) && !(ex is ThreadAbortException))
+                {
+                    log.Error("tcp DoJob Error.", ex);
                 }
             }
         }
