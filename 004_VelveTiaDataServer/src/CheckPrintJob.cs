@@ -299,14 +299,16 @@ namespace VelveTia.DataServer
 
                         if (!string.IsNullOrEmpty(orignProjectID))
                         {
-                            // The project is dereferenced without a null check. A missing project
-                            // throws, and the catch logs and rethrows, after the user and group
-                            // updates have already been saved.
+                            // A missing project is skipped, so the user and group updates stand
+                            // and the log is still marked deleted.
                             ProjectInfoEntity project = ProjectBLL.GetProjectByID(orignProjectID);
-                            project.TotalJobs--;
-                            project.TotalPages -= orignTotalPage;
-                            project.TotalCost -= orignPrice;
-                            ProjectBLL.SaveProject(project);
+                            if (project != null)
+                            {
+                                project.TotalJobs--;
+                                project.TotalPages -= orignTotalPage;
+                                project.TotalCost -= orignPrice;
+                                ProjectBLL.SaveProject(project);
+                            }
                         }
                     }                 
 
