@@ -27,12 +27,16 @@ namespace VelveTia.DataServer
 
         public string ClientRequest(string queryString)
         {
+            string rawQueryString = queryString;
             queryString = queryString.Replace("<*>", "#").Replace("<**>", "%").Replace("<***>", "&").Replace("<****>", "?")
                                      .Replace("<*****>", "=").Replace("<******>", "\\").Replace("<*******>", "/");
             log.Info(String.Format("[Client]Client Request String:{0}", Regex.Replace(queryString, "Password=[^&]*", "Password=***")));
 
 
-            Hashtable queryParam = GetQueryParam(queryString);
+            Hashtable queryParam = GetQueryParam(rawQueryString);
+            foreach (object key in new ArrayList(queryParam.Keys))
+                queryParam[key] = queryParam[key].ToString().Replace("<*>", "#").Replace("<**>", "%").Replace("<***>", "&").Replace("<****>", "?")
+                                     .Replace("<*****>", "=").Replace("<******>", "\\").Replace("<*******>", "/");
             bool enableProject = OptionBLL.EnableProject();
             bool enableClientFunc = OptionBLL.EnableClient();
 

@@ -50,6 +50,10 @@ namespace VelveTia.DataServer.Tests
             Assert.Contains("delete_job", _f.PrintServer.WaitFor("J2-DENY"));
             Assert.Equal("Client Deny", _f.Scalar("SELECT ResultDesc FROM PrintLogs WHERE FunctionGUID='J2-DENY' AND Status='D'"));
             Assert.Equal("\"Error\"", _f.Get("ClientRequest/Type=D&ServerName=localhost&JobID=J2-DENY"));
+
+            // The client escapes '&' and '=' in a value as <***> and <*****>.
+            Hold("J2-AMP", _f.Insert("Users", "UserName,UserPassword,GroupID,CurrentQuota", "j2amp", "p&w=2", 1, 10), "j2amp", printer);
+            Assert.Equal("\"OK\"", _f.Get("ClientRequest/Type=V&UserName=j2amp&ServerName=localhost&JobID=J2-AMP&Password=p<***>w<*****>2"));
         }
 
         private string Login(string msgType, string user, string password, string ip)
