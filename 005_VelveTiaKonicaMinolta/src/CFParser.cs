@@ -161,9 +161,9 @@ namespace VelveTia.KonicaMinolta
                 customValues.Values = new Dictionary<string, string>();
                 addresses = new List<Address>();
 
-                // ChildNodes[0] must be the root element. An XML declaration or a leading comment
-                // comes first in ChildNodes and would be scanned instead of the root.
-                foreach (XmlNode node in xmlDocument.ChildNodes[0].ChildNodes)
+                // The root element is scanned; an XML declaration or a leading comment before it
+                // is skipped.
+                foreach (XmlNode node in xmlDocument.DocumentElement.ChildNodes)
                 {
                     switch (node.Name)
                     {

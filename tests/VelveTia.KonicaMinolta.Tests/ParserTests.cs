@@ -72,10 +72,10 @@ namespace VelveTia.KonicaMinolta.Tests
         [Fact]
         public void ControlFileFailuresAndWhatTheyLeave()
         {
-            // Only the first node's children are read: a declaration first means nothing is parsed.
+            // The root element is read, also behind an XML declaration.
             CFParser declared = new CFParser(TempFile("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + Kmcf));
             Assert.True(declared.Success);
-            Assert.Null(declared.CategoryNode);
+            Assert.Equal("CAT1-Sales", declared.CategoryNode);
 
             // An impossible job date fails the parse; what came before it is kept.
             CFParser badDate = new CFParser(TempFile(Kmcf.Replace("130615093000", "131045093000")));
