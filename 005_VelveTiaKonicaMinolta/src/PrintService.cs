@@ -62,7 +62,7 @@ namespace VelveTia.KonicaMinolta
 
         private List<SendToRawResultEventArgs> m_SendToRaw = new List<SendToRawResultEventArgs>();
 
-        private static List<PrintQueueEntity> printQueues = new List<PrintQueueEntity>();
+        private List<PrintQueueEntity> printQueues = new List<PrintQueueEntity>();
 
         private string m_UserName;
         private string m_MFPIpAddress;
