@@ -792,7 +792,7 @@ namespace VelveTia.KonicaMinolta
                 List<string> scanFilesList = new List<string>();
 
                 //Parse out the job info
-                string incomingDir = ftpLocalPath;
+                string incomingDir = GetLocalJobPath();
 
                 if (!Directory.Exists(incomingDir))
                 {
@@ -931,18 +931,25 @@ namespace VelveTia.KonicaMinolta
             }
         }
 
+        private string GetLocalJobPath()
+        {
+            return Path.Combine(ftpLocalPath, ftpPath) + Path.DirectorySeparatorChar;
+        }
+
         private void DownLoadAndDeleteFromFTP() 
         {
             try
             {
                 if (ftpHelper != null)
                 {
+                    string localDir = GetLocalJobPath();
+                    Directory.CreateDirectory(localDir);
                     string[] fileList = ftpHelper.GetFileList();
                     if (fileList != null && fileList.Length > 0)
                     {
                         foreach (var file in fileList)
                         {
-                            ftpHelper.DownloadFile(ftpLocalPath, file);
+                            ftpHelper.DownloadFile(localDir, file);
                             ftpHelper.DeleteFile(file);
                         }
                     }

@@ -330,7 +330,7 @@ namespace VelveTia.KonicaMinolta.Tests
                     Assert.Contains("ScanFile_", mail);
                     Assert.Contains("j4scan.tif", mail);
                     Assert.Empty(new VelveTia.Common.FTPHelper("127.0.0.1", folder, "velvetiaftp", "velvetiaftp", 21).GetFileList());
-                    Assert.False(File.Exists(Path.Combine(KMCommonHelper.GetFTPDownloadPath(), "j4scan.end")));
+                    Assert.False(File.Exists(Path.Combine(KMCommonHelper.GetFTPDownloadPath(), folder, "j4scan.end")));
                 }
                 finally
                 {
