@@ -103,7 +103,7 @@ namespace VelveTia.KonicaMinolta
                         {
                             // Tag names are matched without regard to case. When a name repeats,
                             // the last occurrence wins.
-                            switch (docTmp.Name.ToUpper())
+                            switch (docTmp.Name.ToUpperInvariant())
                             {
                                 case "JOBID":
                                     // The value is taken from the node right after the start tag.
