@@ -816,7 +816,7 @@ namespace VelveTia.Schedule
                         // The text up to and including the first "=" is cut off, so "DC=corp"
                         // becomes "corp". If there is no "=", IndexOf returns -1, nothing is
                         // removed, and the string stays whole.
-                        currDomain = currDomain.Remove(0, currDomain.IndexOf("=") + 1);
+                        currDomain = currDomain.Remove(0, currDomain.IndexOf("=") + 1).ToLower();
                     }
                     else
                     {
