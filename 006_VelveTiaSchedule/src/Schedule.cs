@@ -76,15 +76,15 @@ namespace VelveTia.Schedule
                 TimerCallback tcbPrintersCount = CheckMaxPrinters;
 
                 // long.TryParse writes 0 to its out value when parsing fails. A missing or
-                // non-numeric setting therefore gives 0, not the 60000 or 7200000 set just before.
-                // The same holds for every TryParse pattern in this file.
+                // non-numeric due time therefore gives 0, not the 60000 set just before.
+                // The same holds for most TryParse patterns in this file.
                 string sDueTime = ConfigurationManager.AppSettings["SetQuota_DueTime"] ?? "";
                 long to_due_time = 60000;
                 long.TryParse(sDueTime, out to_due_time);
 
                 string sPeriod = ConfigurationManager.AppSettings["SetQuota_Period"] ?? "";
                 long to_time_period = 7200000;
-                long.TryParse(sPeriod, out to_time_period);
+                if (!long.TryParse(sPeriod, out to_time_period)) to_time_period = 7200000;
 
                 // SetQuota decides by calendar date whether a reset is due. The period only
                 // controls how soon after a boundary the reset happens, for example within 2 hours
@@ -157,7 +157,7 @@ namespace VelveTia.Schedule
 
                 string sPeriod = ConfigurationManager.AppSettings["SetQuota_Period"] ?? "";
                 long TransferReportSumToDBPeriod = 7200000;
-                long.TryParse(sPeriod, out TransferReportSumToDBPeriod);
+                if (!long.TryParse(sPeriod, out TransferReportSumToDBPeriod)) TransferReportSumToDBPeriod = 7200000;
 
                 log.Info(string.Format("l_TransferXml_DueTime->{0},l_TransferXml_Period->{1}",
                     TransferReportSumToDBDueTime, TransferReportSumToDBPeriod));
@@ -822,9 +822,10 @@ namespace VelveTia.Schedule
                         }
                         else
                         {
-                            // An unreadable or missing Uda06 counts as yesterday, so a server with
-                            // no history is cleaned on its first eligible day.
-                            if (!DateTime.TryParse(svr.Uda06 ?? string.Empty, out lastDate)) lastDate = DateTime.Now.AddDays(-1);
+                            // An unreadable or missing Uda06 counts as one period ago for Y and H
+                            // and as yesterday otherwise, so a server with no history is cleaned on
+                            // its first eligible day.
+                            if (!DateTime.TryParse(svr.Uda06 ?? string.Empty, out lastDate)) lastDate = svr.Uda05 == "Y" ? DateTime.Now.AddYears(-1) : svr.Uda05 == "H" ? DateTime.Now.AddMonths(-6) : DateTime.Now.AddDays(-1);
                             // At most one clean per server per day. D: daily. W: Mondays. M: the
                             // 1st of the month. Y: exactly 12 months after the month of the last
                             // clean. Q: a new quarter. H: exactly 6 months after the month of the
@@ -906,9 +907,8 @@ namespace VelveTia.Schedule
             try
             {
                 var iPingCount = 4;
-                // A missing or invalid Active_PingCardReader count gives 0, not 4, and then no
-                // ping is sent.
-                int.TryParse(ConfigurationManager.AppSettings["Active_PingCount"], out iPingCount);
+                // A missing or invalid Active_PingCount gives 4.
+                if (!int.TryParse(ConfigurationManager.AppSettings["Active_PingCount"], out iPingCount)) iPingCount = 4;
                 needActivePingCardReader = false;
                 List<PrintersEntity> listPrinters = PrintersBLL.GetAllPrintersHaveCardReaderIP();
 
