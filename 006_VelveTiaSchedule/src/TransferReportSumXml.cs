@@ -173,9 +173,6 @@ namespace VelveTia.Schedule {
                             if (!ftpIsExistsFile(remoteDir, ftpHostIP, username, password)) {
                                 MakeDir(remoteDir, ftpHostIP, username, password);
                             }
-                            else {
-                                DelDir(remoteDir, ftpHostIP, username, password);
-                            }
 
                             System.IO.FileInfo fi = new System.IO.FileInfo(fn);
 
@@ -355,7 +352,6 @@ namespace VelveTia.Schedule {
             }
             catch (Exception exp) {
                 this.log.Error(exp.Message);
-                throw exp;
             }
         }
 
@@ -577,8 +573,6 @@ namespace VelveTia.Schedule {
 
                         stream.Close();
                     }
-                }
-                catch (Exception) {
                 }
                 finally {
                     fs.Close();
