@@ -68,11 +68,16 @@ namespace VelveTia.UserInfoImport
 		{
 			//设置 窗体 位置
 			this.Location = FrmModeSel.FrmLocation_;
-			// Setting a radio button here raises RadioBtnOUMode_CheckedChanged, either with
-			// Checked true or, when another mode is picked, with Checked false. That handler then
+			// Checking the organisational-unit button here raises RadioBtnOUMode_CheckedChanged
+			// with Checked true. When another mode is picked that button does not change, so the
+			// handler is called directly with Checked false. That handler then
 			// restores or hides the sub-domain panel, so the panel state always follows the
 			// restored mode.
 			SetModeSel_pre();
+			if (!RadioBtnOUMode.Checked)
+			{
+				RadioBtnOUMode_CheckedChanged(RadioBtnOUMode, EventArgs.Empty);
+			}
 
             //设置窗体图标
             SysConfig sysCfg = new SysConfig();
