@@ -687,7 +687,10 @@ namespace VelveTia.UserInfoImport
             }
             finally
             {
-                this.msSqlConn.Close();
+                if (this.msSqlConn != null)
+                {
+                    this.msSqlConn.Close();
+                }
             }
         }
 
@@ -1185,6 +1188,12 @@ namespace VelveTia.UserInfoImport
             Enabled = true;
             // Set to 100 whether or not the work succeeded. The form closes after the message.
             pgImport.Value = 100;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, Text);
+                Close();
+                return;
+            }
             // 1028 and 2052 are the Windows locale IDs for Traditional Chinese (Taiwan) and
             // Simplified Chinese (PRC). Any other culture gets English.
             switch (Program.cultureCode)
@@ -1204,8 +1213,8 @@ namespace VelveTia.UserInfoImport
 
         private void SaveUserToDB()
         {
-            // Any exception ends the loop and is only logged, so users after the failing row are
-            // not saved.
+            // Any exception ends the loop, is logged and passed on to RunWorkerCompleted, so users
+            // after the failing row are not saved.
             try
             {
                 numOfCurrentImport = 0;
@@ -1232,6 +1241,7 @@ namespace VelveTia.UserInfoImport
             catch (Exception exception)
             {
                 FrmModeSel.log.Error(Text, exception);
+                throw;
             }
         }
 
@@ -1297,6 +1307,7 @@ namespace VelveTia.UserInfoImport
                     {
                         OptionBLL.SaveAutoSyncSetting(Constant.ImptDbInfo[1], UserNameCon);
                         OptionBLL.SaveAutoSyncSetting(Constant.ImptDbInfo[2], PasswordCon);
+                        OptionBLL.SaveAutoSyncSetting(Constant.ImptDbInfo[5], "N");
                     }
                     else
                     {
