@@ -468,8 +468,7 @@ namespace VelveTia.UserInfoImport
 
             foreach (string s in GroupInfoLoad)
             {
-                string str = string.Format(s, new object[0]);
-                SetText(str);
+                SetText(s);
                 SelListviewCtrl(s);
             }
             if (Program.cultureCode == 1028)
@@ -846,7 +845,7 @@ namespace VelveTia.UserInfoImport
             }
             catch (Exception ex)
             {
-                log.ErrorFormat(ex.Message + @"LoadOuToBuildTreeView method throw exception, its parametes:{0},{1}.", entry.Name, parentName);
+                log.ErrorFormat(ex.Message + @"LoadOuToBuildTreeView method throw exception, its parametes:{0},{1}.", entry == null ? "" : entry.Name, parentName);
             }
         }
 
@@ -886,6 +885,7 @@ namespace VelveTia.UserInfoImport
             {
                 GroupInfoLoad.Clear();
             }
+            int firstNew = GroupInfoLoad.Count;
             GetUserInfo glu = new GetUserInfo();
             List<string> localUserGroupLst = glu.GetNtGroupList();
             if (localUserGroupLst != null && localUserGroupLst.Count > 0)
@@ -898,10 +898,9 @@ namespace VelveTia.UserInfoImport
                 return false;
             }
 
-            foreach (string s in GroupInfoLoad)
+            foreach (string s in GroupInfoLoad.Skip(firstNew))
             {
-                string str = string.Format(s, new object[0]);
-                SetText(str);
+                SetText(s);
                 SelListviewCtrl(s);
             }
             if (Program.cultureCode == 1028)
