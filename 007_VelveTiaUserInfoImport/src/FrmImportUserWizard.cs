@@ -266,6 +266,7 @@ namespace VelveTia.UserInfoImport
             LvUsrSel.Items.Clear();
             LvUsrUnsel.Items.Clear();
             EnableButton(false);
+            groupUnsel.Clear();
             foreach (ListViewItem itemlv in lvGrpUnsel.Items)
             {
                 groupUnsel.Add(itemlv.Text);
@@ -1131,6 +1132,10 @@ namespace VelveTia.UserInfoImport
         /// </summary>
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             Close();
         }
         /// <summary>
