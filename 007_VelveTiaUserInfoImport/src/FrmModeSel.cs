@@ -248,11 +248,16 @@ namespace VelveTia.UserInfoImport
                 }
                 else
                 {
-                    // The card ID property name is saved only for user authentication with the box
-                    // ticked. Unticking the box leaves the stored name unchanged.
+                    // The card ID property name is saved only for user authentication. Unticking
+                    // the box clears the stored name.
                     if (cbImportCardID.Checked)
                     {
                         strPropCardIDName = tbPropNameOfCardID.Text.ToString();
+                        OptionBLL.SavePropNameOFCardId(strPropCardIDName);
+                    }
+                    else
+                    {
+                        strPropCardIDName = string.Empty;
                         OptionBLL.SavePropNameOFCardId(strPropCardIDName);
                     }
 
