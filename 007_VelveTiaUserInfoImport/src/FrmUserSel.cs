@@ -675,9 +675,9 @@ namespace VelveTia.UserInfoImport
                         DirectoryEntry ouDomain = UserInfo.GetOuDomainInfo();
                         if (ouDomain != null)
                         {
-                            // The entry name has the form "DC=corp"; the text after the first '='
-                            // is used as the bucket key.
-                            CurDomainName = ouDomain.Name.Remove(0, ouDomain.Name.IndexOf("=") + 1);
+                            // The entry name has the form "DC=corp"; the text after the first '=',
+                            // in lowercase, is used as the bucket key.
+                            CurDomainName = ouDomain.Name.Remove(0, ouDomain.Name.IndexOf("=") + 1).ToLower();
                         }
                         else
                         { CurDomainName = System.Environment.UserDomainName.ToLower(); }
@@ -910,13 +910,14 @@ namespace VelveTia.UserInfoImport
         }
 
         /// <summary>
-        /// Computer mode and OU mode return unfiltered here; the OU selection is taken from the
-        /// tree in UserSelNext_Click instead.
+        /// Computer mode filters the machine list here. OU mode returns unfiltered; the OU
+        /// selection is taken from the tree in UserSelNext_Click instead.
         /// </summary>
         private void UserFilter()
         {
             if (FrmModeSel.AuthMode_ == AuthMode.Computer)
             {
+                ComputerFilter();
                 return;
             }
 
@@ -945,7 +946,7 @@ namespace VelveTia.UserInfoImport
         /// <summary>
         /// Before going back, the unchecked nodes detached at load are reattached under their
         /// parents. Parent tag is the tag minus its last segment, for example "corp\Sales\East"
-        /// gives "corp\Sales". The pass repeats until every node has been placed, because a node's
+        /// gives "corp\Sales". The pass repeats while more nodes are being placed, because a node's
         /// parent may itself be a detached node that is not yet back in the tree.
         /// </summary>
         private void UserSelPrevious_Click(object sender, EventArgs e)
@@ -955,15 +956,20 @@ namespace VelveTia.UserInfoImport
                 int iCount = DelNodesFromTviewLst.Count;
                 while (iCount > 0)
                 {
+                    int iBefore = iCount;
                     foreach (TreeNode node in DelNodesFromTviewLst)
                     {
                         node.Checked = false;
                         string ptag = node.Tag.ToString();
 
+                        if (ptag.LastIndexOf("\\") < 0)
+                            continue;
                         ptag = ptag.Substring(0, ptag.LastIndexOf("\\"));
                         InsertIntoTreeviewByItsTag(ptag, node, tvSelectedUsers.Nodes, ref iCount);
 
                     }
+                    if (iCount == iBefore)
+                        break;
                 }
 
                 this.Hide();
@@ -1124,8 +1130,8 @@ namespace VelveTia.UserInfoImport
 
         /// <summary>
         /// Group nodes are only walked through. An unticked user leaf removes the first OuUserInfo
-        /// entry in the parent's group whose name starts the node text; for example, text "ann (Ann
-        /// Lee)" matches user "ann". Only one entry is removed per leaf.
+        /// entry whose group and name form the leaf's Tag; for example, Tag "corp\Sales\ann"
+        /// matches user "ann" in group "corp\Sales". Only one entry is removed per leaf.
         /// </summary>
         private void MakeSureSelectedUsers(TreeNode node)
         {
@@ -1144,9 +1150,9 @@ namespace VelveTia.UserInfoImport
             }
             else if (!node.Checked && node.Parent != null)
             {
-                // The group is taken from the parent node's Tag, because the leaf text carries
-                // only the name.
-                List<UserInfoSt> entity = OuUserInfo.Where(p => p.groupName == node.Parent.Tag.ToString() && node.Text.StartsWith(p.userName)).ToList();
+                // The group and name are taken from the leaf's own Tag, which holds the exact
+                // path the leaf was built from.
+                List<UserInfoSt> entity = OuUserInfo.Where(p => node.Tag.ToString() == p.groupName + "\\" + p.userName).ToList();
                 if (entity != null && entity.Count > 0)
                 {
                     OuUserInfo.Remove(entity[0]);
@@ -1170,7 +1176,9 @@ namespace VelveTia.UserInfoImport
         private void UserImportWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.ProBarImport.Visible = false;
-            if (Program.cultureCode == 0x0404)
+            if (e.Error != null)
+            { MessageBox.Show(e.Error.Message, this.Text); }
+            else if (Program.cultureCode == 0x0404)
             { MessageBox.Show(Properties.Resources.ImportSucessLangCht, this.Text); }
             else if (Program.cultureCode == 0x0804)
             { MessageBox.Show(Properties.Resources.ImportSucessLangChs, this.Text); }
@@ -1290,6 +1298,7 @@ namespace VelveTia.UserInfoImport
             catch (Exception ex)
             {
                 log.Error(ex);
+                throw;
             }
         }
 

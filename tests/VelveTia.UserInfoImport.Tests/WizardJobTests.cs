@@ -271,12 +271,18 @@ namespace VelveTia.UserInfoImport.Tests
                 {
                     return false;
                 }
-                Later(form, () => Click(form, "UserSelNext_Click"));
+                Later(form, () =>
+                {
+                    // PC02 is moved back to the unselected list and is not imported.
+                    Get<ListView>(form, "LvSelected").Items.Cast<ListViewItem>().Single(i => i.Text == "PC02").Selected = true;
+                    Click(form, "BtnMvToLeft_Click");
+                    Click(form, "UserSelNext_Click");
+                });
                 return true;
             });
             driver.Run(() => new FrmUserSel().ShowDialog());
 
-            Assert.Equal(new[] { "PC01", "PC02" }, Users().Rows.Cast<DataRow>().Select(r => (string)r["UserName"]));
+            Assert.Equal(new[] { "PC01" }, Users().Rows.Cast<DataRow>().Select(r => (string)r["UserName"]));
             Assert.Equal("TempGroup", User("PC01")["GroupName"]);
             Assert.Equal("N", Setting("AutoSyncStatus"));
         }
