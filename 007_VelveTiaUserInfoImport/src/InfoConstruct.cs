@@ -31,9 +31,10 @@ namespace VelveTia.UserInfoImport
 
             foreach (string groupName in groupList)
             {
-                // Dictionary.Add throws on a duplicate group name, both within one list and across
+                // A group name already recorded is skipped, both within one list and across
                 // calls, since the map is static.
-                userInfoDic.Add(groupName, Business.GroupsBLL.SaveGroup(groupName));
+                if (!userInfoDic.ContainsKey(groupName))
+                    userInfoDic.Add(groupName, Business.GroupsBLL.SaveGroup(groupName));
             }
         }
 
