@@ -194,6 +194,7 @@ namespace VelveTia.UserInfoImport
             }
 
             OleDbDataReader rdr = GetOleDbReader();
+            OleDbConnection con = Con;
             List<string> columnList = new List<string>();
             try
             {
@@ -223,9 +224,9 @@ namespace VelveTia.UserInfoImport
             finally
             {
                 rdr.Close();
-                if (Con != null)
+                if (con != null)
                 {
-                    Con.Close();
+                    con.Close();
                 }
             }
 
