@@ -682,8 +682,8 @@ namespace VelveTia.Wizard
 
                 var directInfo = new DirectoryInfo(path);
                 DirectorySecurity ds = directInfo.GetAccessControl();
-                var fileSystemAccessRule = new FileSystemAccessRule("Everyone",
-                FileSystemRights.FullControl,
+                var fileSystemAccessRule = new FileSystemAccessRule("IIS_IUSRS",
+                FileSystemRights.Modify,
                 InheritanceFlags.ObjectInherit,
                 PropagationFlags.None,
                 AccessControlType.Allow);
