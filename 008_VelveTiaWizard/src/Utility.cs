@@ -157,7 +157,7 @@ namespace VelveTia.Wizard
             }
             if (regKey != null)
             {
-                return regKey.GetValue("InstallPath").ToString();
+                return regKey.GetValue("InstallPath", string.Empty).ToString();
             }
             return string.Empty;
         }
