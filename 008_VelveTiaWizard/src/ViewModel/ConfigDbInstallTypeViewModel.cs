@@ -153,7 +153,7 @@ namespace VelveTia.Wizard.ViewModel
                     SysConfig.DataBaseDriver = "{MySQL ODBC 5.1 Driver}";                    
                     return "MySQL ODBC 5.1 Driver";
                 }
-                return SysConfig.DataBaseDriver;
+                return SysConfig.DataBaseDriver.Trim('{', '}');
             }
             set { SysConfig.DataBaseDriver = "{" + value + "}"; }
         }
