@@ -41,13 +41,24 @@ namespace XpsMark
         {
             // An empty rect converts the whole bitmap, and empty size options keep its pixel size.
             System.Windows.Int32Rect lnt32Rect = System.Windows.Int32Rect.Empty;
-            var result = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                gdiPlusBitmap.GetHbitmap(),
-                                IntPtr.Zero,
-                                lnt32Rect,
-                                System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-            return result;
+            IntPtr hBitmap = gdiPlusBitmap.GetHbitmap();
+            try
+            {
+                var result = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                    hBitmap,
+                                    IntPtr.Zero,
+                                    lnt32Rect,
+                                    System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                return result;
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// Expands a page list into single pages, each followed by a comma: "1,3-5" gives
