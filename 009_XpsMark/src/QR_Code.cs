@@ -4,6 +4,7 @@ using System.Windows.Xps.Packaging;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Interop;
+using System.Runtime.InteropServices;
 using ZXing.QrCode;
 
 
@@ -38,16 +39,27 @@ namespace XpsMark
             isFinished = true;
         }
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public System.Windows.Media.Imaging.BitmapSource ConvertToBitmapSource(System.Drawing.Bitmap gdiPlusBitmap)
         {
             // An empty rect takes the full bitmap, and empty size options keep its size.
             System.Windows.Int32Rect lnt32Rect = System.Windows.Int32Rect.Empty;
-            var result = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                gdiPlusBitmap.GetHbitmap(),
-                                IntPtr.Zero,
-                                lnt32Rect,
-                                System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-            return result;
+            IntPtr hBitmap = gdiPlusBitmap.GetHbitmap();
+            try
+            {
+                var result = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                    hBitmap,
+                                    IntPtr.Zero,
+                                    lnt32Rect,
+                                    System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                return result;
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
 
         /// <summary>
