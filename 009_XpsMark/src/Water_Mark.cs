@@ -52,6 +52,9 @@ namespace XpsMark
         }
 
         #region 图片资源转换为BitmapSource对象
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// 图片资源转换为BitmapSource对象
         /// </summary>
@@ -60,12 +63,20 @@ namespace XpsMark
             // Int32Rect.Empty selects the whole source bitmap, and FromEmptyOptions keeps its
             // original pixel size.
             System.Windows.Int32Rect lnt32Rect = System.Windows.Int32Rect.Empty;
-            var result = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                gdiPlusBitmap.GetHbitmap(),
-                                IntPtr.Zero,
-                                lnt32Rect,
-                                System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-            return result;
+            IntPtr hBitmap = gdiPlusBitmap.GetHbitmap();
+            try
+            {
+                var result = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                    hBitmap,
+                                    IntPtr.Zero,
+                                    lnt32Rect,
+                                    System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                return result;
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
         #endregion
 
