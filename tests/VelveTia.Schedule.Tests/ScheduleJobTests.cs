@@ -218,7 +218,7 @@ namespace VelveTia.Schedule.Tests
             Db.Sql("DELETE FROM Servers");
             Db.Sql("DELETE FROM PrintLogs");
             Db.Sql("DELETE FROM PrintLogsContent");
-            byte[] xps = File.ReadAllBytes(Path.Combine(Db.RepoRoot, "001_part", "example", "job.xps"));
+            byte[] xps = File.ReadAllBytes(Path.Combine(Db.RepoRoot, "001_XpsAnalyzer", "example", "job.xps"));
             using (var listener = new PrintServerListener())
             {
                 listener.Reply = (url, body) => url.Contains("file=xp0001&type=XPS") ? xps : Encoding.UTF8.GetBytes("not an xps file");
