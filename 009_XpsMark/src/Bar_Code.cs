@@ -40,14 +40,14 @@ namespace XpsMark
         public System.Windows.Media.Imaging.BitmapSource ConvertToBitmapSource(System.Drawing.Bitmap gdiPlusBitmap)
         {
             // An empty rect converts the whole bitmap, and empty size options keep its pixel size.
-            System.Windows.Int32Rect lnt32Rect = System.Windows.Int32Rect.Empty;
+            System.Windows.Int32Rect int32Rect = System.Windows.Int32Rect.Empty;
             IntPtr hBitmap = gdiPlusBitmap.GetHbitmap();
             try
             {
                 var result = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
                                     hBitmap,
                                     IntPtr.Zero,
-                                    lnt32Rect,
+                                    int32Rect,
                                     System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
                 return result;
             }

@@ -62,14 +62,14 @@ namespace XpsMark
         {
             // Int32Rect.Empty selects the whole source bitmap, and FromEmptyOptions keeps its
             // original pixel size.
-            System.Windows.Int32Rect lnt32Rect = System.Windows.Int32Rect.Empty;
+            System.Windows.Int32Rect int32Rect = System.Windows.Int32Rect.Empty;
             IntPtr hBitmap = gdiPlusBitmap.GetHbitmap();
             try
             {
                 var result = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
                                     hBitmap,
                                     IntPtr.Zero,
-                                    lnt32Rect,
+                                    int32Rect,
                                     System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
                 return result;
             }
