@@ -1,5 +1,5 @@
 #!/bin/bash
-# Local FTP server for the schedule service's report-summary exchange (006 J11): vsftpd on
+# Local FTP server for the schedule service's report-summary exchange (006): vsftpd on
 # 127.0.0.1:21, user velvetiaftp / velvetiaftp with a writable home. Started by scripts/services.sh.
 set -e
 id velvetiaftp >/dev/null 2>&1 || useradd -m -d /srv/velvetia-ftp -s /bin/bash velvetiaftp
