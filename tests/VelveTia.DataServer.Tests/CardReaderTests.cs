@@ -9,7 +9,7 @@ using Xunit;
 namespace VelveTia.DataServer.Tests
 {
     /// <summary>
-    /// J5: card frames from a registered reader (UDP and TCP) and the Solvimex card event release the card
+    /// Card frames from a registered reader (UDP and TCP) and the Solvimex card event release the card
     /// user's held jobs at that printer.
     /// </summary>
     [Collection("DataServer")]
@@ -118,7 +118,7 @@ namespace VelveTia.DataServer.Tests
             string login = _f.PrintServer.WaitFor("\"CardId\":\"4242\"");
             Assert.Contains("\"UserName\":\"j5k\"", login);
 
-            // J6: a card nobody holds, swiped at a KM MFP, waits there until the plug-in binds it to a user
+            // A card nobody holds, swiped at a KM MFP, waits there until the plug-in binds it to a user
             _f.Insert("Printers", "PrinterName,PrinterIP,ServerID,CardReaderURI,PrinterType,IsCardLogin,KMPassword", "P-J6", "127.0.1.60", _f.ServerId, "127.0.0.6", "KonicaMinolta", "Y", "12345678");
             int user = _f.Insert("Users", "UserName,GroupID", "j6", 1);
             _f.SendUdp("BB FF 00 00 00 06 06", "127.0.0.6");

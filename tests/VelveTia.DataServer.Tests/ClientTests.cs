@@ -5,7 +5,7 @@ using Xunit;
 namespace VelveTia.DataServer.Tests
 {
     /// <summary>
-    /// J2 and J3: the client program asks about, releases and denies held jobs, and reports logins.
+    /// The client program asks about, releases and denies held jobs, and reports logins.
     /// </summary>
     [Collection("DataServer")]
     public class ClientTests

@@ -4,7 +4,7 @@ using Xunit;
 namespace VelveTia.DataServer.Tests
 {
     /// <summary>
-    /// J4: a job deleted by hand is marked deleted and its cost refunded to the user, his group and the project.
+    /// A job deleted by hand is marked deleted and its cost refunded to the user, his group and the project.
     /// </summary>
     [Collection("DataServer")]
     public class ManualDeleteTests

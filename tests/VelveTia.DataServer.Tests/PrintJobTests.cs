@@ -4,7 +4,7 @@ using Xunit;
 namespace VelveTia.DataServer.Tests
 {
     /// <summary>
-    /// J1: the print-server agent posts a job to SendJobInfo; the rule check's answer goes to the print server.
+    /// The print-server agent posts a job to SendJobInfo; the rule check's answer goes to the print server.
     /// </summary>
     [Collection("DataServer")]
     public class PrintJobTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace VelveTia.DataServer.Tests
 {
     /// <summary>
-    /// J7-J13: the print-server agent's, plug-ins' and export tool's calls.
+    /// The print-server agent's, plug-ins' and export tool's calls.
     /// </summary>
     [Collection("DataServer")]
     public class ServiceCallTests

@@ -40,7 +40,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J1_PanelLoginByNameAndPasswordGivesTheUsersLimitsAndCredit()
+        public void PanelLoginByNameAndPasswordGivesTheUsersLimitsAndCredit()
         {
             Mfp.Reset();
             string ip = "127.0.1.1";
@@ -79,7 +79,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J1_PanelLoginWithDomainAuthenticationChecksThePasswordAgainstTheDirectory()
+        public void PanelLoginWithDomainAuthenticationChecksThePasswordAgainstTheDirectory()
         {
             Mfp.Reset();
             string ip = "127.0.1.12";
@@ -103,7 +103,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J1_PanelCardLoginReleasesHeldJobsAndAnUnknownCardIsBoundBySelfRegistration()
+        public void PanelCardLoginReleasesHeldJobsAndAnUnknownCardIsBoundBySelfRegistration()
         {
             Mfp.Reset();
             string ip = "127.0.1.2";
@@ -149,7 +149,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J2_FunctionLimitsCreditAndChargeSettingsComeFromTheUsersAndPrintersConfigs()
+        public void FunctionLimitsCreditAndChargeSettingsComeFromTheUsersAndPrintersConfigs()
         {
             Mfp.Reset();
             string ip = "127.0.1.3";
@@ -214,7 +214,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J3_PullPrintListsTheFollowMeJobsAndReleasesOrDeniesThemThroughTheDataServer()
+        public void PullPrintListsTheFollowMeJobsAndReleasesOrDeniesThemThroughTheDataServer()
         {
             Mfp.Reset();
             string ip = "127.0.1.4";
@@ -277,7 +277,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J4_ScanToEmailOffersTheTicketToAllowedUsersAndMailsTheScanFromTheFtpFolder()
+        public void ScanToEmailOffersTheTicketToAllowedUsersAndMailsTheScanFromTheFtpFolder()
         {
             Mfp.Reset();
             string ip = "127.0.1.11";
@@ -340,7 +340,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J5_TheJobLogIsFetchedOnTheTimerAcknowledgedAndRecordedThroughTheDataServer()
+        public void TheJobLogIsFetchedOnTheTimerAcknowledgedAndRecordedThroughTheDataServer()
         {
             Mfp.Reset();
             string ip = "127.0.1.10";
@@ -373,7 +373,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J6_DeviceSetupClearsOldAppsAndInstallsNoneWithoutTheVendorLicence()
+        public void DeviceSetupClearsOldAppsAndInstallsNoneWithoutTheVendorLicence()
         {
             Mfp.Reset();
             string ip = "127.0.1.6";
@@ -396,7 +396,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J7_DeviceRemovalSwitchesRelayAuthenticationOffAndDeletesTheFourApps()
+        public void DeviceRemovalSwitchesRelayAuthenticationOffAndDeletesTheFourApps()
         {
             Mfp.Reset();
             string ip = "127.0.1.7";
@@ -416,7 +416,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J8_PreconditionCheckNeedsOpenApiSslOnPort50003()
+        public void PreconditionCheckNeedsOpenApiSslOnPort50003()
         {
             Mfp.Reset();
             string ip = "127.0.1.8";
@@ -442,7 +442,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J9_CardReaderLogsAKnownUserInOnThePanelAndOffersAnUnknownCardForBinding()
+        public void CardReaderLogsAKnownUserInOnThePanelAndOffersAnUnknownCardForBinding()
         {
             Mfp.Reset();
             string ip = "127.0.1.9";

@@ -7,7 +7,7 @@ using Xunit;
 namespace VelveTia.KonicaMinolta.Tests
 {
     /// <summary>
-    /// J10 and J11: the KM control-file and content-log parsers, on files made here.
+    /// The KM control-file and content-log parsers, on files made here.
     /// </summary>
     public class ParserTests
     {
@@ -37,7 +37,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J10_ControlFileFieldsAreReadByPosition()
+        public void ControlFileFieldsAreReadByPosition()
         {
             CFParser cf = new CFParser(TempFile(Kmcf));
 
@@ -109,7 +109,7 @@ namespace VelveTia.KonicaMinolta.Tests
         }
 
         [Fact]
-        public void J11_ContentLogTakesTheLastValueOfEachFieldAnywhereInTheFragment()
+        public void ContentLogTakesTheLastValueOfEachFieldAnywhereInTheFragment()
         {
             string log = TempFile("<Job><JobID>\n 77\n</JobID><UserName>bob</UserName><username>carol</username><SendTime>2013-06-15 09:30</SendTime></Job>"
                 + "<Other><FileName>f.tif</FileName><PrinterSerialNumber>SN1</PrinterSerialNumber></Other>");

@@ -49,7 +49,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J1_StartsOnlyWithTheDatabase_TimersRunUntilStop()
+        public void StartsOnlyWithTheDatabase_TimersRunUntilStop()
         {
             string ini = Db.InFolder("bin", "SysConfig.ini");
             string good = File.ReadAllText(ini);
@@ -90,7 +90,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J1_StopDisposesEveryTimerThatRunStarted()
+        public void StopDisposesEveryTimerThatRunStarted()
         {
             // The Schedule as OnStart creates it, in a domain reading the service's .config.
             string config = Path.Combine(Path.GetTempPath(), Db.DbName, "stop-test.config");
@@ -129,7 +129,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J3_QuotaComesBackWhenItsPeriodRolledOver()
+        public void QuotaComesBackWhenItsPeriodRolledOver()
         {
             Db.Sql("DELETE FROM Users");
             Db.Sql("DELETE FROM ConfigQuota WHERE ConfigID = 31");
@@ -147,7 +147,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J4_DeniesHeldJobsPastThePauseLimit()
+        public void DeniesHeldJobsPastThePauseLimit()
         {
             Db.Sql("DELETE FROM PrintQueue");
             Db.Sql("DELETE FROM PrintLogs");
@@ -168,7 +168,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J5_CompressIsPostedToTheServerWhoseTimeHasCome()
+        public void CompressIsPostedToTheServerWhoseTimeHasCome()
         {
             Db.Sql("DELETE FROM Servers");
             using (var due = new PrintServerListener())
@@ -188,7 +188,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J8_CleanContentIsPostedAndTheServersContentCleared()
+        public void CleanContentIsPostedAndTheServersContentCleared()
         {
             Db.Sql("DELETE FROM Servers");
             Db.Sql("DELETE FROM PrintLogs");
@@ -213,7 +213,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J10_XpsFilesAreFetchedTheirTextStoredAndRemoved()
+        public void XpsFilesAreFetchedTheirTextStoredAndRemoved()
         {
             Db.Sql("DELETE FROM Servers");
             Db.Sql("DELETE FROM PrintLogs");
@@ -249,7 +249,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J6_RefusedLicenceStopsThePrintServers_CodeAndDongle()
+        public void RefusedLicenceStopsThePrintServers_CodeAndDongle()
         {
             Db.Sql("DELETE FROM Servers");
             using (var stops = new PrintServerListener())
@@ -270,7 +270,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J7_RefusedLicenceGrantsNoPrinters_StoppedServersAreNeverStarted()
+        public void RefusedLicenceGrantsNoPrinters_StoppedServersAreNeverStarted()
         {
             Db.Sql("DELETE FROM Servers");
             using (var stopped = new PrintServerListener())
@@ -288,7 +288,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J2_UsersAreImportedFromTheDatabaseAndTheDirectory_MissingOnesDeleted()
+        public void UsersAreImportedFromTheDatabaseAndTheDirectory_MissingOnesDeleted()
         {
             Db.Sql("DELETE FROM Users");
             Db.Sql("DELETE FROM `Groups` WHERE GroupName <> 'TempGroup'");
@@ -339,7 +339,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J12_SpoolFilesAreFetchedAndDeletedOnTheServerOncePerPeriod()
+        public void SpoolFilesAreFetchedAndDeletedOnTheServerOncePerPeriod()
         {
             Db.Sql("DELETE FROM Servers");
             Db.Sql("DELETE FROM Printers");
@@ -375,7 +375,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J11_ReportSummaryIsSentOverFtpAndTheServerClientCollects()
+        public void ReportSummaryIsSentOverFtpAndTheServerClientCollects()
         {
             Db.Sql("DELETE FROM PrintLogs");
             DateTime thisMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
@@ -417,7 +417,7 @@ namespace VelveTia.Schedule.Tests
         }
 
         [Fact]
-        public void J9_CardReadersArePingedAMinuteAfterStart()
+        public void CardReadersArePingedAMinuteAfterStart()
         {
             Db.Sql("DELETE FROM Printers");
             Db.Sql("INSERT INTO Printers(PrinterName,CardReaderURI) VALUES ('near','127.0.0.1'), ('unknown','no-such-reader.invalid'), ('none','')");

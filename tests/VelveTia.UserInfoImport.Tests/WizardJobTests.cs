@@ -12,7 +12,7 @@ using static VelveTia.UserInfoImport.Tests.WizardDriver;
 namespace VelveTia.UserInfoImport.Tests
 {
     /// <summary>
-    /// The wizard's jobs J1-J7, each driven through the forms' own handlers against the test database and
+    /// The wizard's jobs, each driven through the forms' own handlers against the test database and
     /// the test directory (scripts/slapd.sh, domain "localhost" = dc=velvetia,dc=test).
     /// </summary>
     public class WizardJobTests
@@ -61,7 +61,7 @@ namespace VelveTia.UserInfoImport.Tests
         }
 
         [Fact]
-        public void J1_StartLoadsTheStoredOptionsAndSavesThemOnNext()
+        public void StartLoadsTheStoredOptionsAndSavesThemOnNext()
         {
             SetSetting("AuthMode", "COMP");
             SetSetting("UpdateExistsUser", "Y");
@@ -86,7 +86,7 @@ namespace VelveTia.UserInfoImport.Tests
         }
 
         [Fact]
-        public void J1_StartWithoutDatabaseWarnsAndCloses()
+        public void StartWithoutDatabaseWarnsAndCloses()
         {
             string ini = _db.InFolder("bin", "SysConfig.ini");
             string saved = File.ReadAllText(ini);
@@ -116,7 +116,7 @@ namespace VelveTia.UserInfoImport.Tests
         }
 
         [Fact]
-        public void J2_DirectoryModeTestsTheSubDomainsAndGoesOnInOuMode()
+        public void DirectoryModeTestsTheSubDomainsAndGoesOnInOuMode()
         {
             FrmModeSel.ImportMode_ = ImportModes.OuMode;
             int step = 0;
@@ -152,7 +152,7 @@ namespace VelveTia.UserInfoImport.Tests
         }
 
         [Fact]
-        public void J3_ImportSettingsStoreBaseAndExclusionRuleAndAutoSyncNeedsTheLicence()
+        public void ImportSettingsStoreBaseAndExclusionRuleAndAutoSyncNeedsTheLicence()
         {
             FrmModeSel.ImportMode_ = ImportModes.DbMode;
             FrmModeSel.AutoSyncOn = true;
@@ -196,7 +196,7 @@ namespace VelveTia.UserInfoImport.Tests
         }
 
         [Fact]
-        public void J4_J5_OuGroupsAndUsersAreImportedWithHierarchyCardIdsAndSyncSettings()
+        public void OuGroupsAndUsersAreImportedWithHierarchyCardIdsAndSyncSettings()
         {
             ClearUsers();
             SetSetting("PropNameOFCardId", "employeeNumber");
@@ -260,7 +260,7 @@ namespace VelveTia.UserInfoImport.Tests
         }
 
         [Fact]
-        public void J5_ComputerAuthenticationImportsTheDirectorysComputers()
+        public void ComputerAuthenticationImportsTheDirectorysComputers()
         {
             ClearUsers();
             FrmModeSel.AuthMode_ = AuthMode.Computer;
@@ -288,7 +288,7 @@ namespace VelveTia.UserInfoImport.Tests
         }
 
         [Fact]
-        public void J6_MySqlTableColumnsMapToSavedUsersAndTheSettingsComeBack()
+        public void MySqlTableColumnsMapToSavedUsersAndTheSettingsComeBack()
         {
             ClearUsers();
             _db.Sql("DROP TABLE IF EXISTS SrcUsers");
@@ -336,7 +336,7 @@ namespace VelveTia.UserInfoImport.Tests
         }
 
         [Fact]
-        public void J7_CsvColumnsMapToSavedUsers()
+        public void CsvColumnsMapToSavedUsers()
         {
             ClearUsers();
             string csv = Path.Combine(Path.GetTempPath(), _db.DbName + "-users.csv");

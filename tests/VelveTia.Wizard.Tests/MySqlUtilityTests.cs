@@ -10,7 +10,7 @@ using Xunit;
 namespace VelveTia.Wizard.Tests
 {
     /// <summary>
-    /// J8's database part, as SysConfig.Save drives it: create or upgrade, the RegInfo and RegType rows, then the
+    /// The wizard's database part, as SysConfig.Save drives it: create or upgrade, the RegInfo and RegType rows, then the
     /// INI's connection string, which the shared layer opens. (Save's restart thread ends a Mono process, so the
     /// test takes Save's steps through SysConfig's own members.)
     /// </summary>
