@@ -28,15 +28,13 @@ namespace VelveTia.DataServer
         public string ClientRequest(string queryString)
         {
             string rawQueryString = queryString;
-            queryString = queryString.Replace("<*>", "#").Replace("<**>", "%").Replace("<***>", "&").Replace("<****>", "?")
-                                     .Replace("<*****>", "=").Replace("<******>", "\\").Replace("<*******>", "/");
+            queryString = Unescape(queryString);
             log.Info(String.Format("[Client]Client Request String:{0}", Regex.Replace(queryString, "Password=[^&]*", "Password=***")));
 
 
             Hashtable queryParam = GetQueryParam(rawQueryString);
             foreach (object key in new ArrayList(queryParam.Keys))
-                queryParam[key] = queryParam[key].ToString().Replace("<*>", "#").Replace("<**>", "%").Replace("<***>", "&").Replace("<****>", "?")
-                                     .Replace("<*****>", "=").Replace("<******>", "\\").Replace("<*******>", "/");
+                queryParam[key] = Unescape(queryParam[key].ToString());
             bool enableProject = OptionBLL.EnableProject();
             bool enableClientFunc = OptionBLL.EnableClient();
 
@@ -693,6 +691,13 @@ namespace VelveTia.DataServer
         #endregion
 
         #region private
+
+        /// <summary>Decodes the client's escapes for the characters a query string reserves.</summary>
+        private static string Unescape(string text)
+        {
+            return text.Replace("<*>", "#").Replace("<**>", "%").Replace("<***>", "&").Replace("<****>", "?")
+                       .Replace("<*****>", "=").Replace("<******>", "\\").Replace("<*******>", "/");
+        }
 
         private Hashtable GetQueryParam(string queryString)
         {
