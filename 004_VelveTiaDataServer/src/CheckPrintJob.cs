@@ -394,6 +394,11 @@ namespace VelveTia.DataServer
                             ProjectBLL.SaveProject(project);
                         }
                     }
+
+                    printLogEn.Status = "D";
+                    printLogEn.ResultDesc = "Manual Delete Job";
+                    printLogEn.TotalCost = 0;
+                    PrintLogsBLL.UpdatePrintLog(printLogEn);
                 }
                 log.Info("ManualDeleteJob End...");
             }

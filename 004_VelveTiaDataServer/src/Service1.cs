@@ -363,7 +363,11 @@ namespace VelveTia.DataServer
 
         public string GetEncryptStr(string uid)
         {
-            return VelveTia.Business.AdminsBLL.GetAdminsByName(uid).AdminPWD;
+            // A one-way hash of the stored password: the password itself never leaves the server.
+            using (var sha = System.Security.Cryptography.SHA256.Create())
+            {
+                return BitConverter.ToString(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(VelveTia.Business.AdminsBLL.GetAdminsByName(uid).AdminPWD ?? ""))).Replace("-", "");
+            }
         }
     }
 

@@ -80,6 +80,11 @@ namespace VelveTia.DataServer.Tests
             Assert.Contains("\"MsgType\":\"delete_job\"", sent);
             Assert.Equal("0/0/0.00", Totals("Users", "UserID", user));
             Assert.Equal("1.5000", _f.Scalar("SELECT CurrentQuota FROM Users WHERE UserID=?", user).ToString());
+            Assert.Equal("D", _f.Scalar("SELECT Status FROM PrintLogs WHERE FunctionGUID='J4-SHARED-000001'"));
+
+            // A second delete of the same job refunds nothing more.
+            Assert.Equal("\"NA\"", _f.Post("ManualDeleteJobShared", "{\"MsgType\":\"Manual_delete_shared\",\"JobID\":\"J4-SHARED-000001\"}"));
+            Assert.Equal("1.5000", _f.Scalar("SELECT CurrentQuota FROM Users WHERE UserID=?", user).ToString());
         }
     }
 }

@@ -141,7 +141,7 @@ namespace VelveTia.DataServer.Tests
 
             Assert.True(export.Validate("admin12", "secret12"));
             Assert.False(export.Validate("admin12", "wrong"));
-            Assert.Equal("secret12", export.GetEncryptStr("admin12"));
+            Assert.DoesNotContain("secret12", export.GetEncryptStr("admin12"));
             BOPrintLog log = export.GetPrintLog("j12", "", "", "", "", "", "", new DateTime(2026, 1, 1), new DateTime(2026, 12, 31)).Single();
             Assert.Equal(new object[] { "j12", "P-J12", "minutes.doc", 2, 0.4m }, new object[] { log.UserName, log.PrinterName, log.DocumentName, log.Copies, log.TotalCost });
             Assert.Empty(export.GetPrintLog("j12", "", "", "", "", "", "", new DateTime(2026, 4, 1), new DateTime(2026, 12, 31)));
