@@ -326,9 +326,9 @@ namespace VelveTia.KonicaMinolta
                         if (UserNamePasswordLogin(userName, userPassword))
                         {
                             LogHelper.WriteLog(string.Format("OnAuthenticate, panel user name:{0}, PrinterName:{1}", userName, printerEntity.PrinterName));
-                            var user = UsersBLL.GetUserByName(userName);
+                            var user = UsersBLL.GetUserByName(m_AuthUser.UserName);
 
-                            if (isPrintAll)
+                            if (isPrintAll && user != null)
                             {
                                 LogHelper.WriteLog(string.Format("Release all job, user {0} on printer {1}", user.UserName, printerEntity.PrinterName));
                                 ReleaseJobs(user, printerEntity);
@@ -356,6 +356,7 @@ namespace VelveTia.KonicaMinolta
                     else
                     {
                         //TO ANOTHER SCREEN
+                        cardId = null;
                         e.Response.Completion = false;
                         e.Response.ChangeUserRegistrationScreen = true;
                         e.Response.Result = true;
@@ -660,15 +661,15 @@ namespace VelveTia.KonicaMinolta
 
                     /* A4 */
                     ChargeSettings.DocumentChargeSetting a4ChargeSetting = new ChargeSettings.DocumentChargeSetting(0);
-                    a4ChargeSetting.ID = 0;
                     a4ChargeSetting = GenerateDocumentChargeSetting(black_a4_price, color_a4_price);
+                    a4ChargeSetting.ID = 0;
                     chargeSettingInfo.Copy.Documents.Add(a4ChargeSetting);
                     chargeSettingInfo.Print.Documents.Add(a4ChargeSetting);
 
                     /* A3 */
                     ChargeSettings.DocumentChargeSetting a3ChargeSetting = new ChargeSettings.DocumentChargeSetting(1);
-                    a3ChargeSetting.ID = 1;
                     a3ChargeSetting = GenerateDocumentChargeSetting(black_a3_price, color_a3_price);
+                    a3ChargeSetting.ID = 1;
                     chargeSettingInfo.Copy.Documents.Add(a3ChargeSetting);
                     chargeSettingInfo.Print.Documents.Add(a3ChargeSetting);
 
@@ -680,14 +681,14 @@ namespace VelveTia.KonicaMinolta
 
                     /* Scan A4 */
                     ChargeSettings.ScanDocumentChargeSetting scanA4ChargeSetting = new ChargeSettings.ScanDocumentChargeSetting();
-                    scanA4ChargeSetting.ID = 0;
                     scanA4ChargeSetting = GenerateScanDocumentChargeSetting(black_a4_price, color_a4_price);
+                    scanA4ChargeSetting.ID = 0;
                     chargeSettingInfo.Scan.Documents.Add(scanA4ChargeSetting);
 
                     /* Scan A3 */
                     ChargeSettings.ScanDocumentChargeSetting scanA3ChargeSetting = new ChargeSettings.ScanDocumentChargeSetting();
-                    scanA3ChargeSetting.ID = 1;
                     scanA3ChargeSetting = GenerateScanDocumentChargeSetting(black_a3_price, color_a3_price);
+                    scanA3ChargeSetting.ID = 1;
                     chargeSettingInfo.Scan.Documents.Add(scanA3ChargeSetting);
 
                     /* Fax */

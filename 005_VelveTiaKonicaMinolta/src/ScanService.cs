@@ -403,7 +403,7 @@ namespace VelveTia.KonicaMinolta
             string strUser = UserNameControl.Value;
             string strPassword = UserPasswordControl.Value;
 
-            e.Response.Result = true;
+            e.Response.Result = UsersBLL.Validate(strUser, strPassword, out _, out _, out _, OptionBLL.IsDomainAuth());
         }
 
         /// <summary>

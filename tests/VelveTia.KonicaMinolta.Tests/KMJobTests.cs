@@ -19,12 +19,13 @@ namespace VelveTia.KonicaMinolta.Tests
     /// </summary>
     public class KMJobTests
     {
-        private static UserAuthenticateEventArgs Login(AuthServer auth, string user, string password)
+        private static UserAuthenticateEventArgs Login(AuthServer auth, string user, string password, bool printAll = false)
         {
             UserAuthenticateEventArgs e = new UserAuthenticateEventArgs();
             e.Request.AuthenticationScreen.ScreenID = "ENHANCEDAUTH";
             e.Request.AuthenticationScreen.InputControlValues.Add("USERNAME", user);
             e.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORD", password);
+            e.Request.AuthenticationScreen.InputControlValues.Add("AuthPrintAll", printAll.ToString());
             auth.RaiseUserAuthenticate(e);
             return e;
         }
@@ -68,8 +69,8 @@ namespace VelveTia.KonicaMinolta.Tests
                 Assert.False(wrong.Response.Result);
                 Assert.Equal("Login failed.", wrong.Response.ErrorMessage);
 
-                UserAuthenticateEventArgs publicUser = Login(auth, "PUPublic1010", "12345678");
-                Assert.True(publicUser.Response.Result);
+                UserAuthenticateEventArgs publicUser = Login(auth, "PUPublic1010", "12345678", printAll: true);
+                Assert.True(publicUser.Response.Result, publicUser.Response.ErrorMessage);
                 Assert.Equal("0", publicUser.Response.User.UserID);
             }
             finally
@@ -92,6 +93,8 @@ namespace VelveTia.KonicaMinolta.Tests
             {
                 AuthServer auth = Mfp.Listener<AuthServer>(KMTestBed.AuthPort);
                 Assert.True(Login(auth, "alice", "alice-pw").Response.Result);
+                // The domain-prefixed name releases the jobs of the user it stands for.
+                Assert.True(Login(auth, "velvetia\\alice", "alice-pw", printAll: true).Response.Result);
                 Assert.False(Login(auth, "alice", "guess").Response.Result);
                 Assert.False(Login(auth, "alice", "").Response.Result);
             }
@@ -128,6 +131,15 @@ namespace VelveTia.KonicaMinolta.Tests
                     Assert.Contains(released, r => r.Value.Contains("release_job") && r.Value.Contains("q-j1-card"));
                     Assert.Contains(released, r => r.Value.Contains("release_job") && r.Value.Contains("q-j1-follow"));
                     Assert.Equal(0L, Convert.ToInt64(KMTestBed.Query("SELECT COUNT(*) FROM PrintQueue WHERE USERID=?", carol).Rows[0][0]));
+
+                    // Registration reached from the name panel binds no card: carol's card is not handed on.
+                    Assert.True(Login(auth, "", "").Response.ChangeUserRegistrationScreen);
+                    UserAuthenticateEventArgs byName = new UserAuthenticateEventArgs();
+                    byName.Request.AuthenticationScreen.ScreenID = "SELFREG";
+                    byName.Request.AuthenticationScreen.InputControlValues.Add("USERNAMEREG", "j1dave");
+                    byName.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORDREG", "pw2");
+                    auth.RaiseUserAuthenticate(byName);
+                    Assert.Equal(DBNull.Value, KMTestBed.Query("SELECT CardID FROM Users WHERE UserName='j1dave'").Rows[0][0]);
 
                     UserAuthenticateEventArgs unknown = CardLogin(auth, 0xCD, 0x02);
                     Assert.True(unknown.Response.ChangeUserRegistrationScreen);
@@ -193,6 +205,8 @@ namespace VelveTia.KonicaMinolta.Tests
                 // A3 is a large paper: two pages.
                 Assert.Equal(0.2m, prices.Print.Documents[1].Color.Black.Simplex);
                 Assert.Equal(0.1m, prices.FaxLine1.Documents[0].Standard);
+                Assert.Equal(new[] { 0, 1 }, prices.Print.Documents.Select(d => d.ID));
+                Assert.Equal(new[] { 0, 1 }, prices.Scan.Documents.Select(d => d.ID));
                 Assert.False(prices.FaxLine3.Enabled);
 
                 // Fax lines 3 and 4 need function version 4.2.
@@ -306,6 +320,11 @@ namespace VelveTia.KonicaMinolta.Tests
                     var refused = ticketFor("j4judy");
                     Assert.False(refused.Response.Result);
                     Assert.Equal("You are not allowed to scan.", refused.Response.ErrorMessage);
+                    var withScreen = new Scan.ApplicationAuthenticateWithScreenEventArgs();
+                    withScreen.Request.AuthenticationScreen.InputControlValues.Add("USERNAME", "j4ivan");
+                    withScreen.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORD", "guess");
+                    scan.RaiseApplicationAuthenticateWithScreen(withScreen);
+                    Assert.False(withScreen.Response.Result);
                     var offered = ticketFor("j4ivan");
                     Assert.True(offered.Response.Result);
                     Assert.Equal("JOBTICKET2", offered.Response.JobTicketObjects.Single().ID);
