@@ -926,7 +926,8 @@ namespace VelveTia.Schedule
                try
                {
                    // A failure in the NT load is logged and ignored, so the LDAP results are still
-                   // saved. The same holds the other way round.
+                   // saved. A failed directory load stops the run, as in OU mode; else the
+                   // directory's OUs would join the deletion set with none of their users.
                    NTUserInfo = getInfo.LoadUserInfoFrmNTGroup(groupList);
                }
                catch (Exception error)
@@ -941,6 +942,7 @@ namespace VelveTia.Schedule
                catch (Exception error)
                {
                    log.Error(string.Format("SaveUserInfoFrmOuMode error at LoadUserInfoFrmOU: {0}", error.Message));
+                   throw;
                }
                // Users found by both sources are saved twice. The second save goes through the
                // update-existing-user setting.

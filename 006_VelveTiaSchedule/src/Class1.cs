@@ -399,7 +399,7 @@ namespace VelveTia.Schedule
 
     public class ImportUser_Incremental : IImportUsers
     {
-        public List<UserInfo> users;
+        public List<UserInfo> users = new List<UserInfo>();
         public ImportUser_Incremental()
         {
         }
@@ -414,11 +414,9 @@ namespace VelveTia.Schedule
     }
     public class ImportUser_Different : IImportUsers
     {
-        ImportUser_Incremental incremental;
+        ImportUser_Incremental incremental = new ImportUser_Incremental();
         public void ImportUsers()
         {
-            // The incremental field is never assigned in this class, so calling this method throws
-            // NullReferenceException.
             incremental.ImportUsers();
         }
     }

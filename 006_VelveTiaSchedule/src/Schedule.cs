@@ -991,9 +991,7 @@ namespace VelveTia.Schedule
                 var value = GetConfigValue("TransferAndDeleteSPL_Switch");
                 if (value == "On")
                 {
-                    // GetTime returns 0, not -1, for a missing setting, because TryParse
-                    // overwrites the value. So these checks only reject negative configured
-                    // values.
+                    // A missing setting gives -1, so the transfer is not started.
                     var beginTime = GetTime("TransferAndDeleteSPL_FirtTime", -1);
                     if (beginTime >= 0)
                     {
@@ -1042,11 +1040,10 @@ namespace VelveTia.Schedule
         /// <returns>System.Int64.</returns>
         private long GetTime(string configName, long defaultTime)
         {
-            // The defaultTime argument is overwritten by TryParse, so an unparsable value returns
-            // 0 and never the passed default.
+            // A missing or unparsable value returns the passed default.
             var value = ConfigurationManager.AppSettings[configName] ?? "";
-            long.TryParse(value, out defaultTime);
-            return defaultTime;
+            long time;
+            return long.TryParse(value, out time) ? time : defaultTime;
         }
 
         /// <summary>

@@ -125,6 +125,7 @@ namespace VelveTia.Schedule {
                         catch (System.Exception ex) {
                             log.Error(dirFolder + "\\" + xmlfilename + " can not be copied to " + dirFolderServer + "\\" + xmlfilename);
                             log.Error(ex.Message);
+                            return;
                         }
                     }
 
@@ -141,6 +142,7 @@ namespace VelveTia.Schedule {
                         catch (Exception ex) {
                             log.Error(string.Format("Failed to send message to message queue:{0}", queuePath));
                             log.Error(ex.Message);
+                            return;
                         }
                     }
 
@@ -182,6 +184,7 @@ namespace VelveTia.Schedule {
                             log.Info("上传" + fn + "上传到FTP://" + ftpHostIP +
                               "/" + remoteDir + "/" + xmlfilename + "失败.");
                             log.Error(ex.Message);
+                            return;
                         }
                     }
 

@@ -336,6 +336,13 @@ namespace VelveTia.Schedule.Tests
             }
             Assert.Equal("alice/velvetia\\Sales/10001,bob/velvetia\\Sales/10002,dave/velvetia\\IT/10004", UserList());
             Assert.Equal(DateTime.Today, DateTime.Parse(OptionField("AutoSyncTime", "F1")).Date);
+
+            // Mixed mode: a group the directory no longer holds fails the directory load, and the run stops
+            // before the users of the directory's OUs are deleted.
+            Db.Sql("INSERT INTO `Groups`(GroupName,ConfigID) VALUES (?,1)", "velvetia\\Gone");
+            SetSetting("Impt_AutoSyncMode", VelveTia.Common.Constant.ImptMode[2]);
+            Assert.ThrowsAny<Exception>(() => new AutoSyncInfo().SaveUsrInfoSync());
+            Assert.Equal("alice/velvetia\\Sales/10001,bob/velvetia\\Sales/10002,dave/velvetia\\IT/10004", UserList());
         }
 
         [Fact]
@@ -399,6 +406,11 @@ namespace VelveTia.Schedule.Tests
             Directory.CreateDirectory(remote);
             File.WriteAllText(Path.Combine(remote, "site2.xml"), "<Root />");
             TestInstall.Run("chown", "-R velvetiaftp /srv/velvetia-ftp/PrintUsage");
+            // A refused upload keeps the period, so the next run sends the summary again.
+            Db.Sql("UPDATE Settings SET F9 = 'wrong' WHERE F0 = 'ReportSummary'");
+            new TransferReportSumXml().TaskRun(null);
+            Assert.Equal(start.AddDays(3).ToString("yyyy-MM-dd HH:mm:ss"), OptionField("ReportSummary", "F7"));
+            Db.Sql("UPDATE Settings SET F9 = 'velvetiaftp' WHERE F0 = 'ReportSummary'");
             string local = Db.InFolder("ReportSummary", day);
             using (new ScheduleService("SetQuota_DueTime", "0"))
             {
