@@ -318,7 +318,7 @@ namespace VelveTia.UserInfoImport
         }
         #endregion
 
-        #region private List<string> SelectDataFrmMySql(string colName, string tableName)
+        #region public List<string> SelectDataFrmMySql(string colName, string tableName)
         /// <summary>
         /// 获取所有的用户名
         /// </summary>
@@ -327,7 +327,7 @@ namespace VelveTia.UserInfoImport
         /// <param name="tableName">
         /// 表名</param>
         /// <returns>返回本功能名对应的用户名集合</returns>
-        private List<string> SelectDataFrmMySql(string colName, string tableName)
+        public List<string> SelectDataFrmMySql(string colName, string tableName)
         {
             try
             {

@@ -293,7 +293,7 @@ namespace VelveTia.UserInfoImport
             userInfoListUnLoad.Clear();
             if (RdoOuMode.Checked || RdoMixMode.Checked)
             {
-                List<UserInfoSt> userInfoOuList = null;
+                List<UserInfoSt> userInfoOuList = UInfo.LoadUsers(UInfo.GetOuList());
                 if (userInfoOuList != null)
                 {
                     userInfoListUnLoad.AddRange(userInfoOuList);

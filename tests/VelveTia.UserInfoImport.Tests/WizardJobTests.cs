@@ -260,6 +260,42 @@ namespace VelveTia.UserInfoImport.Tests
         }
 
         [Fact]
+        public void DirectoryPagesOfTheImportWizardListTheOuUsers()
+        {
+            string[] listed = null;
+            int step = 0;
+            var driver = new WizardDriver().On<FrmFileImport>(form =>
+            {
+                if (step == 0)
+                {
+                    // Back from the file page to the source choice: the directory, in OU mode.
+                    Click(form, "BtnPrevious_Click");
+                    Get<RadioButton>(form, "RdoCmpMode").Checked = true;
+                    Click(form, "btnNext_Click");
+                    Click(form, "btnNext_Click");
+                    step = 1;
+                    return false;
+                }
+                if (!Get<Button>(form, "btnNext").Enabled)
+                {
+                    return false;
+                }
+                if (step == 1)
+                {
+                    Click(form, "btnNext_Click");
+                    step = 2;
+                    return false;
+                }
+                listed = Get<ListView>(form, "LvUsrSel").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n).ToArray();
+                form.Close();
+                return true;
+            });
+            driver.Run(() => new FrmFileImport().ShowDialog());
+
+            Assert.Equal(new[] { "alice", "bob", "carol", "dave" }, listed);
+        }
+
+        [Fact]
         public void ComputerAuthenticationImportsTheDirectorysComputers()
         {
             ClearUsers();
