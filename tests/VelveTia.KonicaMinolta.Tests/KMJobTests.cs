@@ -30,6 +30,16 @@ namespace VelveTia.KonicaMinolta.Tests
             return e;
         }
 
+        private static UserAuthenticateEventArgs Register(AuthServer auth, string user, string password)
+        {
+            UserAuthenticateEventArgs e = new UserAuthenticateEventArgs();
+            e.Request.AuthenticationScreen.ScreenID = "SELFREG";
+            e.Request.AuthenticationScreen.InputControlValues.Add("USERNAMEREG", user);
+            e.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORDREG", password);
+            auth.RaiseUserAuthenticate(e);
+            return e;
+        }
+
         private static UserAuthenticateEventArgs CardLogin(AuthServer auth, params byte[] card)
         {
             UserAuthenticateEventArgs e = new UserAuthenticateEventArgs();
@@ -134,21 +144,13 @@ namespace VelveTia.KonicaMinolta.Tests
 
                     // Registration reached from the name panel binds no card: carol's card is not handed on.
                     Assert.True(Login(auth, "", "").Response.ChangeUserRegistrationScreen);
-                    UserAuthenticateEventArgs byName = new UserAuthenticateEventArgs();
-                    byName.Request.AuthenticationScreen.ScreenID = "SELFREG";
-                    byName.Request.AuthenticationScreen.InputControlValues.Add("USERNAMEREG", "j1dave");
-                    byName.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORDREG", "pw2");
-                    auth.RaiseUserAuthenticate(byName);
+                    Register(auth, "j1dave", "pw2");
                     Assert.Equal(DBNull.Value, KMTestBed.Query("SELECT CardID FROM Users WHERE UserName='j1dave'").Rows[0][0]);
 
                     UserAuthenticateEventArgs unknown = CardLogin(auth, 0xCD, 0x02);
                     Assert.True(unknown.Response.ChangeUserRegistrationScreen);
 
-                    UserAuthenticateEventArgs register = new UserAuthenticateEventArgs();
-                    register.Request.AuthenticationScreen.ScreenID = "SELFREG";
-                    register.Request.AuthenticationScreen.InputControlValues.Add("USERNAMEREG", "j1dave");
-                    register.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORDREG", "pw2");
-                    auth.RaiseUserAuthenticate(register);
+                    UserAuthenticateEventArgs register = Register(auth, "j1dave", "pw2");
                     Assert.True(register.Response.Result);
                     Assert.Equal("j1dave", register.Response.User.UserName);
                     Assert.Equal("CD02", KMTestBed.Query("SELECT CardID FROM Users WHERE UserName='j1dave'").Rows[0][0]);
@@ -488,11 +490,7 @@ namespace VelveTia.KonicaMinolta.Tests
             km.StartService();
             try
             {
-                UserAuthenticateEventArgs register = new UserAuthenticateEventArgs();
-                register.Request.AuthenticationScreen.ScreenID = "SELFREG";
-                register.Request.AuthenticationScreen.InputControlValues.Add("USERNAMEREG", "j9hugo");
-                register.Request.AuthenticationScreen.InputControlValues.Add("USERPASSWORDREG", "pw");
-                Mfp.Listener<AuthServer>(KMTestBed.AuthPort).RaiseUserAuthenticate(register);
+                UserAuthenticateEventArgs register = Register(Mfp.Listener<AuthServer>(KMTestBed.AuthPort), "j9hugo", "pw");
                 Assert.True(register.Response.Result);
                 Assert.Equal("BEEF", KMTestBed.Query("SELECT CardID FROM Users WHERE UserName='j9hugo'").Rows[0][0]);
                 Assert.Null(KMCommonHelper.GetCardIdFromHashtable(printer));
